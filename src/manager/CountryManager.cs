@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Xml.Serialization;
 using NHibernate;
-using NHibernate.Expression;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util.xml;
 using JalvaTor.Framework.events;
@@ -12,7 +11,7 @@ using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.util;
-using JalvaTor.Framework.util.xml.PojoClasses;
+using static JalvaTor.Framework.util.xml.PojoClasses;
 
 
 

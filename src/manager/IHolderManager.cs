@@ -1,9 +1,7 @@
 using JalvaTor.Framework.model;
-using JalvaTor.Framework.exp;
 using JalvaTor.Framework.util.enumeration;
 using JalvaTor.Carnet.models;
 using JalvaTor.Framework.util;
-using JalvaTor.Carnet.exception;
 
 namespace JalvaTor.Carnet.manager
 {

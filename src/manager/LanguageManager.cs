@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 
 using NHibernate;
-using NHibernate.Expression;
 
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.events;
@@ -12,7 +11,7 @@ using JalvaTor.Framework.manager;
 using JalvaTor.Framework.util;
 using JalvaTor.Carnet.models;
 using JalvaTor.Framework.service;
-using JalvaTor.Framework.util.xml.PojoClasses;
+using static JalvaTor.Framework.util.xml.PojoClasses;
 
 namespace JalvaTor.Carnet.manager {
     public class LanguageManager : Framework.manager.OrmModelManager<Language>, ILanguageManager {

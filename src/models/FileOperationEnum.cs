@@ -1,4 +1,3 @@
-using JalvaTor.Framework.file.proxy;
 
 namespace JalvaTor.Carnet.models
 {

@@ -1,11 +1,8 @@
-using FastReport;
 using log4net;
 using NHibernate;
 using System.ComponentModel;
-using JalvaTor.Framework.file.proxy;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.util.enumeration;
-using JalvaTor.Framework.util.localization;
 
 namespace JalvaTor.Carnet.models
 {

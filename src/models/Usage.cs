@@ -25,6 +25,14 @@ namespace JalvaTor.Carnet.models
         [XmlAttribute("title")]
         public virtual String Title { get; set; }
 
+        /// <summary>
+        /// The formatted (RTF) text of the title, edited in FrmUsage; Title keeps the plain text.
+        /// Not exported to XML.
+        /// </summary>
+        [Property(0, Column = "TITLERTF", Type = "StringClob")]
+        [XmlIgnore]
+        public virtual String TitleRtf { get; set; }
+
         public override string getDescription()
         {
             return "Usage id " + Id;

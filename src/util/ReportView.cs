@@ -1,4 +1,3 @@
-using JalvaTor.Framework.util.localization;
 using System.ComponentModel;
 using JalvaTor.Framework.util.enumeration;
 

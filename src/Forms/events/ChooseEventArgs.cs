@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Ascend.Windows.Forms;
 using JalvaTor.Carnet.models;
 
 namespace JalvaTor.Carnet.Forms.events {

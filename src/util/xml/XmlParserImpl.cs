@@ -1,7 +1,7 @@
 using System;
 using JalvaTor.Framework.util.xml;
 using System.Xml;
-using JalvaTor.Framework.util.xml.PojoClasses;
+using static JalvaTor.Framework.util.xml.PojoClasses;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.util;
 

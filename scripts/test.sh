@@ -1,0 +1,31 @@
+#!/usr/bin/env bash
+# The one command that builds and runs every test: bash scripts/test.sh [extra dotnet test args]
+# It installs nothing (scripts/install.sh does). It starts Firebird (run/firebird/bin/fbserver)
+# when no fbserver runs, makes a fresh test database run/test/DBCARNET.FDB from
+# src/Data/DBCARNET.sql, and runs the xunit project under Mono and a virtual display.
+set -euo pipefail
+cd "$(dirname "${BASH_SOURCE[0]}")/.."
+REPO=$(pwd)
+export CARNET_REPO=$REPO
+# shellcheck source=scripts/firebird.sh
+. scripts/firebird.sh
+
+export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1 DOTNET_SKIP_FIRST_TIME_EXPERIENCE=1
+
+fb_start
+
+TEST_DIR=$REPO/run/test
+rm -rf "$TEST_DIR"
+mkdir -p "$TEST_DIR"
+fb_create_db "$TEST_DIR/DBCARNET.FDB" "$REPO/src/Data/DBCARNET.sql"
+
+# What the tests get.
+export CARNET_TEST_DB=$TEST_DIR/DBCARNET.FDB        # fresh database (server localhost, SYSDBA)
+export MONO_REGISTRY_PATH=$TEST_DIR/registry       # Mono machine registry with DefaultInstance
+fb_write_registry "$MONO_REGISTRY_PATH" "$FB_INSTANCE/"
+export MONO_IOMAP=all                              # Windows paths (\, case) as the code writes them
+
+rc=0
+xvfb-run -a -s "-screen 0 1280x1024x24" \
+    dotnet test "$REPO/tests/Carnet.Tests.csproj" --logger "console;verbosity=normal" "$@" || rc=$?
+exit "$rc"

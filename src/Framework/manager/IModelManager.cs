@@ -1,0 +1,24 @@
+using System;
+
+namespace JalvaTor.Framework.manager
+{
+    /// <summary>
+    /// Storage of one kind of model in the local database.
+    /// </summary>
+    public interface IModelManager<T>
+    {
+        Type getModelClass();
+
+        T findModelById(object id);
+
+        T createModel(T model);
+
+        T updateModel(T model);
+
+        T updateModelWithoutValidate(T model);
+
+        T eraseModel(T model);
+
+        T validateModel(T model, bool isNew);
+    }
+}

@@ -1,0 +1,178 @@
+using System;
+using JalvaTor.Framework.exception;
+using System.Collections.Generic;
+using JalvaTor.Framework.model;
+using NHibernate;
+using static JalvaTor.Framework.util.xml.PojoClasses;
+
+namespace JalvaTor.Framework.manager
+{
+    /// <summary>
+    /// Stores one kind of model through NHibernate. Each operation runs in its own transaction on
+    /// the thread's session and closes the session when done.
+    /// </summary>
+    public abstract class OrmModelManager<T> : IModelManager<T> where T : class
+    {
+        protected static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(OrmModelManager<T>));
+
+        protected NHibernateSessionManager SessionManager
+        {
+            get { return NHibernateSessionManager.Instance; }
+        }
+
+        public abstract Type getModelClass();
+
+        public virtual T findModelById(object id)
+        {
+            try
+            {
+                return (T)OpenSession().Get(getModelClass(), id);
+            }
+            catch (AppException)
+            {
+                throw;
+            }
+            catch (Exception e)
+            {
+                throw new AppException("error_model_find", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
+            }
+        }
+
+        public virtual T createModel(T model)
+        {
+            validateModel(model, true);
+            return Store(model, session => session.Save(model), "error_model_create");
+        }
+
+        public virtual T updateModel(T model)
+        {
+            validateModel(model, false);
+            return updateModelWithoutValidate(model);
+        }
+
+        /// <summary>
+        /// Merges, so an instance read elsewhere (e.g. deserialised from XML) can be stored over
+        /// the row of the same id.
+        /// </summary>
+        public virtual T updateModelWithoutValidate(T model)
+        {
+            return Store(model, session => session.Merge(model), "error_model_update");
+        }
+
+        public virtual T eraseModel(T model)
+        {
+            return Store(model, session => session.Delete(session.Merge(model)), "error_model_delete");
+        }
+
+        /// <summary>
+        /// Rules every stored model must meet; none here. A manager overrides it and throws
+        /// AppValidateException with the key of the broken rule.
+        /// </summary>
+        public virtual T validateModel(T model, bool isNew)
+        {
+            return model;
+        }
+
+        /// <summary>
+        /// Whether a stored model of this kind has the title.
+        /// </summary>
+        protected bool IsTitleExists(string title)
+        {
+            try
+            {
+                return OpenSession().CreateQuery("select count(o) from " + getModelClass().Name + " o where o.Title = :title")
+                    .SetParameter("title", title)
+                    .UniqueResult<long>() > 0;
+            }
+            catch (AppException)
+            {
+                throw;
+            }
+            catch (Exception e)
+            {
+                throw new AppException("system_error", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
+            }
+        }
+
+        /// <summary>
+        /// Replaces every stored model of this kind with those of a reference file, then records
+        /// the file's version for the workstation. An empty list leaves the reference as it is.
+        /// </summary>
+        protected void ReplaceReference(Arm arm, IList<T> models, FileVersion fileVersion)
+        {
+            if (models == null || models.Count == 0)
+            {
+                return;
+            }
+            Store(null, session =>
+            {
+                session.Delete("from " + getModelClass().Name);
+                foreach (T model in models)
+                {
+                    session.Save(model);
+                }
+            }, "error_update_reference_acod");
+            IArmFileVersionManager manager = ArmFileVersionManager.Instance;
+            ArmFileVersion version = manager.GetArmFileVersion(arm, fileVersion.name);
+            if (version == null)
+            {
+                version = new ArmFileVersion { Arm = arm, FileName = fileVersion.name };
+            }
+            version.Version = int.Parse(fileVersion.version);
+            if (version.Id == 0)
+            {
+                manager.createModel(version);
+            }
+            else
+            {
+                manager.updateModel(version);
+            }
+        }
+
+        protected ISession OpenSession()
+        {
+            ISession session = SessionManager.GetSession();
+            if (session == null)
+            {
+                throw new AppException("error_database_connection");
+            }
+            return session;
+        }
+
+        private T Store(T model, Action<ISession> action, string errorKey)
+        {
+            try
+            {
+                ISession session = OpenSession();
+                SessionManager.BeginTransaction();
+                action(session);
+                session.Flush();
+                SessionManager.CommitTransaction();
+                return model;
+            }
+            catch (AppException)
+            {
+                SessionManager.RollbackTransaction();
+                throw;
+            }
+            catch (Exception e)
+            {
+                log.Error(errorKey, e);
+                SessionManager.RollbackTransaction();
+                throw new AppException(errorKey, e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
+            }
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Xml.Serialization;
+using JalvaTor.Carnet.models;
+using JalvaTor.Framework.events;
+using JalvaTor.Framework.exception;
+using JalvaTor.Framework.manager;
+using JalvaTor.Framework.model;
+using JalvaTor.Framework.util;
+
+namespace JalvaTor.Carnet.manager
+{
+    public class CurrencyManager : OrmModelManager<Currency>, ICurrencyManager
+    {
+        private static readonly CurrencyManager instance = new CurrencyManager();
+
+        public static CurrencyManager Instance
+        {
+            get { return instance; }
+        }
+
+        public override Type getModelClass()
+        {
+            return typeof(Currency);
+        }
+
+        /// <summary>The currency of that code, or null.</summary>
+        public Currency GetCurrencyByCode(string code)
+        {
+            try
+            {
+                IList<Currency> list = OpenSession().CreateQuery("from Currency c where c.Code = :code")
+                    .SetParameter("code", code)
+                    .List<Currency>();
+                return list.Count > 0 ? list[0] : null;
+            }
+            catch (AppException)
+            {
+                throw;
+            }
+            catch (Exception e)
+            {
+                throw new AppException("error_model_find", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
+            }
+        }
+
+        /// <summary>
+        /// Replaces the currency list with that of a reference file from the central server.
+        /// </summary>
+        public void UpdateReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e)
+        {
+            string xml = new StreamReader(e.Content, Encoding.UTF8).ReadToEnd();
+            if (String.IsNullOrEmpty(xml))
+                return;
+            ReplaceReference(arm, XmlParser.Parse<CurrencyList>(xml, "currency.xsd").Currencies, e.FileVersion);
+        }
+
+        [XmlRoot("currencies")]
+        public class CurrencyList
+        {
+            [XmlElement("currency")]
+            public List<Currency> Currencies = new List<Currency>();
+        }
+    }
+}
