@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using JalvaTor.Framework.util;
 
 namespace JalvaTor.Framework.manager
 {
@@ -10,6 +12,8 @@ namespace JalvaTor.Framework.manager
         Type getModelClass();
 
         T findModelById(object id);
+
+        Scroller<T> getList(Scroller<T> scroller, ICollection<Expression> exps, ICollection<SortField> sorts);
 
         T createModel(T model);
 

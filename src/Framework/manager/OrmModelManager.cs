@@ -2,7 +2,10 @@ using System;
 using JalvaTor.Framework.exception;
 using System.Collections.Generic;
 using JalvaTor.Framework.model;
+using JalvaTor.Framework.util;
 using NHibernate;
+using NHibernate.Criterion;
+using Expression = JalvaTor.Framework.util.Expression;
 using static JalvaTor.Framework.util.xml.PojoClasses;
 
 namespace JalvaTor.Framework.manager
@@ -40,6 +43,95 @@ namespace JalvaTor.Framework.manager
             {
                 SessionManager.CloseSession();
             }
+        }
+
+        /// <summary>
+        /// The models that pass every applied filter, sorted; with a scroller only its page (and
+        /// the count of all rows when it asks for it), without one all rows.
+        /// </summary>
+        public virtual Scroller<T> getList(Scroller<T> scroller, ICollection<Expression> exps, ICollection<SortField> sorts)
+        {
+            if (scroller == null)
+            {
+                scroller = new Scroller<T>();
+            }
+            try
+            {
+                ISession session = OpenSession();
+                if (scroller.GetAllRowCount && scroller.RowCount > 0)
+                {
+                    ICriteria count = Criteria(session, exps);
+                    count.SetProjection(Projections.RowCount());
+                    scroller.AllRowCount = Convert.ToInt32(count.UniqueResult());
+                }
+                ICriteria query = Criteria(session, exps);
+                if (sorts != null)
+                {
+                    foreach (SortField sort in sorts)
+                    {
+                        query.AddOrder(new Order(sort.FieldName, sort.isAsc()));
+                    }
+                }
+                if (scroller.RowCount > 0)
+                {
+                    if (scroller.StartPos >= scroller.AllRowCount && scroller.AllRowCount > 0)
+                    {
+                        scroller.StartPos = (scroller.AllRowCount - 1) / scroller.RowCount * scroller.RowCount;
+                    }
+                    query.SetFirstResult(scroller.StartPos);
+                    query.SetMaxResults(scroller.RowCount);
+                }
+                scroller.RetList = query.List<T>();
+                if (scroller.RowCount <= 0)
+                {
+                    scroller.AllRowCount = scroller.RetList.Count;
+                }
+                return scroller;
+            }
+            catch (AppException)
+            {
+                throw;
+            }
+            catch (Exception e)
+            {
+                log.Error("error_model_list", e);
+                throw new AppException("error_model_list", e);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
+            }
+        }
+
+        private ICriteria Criteria(ISession session, ICollection<Expression> exps)
+        {
+            ICriteria criteria = session.CreateCriteria(getModelClass());
+            if (exps == null)
+            {
+                return criteria;
+            }
+            Disjunction any = null;
+            foreach (Expression exp in exps)
+            {
+                if (!exp.IsApplied)
+                {
+                    continue;
+                }
+                if (exp.IsOr)
+                {
+                    any = any ?? Restrictions.Disjunction();
+                    any.Add(exp.ToCriterion());
+                }
+                else
+                {
+                    criteria.Add(exp.ToCriterion());
+                }
+            }
+            if (any != null)
+            {
+                criteria.Add(any);
+            }
+            return criteria;
         }
 
         public virtual T createModel(T model)
