@@ -28,11 +28,23 @@ namespace JalvaTor.Framework.model
         [Property(Column = "SETTINGS", Type = "StringClob")]
         public string SettingsContent { get; set; }
 
+        /// <summary>
+        /// The permission keys the user has, separated by ';'. None listed means every
+        /// permission, as the workstation's users have unless the list narrows them.
+        /// </summary>
+        [Property(Column = "PERMISSIONS", Length = 2000)]
+        public string Permissions { get; set; }
+
         public UserSettings UserSettings { get; set; }
 
         public UserProfile()
         {
             UserSettings = new UserSettings();
+        }
+
+        public bool IsPermitted(string permissionKey)
+        {
+            return string.IsNullOrEmpty(Permissions) || Array.IndexOf(Permissions.Split(';'), permissionKey) >= 0;
         }
 
         public override string getDescription()
