@@ -29,25 +29,7 @@ namespace JalvaTor.Carnet.manager
         /// <summary>The currency of that code, or null.</summary>
         public Currency GetCurrencyByCode(string code)
         {
-            try
-            {
-                IList<Currency> list = OpenSession().CreateQuery("from Currency c where c.Code = :code")
-                    .SetParameter("code", code)
-                    .List<Currency>();
-                return list.Count > 0 ? list[0] : null;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_find", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return FindFirst("from Currency c where c.Code = :code", "code", code);
         }
 
         /// <summary>

@@ -32,23 +32,7 @@ namespace JalvaTor.Framework.manager
 
         public Arm GetArm()
         {
-            try
-            {
-                IList<Arm> arms = OpenSession().CreateQuery("from Arm a order by a.Id").SetMaxResults(1).List<Arm>();
-                return arms.Count > 0 ? arms[0] : null;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_find", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return FindFirst("from Arm a order by a.Id");
         }
 
         public void LoadArmSettings(Arm arm)
@@ -88,24 +72,9 @@ namespace JalvaTor.Framework.manager
 
         public IList<UserProfile> GetUserListByArm(Arm arm)
         {
-            try
-            {
-                return OpenSession().CreateQuery("from UserProfile u where u.Arm.Id = :armId order by u.Login")
-                    .SetParameter("armId", arm.Id)
-                    .List<UserProfile>();
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_list", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Query(session => session.CreateQuery("from UserProfile u where u.Arm.Id = :armId order by u.Login")
+                .SetParameter("armId", arm.Id)
+                .List<UserProfile>(), "error_model_list");
         }
 
         public void LoadUserSettings(UserProfile user)
@@ -134,25 +103,7 @@ namespace JalvaTor.Framework.manager
 
         public XsdSchema GetXsdSchemaByFileName(string fileName)
         {
-            try
-            {
-                IList<XsdSchema> list = OpenSession().CreateQuery("from XsdSchema x where x.FileName = :fileName")
-                    .SetParameter("fileName", fileName)
-                    .List<XsdSchema>();
-                return list.Count > 0 ? list[0] : null;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_find", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return FindFirst("from XsdSchema x where x.FileName = :fileName", "fileName", fileName);
         }
     }
 }

@@ -27,9 +27,18 @@ namespace JalvaTor.Framework.manager
 
         public virtual T findModelById(object id)
         {
+            return Query(session => (T)session.Get(getModelClass(), id), "error_model_find");
+        }
+
+        /// <summary>
+        /// Runs a read on the thread's session and closes it; a failure becomes an AppException
+        /// with the key.
+        /// </summary>
+        protected TResult Query<TResult>(Func<ISession, TResult> query, string errorKey)
+        {
             try
             {
-                return (T)OpenSession().Get(getModelClass(), id);
+                return query(OpenSession());
             }
             catch (AppException)
             {
@@ -37,12 +46,27 @@ namespace JalvaTor.Framework.manager
             }
             catch (Exception e)
             {
-                throw new AppException("error_model_find", e);
+                throw new AppException(errorKey, e);
             }
             finally
             {
                 SessionManager.CloseSession();
             }
+        }
+
+        /// <summary>The first model the HQL query with the named parameters finds, or null.</summary>
+        protected T FindFirst(string hql, params object[] nameValuePairs)
+        {
+            return Query(session =>
+            {
+                IQuery query = session.CreateQuery(hql).SetMaxResults(1);
+                for (int i = 0; i < nameValuePairs.Length; i += 2)
+                {
+                    query.SetParameter((string)nameValuePairs[i], nameValuePairs[i + 1]);
+                }
+                IList<T> list = query.List<T>();
+                return list.Count > 0 ? list[0] : null;
+            }, "error_model_find");
         }
 
         /// <summary>
@@ -174,24 +198,9 @@ namespace JalvaTor.Framework.manager
         /// </summary>
         protected bool IsTitleExists(string title)
         {
-            try
-            {
-                return OpenSession().CreateQuery("select count(o) from " + getModelClass().Name + " o where o.Title = :title")
-                    .SetParameter("title", title)
-                    .UniqueResult<long>() > 0;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("system_error", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return Query(session => session.CreateQuery("select count(o) from " + getModelClass().Name + " o where o.Title = :title")
+                .SetParameter("title", title)
+                .UniqueResult<long>() > 0, "system_error");
         }
 
         /// <summary>

@@ -56,27 +56,8 @@ namespace JalvaTor.Framework.manager
         /// <summary>The workstation's record of that file, or null when it has none.</summary>
         public ArmFileVersion GetArmFileVersion(Arm arm, string fileName)
         {
-            try
-            {
-                IList<ArmFileVersion> list = OpenSession()
-                    .CreateQuery("from ArmFileVersion v where v.Arm.Id = :armId and v.FileName = :fileName")
-                    .SetParameter("armId", arm.Id)
-                    .SetParameter("fileName", fileName)
-                    .List<ArmFileVersion>();
-                return list.Count > 0 ? list[0] : null;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_find", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return FindFirst("from ArmFileVersion v where v.Arm.Id = :armId and v.FileName = :fileName",
+                "armId", arm.Id, "fileName", fileName);
         }
     }
 }
