@@ -78,11 +78,115 @@ namespace JalvaTor.Framework.settings
 
         public float GridFontSize;
 
+        [XmlElement("form")]
+        public List<FormSettings> FormSettingsList = new List<FormSettings>();
+
+        /// <summary>The stored layout of the form, null when there is none.</summary>
+        public FormSettings GetFormSettings(string formName)
+        {
+            return FormSettingsList.Find(f => f.FormName == formName);
+        }
+
+        /// <summary>Stores the form's layout in place of one of the same form.</summary>
+        public void AddFormSettings(FormSettings formSettings)
+        {
+            FormSettingsList.RemoveAll(f => f.FormName == formSettings.FormName);
+            FormSettingsList.Add(formSettings);
+        }
+
         public string ToXml()
         {
             StringWriter writer = new StringWriter();
             new XmlSerializer(GetType()).Serialize(writer, this);
             return writer.ToString();
+        }
+    }
+
+    /// <summary>The layout of one form's grids.</summary>
+    public class FormSettings
+    {
+        [XmlAttribute("name")]
+        public string FormName;
+
+        [XmlElement("grid")]
+        public List<GridSettings> GridSettingsList = new List<GridSettings>();
+
+        public FormSettings()
+        {
+        }
+
+        public FormSettings(string formName)
+        {
+            FormName = formName;
+        }
+
+        /// <summary>The stored layout of the grid, null when there is none.</summary>
+        public GridSettings GetGridSettings(string gridName)
+        {
+            return GridSettingsList.Find(g => g.GridName == gridName);
+        }
+
+        /// <summary>Stores the grid's layout in place of one of the same grid.</summary>
+        public void AddGridSettings(GridSettings gridSettings)
+        {
+            GridSettingsList.RemoveAll(g => g.GridName == gridSettings.GridName);
+            GridSettingsList.Add(gridSettings);
+        }
+    }
+
+    /// <summary>The layout of one grid: the row header width and each column.</summary>
+    public class GridSettings
+    {
+        [XmlAttribute("name")]
+        public string GridName;
+
+        public int RowHeadersWidth;
+
+        [XmlElement("column")]
+        public List<ColumnSettings> ColumnSettingsList = new List<ColumnSettings>();
+
+        public GridSettings()
+        {
+        }
+
+        public GridSettings(string gridName)
+        {
+            GridName = gridName;
+        }
+    }
+
+    /// <summary>
+    /// One column of a grid: visible or not, its place on screen (DisplayIndex), its place in the
+    /// grid's column collection (Index) and its width.
+    /// </summary>
+    public class ColumnSettings
+    {
+        [XmlAttribute("name")]
+        public string Name;
+
+        [XmlAttribute("visible")]
+        public bool Visible;
+
+        [XmlAttribute("displayIndex")]
+        public int DisplayIndex;
+
+        [XmlAttribute("index")]
+        public int Index;
+
+        [XmlAttribute("width")]
+        public int Width;
+
+        public ColumnSettings()
+        {
+        }
+
+        public ColumnSettings(string name, bool visible, int displayIndex, int index, int width)
+        {
+            Name = name;
+            Visible = visible;
+            DisplayIndex = displayIndex;
+            Index = index;
+            Width = width;
         }
     }
 }
