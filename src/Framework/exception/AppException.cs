@@ -37,10 +37,27 @@ namespace JalvaTor.Framework.exception
         public AppValidateException(string key, Exception inner) : base(key, inner) { }
     }
 
-    /// <summary>Data that passes, with a warning the user should see.</summary>
-    public class AppValidateWarningException : AppValidateException
+    /// <summary>
+    /// Data that passes, with a warning the user should see; or data refused with the list of its
+    /// validation messages. Not an AppValidateException: callers catch the two apart.
+    /// </summary>
+    public class AppValidateWarningException : AppException
     {
+        private readonly string[] validationErrors;
+
         public AppValidateWarningException(string key) : base(key) { }
         public AppValidateWarningException(string key, Exception inner) : base(key, inner) { }
+
+        public AppValidateWarningException(string key, System.Collections.Generic.IEnumerable<string> validationErrors) : base(key)
+        {
+            this.validationErrors = System.Linq.Enumerable.ToArray(validationErrors);
+        }
+
+        /// <summary>The validation messages, one a line; the message itself when there are none.</summary>
+        public string GetValidationErrorsString()
+        {
+            return validationErrors == null || validationErrors.Length == 0
+                ? Message : string.Join(Environment.NewLine, validationErrors);
+        }
     }
 }
