@@ -64,6 +64,11 @@ namespace JalvaTor.Carnet.Forms.controls.holder
                 boxes.Add(Fields[i, 0], box);
                 AddRow(i < AddressFieldsFrom ? names : address, Fields[i, 1], box);
             }
+            foreach (TableLayoutPanel table in new[] { names, address })
+            {
+                table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+                table.RowCount = table.RowStyles.Count;
+            }
 
             Button btnCancel = new Button { Text = "Отмена", Width = 100, DialogResult = DialogResult.Cancel };
             btnSave.Click += btnSave_Click;
