@@ -47,6 +47,21 @@ namespace JalvaTor.Framework.manager
         }
     }
 
+    public class BelmevelManager : OrmModelManager<Belmevel>
+    {
+        private static readonly BelmevelManager instance = new BelmevelManager();
+
+        public static BelmevelManager Instance
+        {
+            get { return instance; }
+        }
+
+        public override Type getModelClass()
+        {
+            return typeof(Belmevel);
+        }
+    }
+
     public interface IUserProfileManager : IModelManager<UserProfile>
     {
         IList<UserProfile> GetUserListByArm(Arm arm);

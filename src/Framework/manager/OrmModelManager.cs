@@ -184,6 +184,12 @@ namespace JalvaTor.Framework.manager
             return Store(model, session => session.Delete(session.Merge(model)), "error_model_delete");
         }
 
+        /// <summary>Deletes every stored model of this kind.</summary>
+        public void DeleteAll()
+        {
+            Store(null, session => session.Delete("from " + getModelClass().Name), "error_model_delete");
+        }
+
         /// <summary>
         /// Rules every stored model must meet; none here. A manager overrides it and throws
         /// AppValidateException with the key of the broken rule.

@@ -28,14 +28,14 @@ namespace JalvaTor.Framework.manager
             Arm arm = new Arm();
             arm.Belmevel = new Belmevel();
             Fill(arm, icodInfo, version);
-            new BelmevelStore().createModel(arm.Belmevel);
+            BelmevelManager.Instance.createModel(arm.Belmevel);
             return armManager.createModel(arm);
         }
 
         public Arm UpdateArm(Arm arm, IcodInfo icodInfo, string version)
         {
             Fill(arm, icodInfo, version);
-            new BelmevelStore().updateModelWithoutValidate(arm.Belmevel);
+            BelmevelManager.Instance.updateModelWithoutValidate(arm.Belmevel);
             return armManager.updateModelWithoutValidate(arm);
         }
 
@@ -74,10 +74,6 @@ namespace JalvaTor.Framework.manager
             arm.Belmevel.City = icodInfo.belmevelCity;
         }
 
-        private class BelmevelStore : OrmModelManager<Belmevel>
-        {
-            public override Type getModelClass() { return typeof(Belmevel); }
-        }
 
         private class ArmIcodStore : OrmModelManager<ArmIcod>
         {

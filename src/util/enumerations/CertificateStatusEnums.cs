@@ -30,13 +30,8 @@ namespace JalvaTor.Carnet.util.enumerations
     }
 }
 
-// Imported by CertificateManager.cs ("JalvaTor.Carnet.util.enumeration") and FrmMainForm.cs
-// ("util.enums"); the status types themselves live in JalvaTor.Framework.util.enumeration and
-// JalvaTor.Carnet.util.enumerations, so these namespaces only have to exist.
+// Imported by CertificateManager.cs ("JalvaTor.Carnet.util.enumeration"); the status types
+// themselves live in JalvaTor.Framework.util.enumeration and JalvaTor.Carnet.util.enumerations.
 namespace JalvaTor.Carnet.util.enumeration
-{
-}
-
-namespace JalvaTor.Carnet.util.enums
 {
 }
