@@ -7,7 +7,6 @@ using JalvaTor.Framework;
 using JalvaTor.Framework.util;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.action;
-using JalvaTor.Framework.Result;
 using JalvaTor.Carnet.Forms.events;
 using JalvaTor.Framework.gui;
 using System.Threading;
@@ -235,6 +234,7 @@ namespace JalvaTor.Carnet.Forms.reference
 				currentAction.RemoveExpression("NotEmptyTitleEn");
 			}
 
+			bsList.Position = 0; // under Mono a kept position past the end of a shorter result throws
 			currentAction.find();			
 			bsList.DataSource = currentAction.List;
 			// ResetBindings makes the grid reread the rows that find() just loaded.

@@ -10,7 +10,6 @@ using JalvaTor.Carnet.action.holder;
 using JalvaTor.Carnet.Forms.common;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.models;
-using JalvaTor.Carnet.service.report;
 using JalvaTor.Framework.action;
 using JalvaTor.Framework.util;
 
@@ -122,6 +121,7 @@ namespace JalvaTor.Carnet.Forms.reference
             // so all holders are found.
             if (!string.IsNullOrEmpty(filterInfo.Text.Trim())) currentAction.getExpression("Title").ExpValue = filterInfo.Text.Trim();
             else currentAction.getExpression("Title").ExpValue = null;
+            bsList.Position = 0; // under Mono a kept position past the end of a shorter result throws
             currentAction.find();
 
             // If the action returns the same list instance, BindingSource raises no

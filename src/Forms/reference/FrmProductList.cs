@@ -77,7 +77,7 @@ namespace JalvaTor.Carnet.Forms.reference {
 
             private void InitializeComponent() {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmRepresentativeList));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmProductList));
             this.tlpMain = new System.Windows.Forms.TableLayoutPanel();
             this.toolStripMain = new System.Windows.Forms.ToolStrip();
             this.btnNew = new System.Windows.Forms.ToolStripButton();
@@ -503,6 +503,7 @@ namespace JalvaTor.Carnet.Forms.reference {
 				{
 				    currentAction.getExpression("Title").ExpValue = null;
                 }
+                bsList.Position = 0; // under Mono a kept position past the end of a shorter result throws
                 currentAction.find();
                 // If this is the same list instance as before, DataSourceChanged does not fire, so
                 // ResetBindings below is what makes the grid show the new rows.

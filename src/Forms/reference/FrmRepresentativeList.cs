@@ -141,6 +141,7 @@ namespace JalvaTor.Carnet.Forms.reference
             {
                 currentAction.getExpression("Title").ExpValue = null;
             }
+            bsList.Position = 0; // under Mono a kept position past the end of a shorter result throws
             currentAction.find();
             bsList.DataSource = currentAction.List;
             bsList.ResetBindings(false);

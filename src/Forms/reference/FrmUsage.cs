@@ -1,4 +1,3 @@
-using Ascend.Windows.Forms;
 using System;
 using System.Drawing;
 using System.Globalization;
@@ -58,7 +57,7 @@ namespace JalvaTor.Carnet.Forms.reference {
         // ОК КНОПКА
         private void btnOk_Click(object sender, EventArgs e) {
             if (string.IsNullOrEmpty(this.tbTitle.Text.Trim())) {
-                MessageBox.Show("warning.contragentinfo.isempty", "message.warning", MessageBoxButtons.OK);
+                messages.ErrorMessage.Show("message_warning", "warning_contragentinfo_isempty");
                 return;
             }
 
@@ -127,7 +126,7 @@ namespace JalvaTor.Carnet.Forms.reference {
 
                 if (isResult && rtb.SelectionFont != null) {
                     Font currentFont = rtb.SelectionFont;
-                    rtb.SelectionFont = new Font(currentFont.FontFamily, f);
+                    rtb.SelectionFont = new Font(currentFont.FontFamily, f, currentFont.Style);
                     rtb.DataBindings[0].WriteValue();
                 }
             }
