@@ -6,7 +6,6 @@ using System.Threading;
 using JalvaTor.Framework.action;
 using JalvaTor.Framework.model;
 
-using JalvaTor.Carnet.Forms.dialog;
 using JalvaTor.Carnet.Forms.messages;
 
 namespace JalvaTor.Carnet.Forms.admin
