@@ -42,8 +42,8 @@ namespace JalvaTor.Carnet.Forms.controls
             this.tbItemOrder = new JalvaTor.Carnet.Forms.controls.PromptedTextBox();
             this.tbTitle = new System.Windows.Forms.RichTextBox();
             this.tbItemCount = new System.Windows.Forms.TextBox();
-            this.m_ErrorProvider = new JalvaTor.Carnet.ErrorProvider(this.components);
-            this.m_WarningProvider = new JalvaTor.Carnet.ErrorProvider(this.components);
+            this.m_ErrorProvider = new JalvaTor.Carnet.Forms.controls.ErrorProvider(this.components);
+            this.m_WarningProvider = new JalvaTor.Carnet.Forms.controls.ErrorProvider(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.bsCertificate)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.bsCertificateItem)).BeginInit();
             this.tlpMain.SuspendLayout();

@@ -9,7 +9,6 @@ using System.Data.Common;
 using System.Data.OleDb;
 using System.Drawing.Imaging;
 using JalvaTor.Carnet.Forms.editor;
-using JalvaTor.Forms;
 using JalvaTor.Carnet.Forms.events;
 
 namespace JalvaTor.Carnet.Forms.controls
@@ -93,10 +92,10 @@ namespace JalvaTor.Carnet.Forms.controls
             // An empty stored size falls back to 10 pt. Non-numeric text makes float.Parse throw.
             if (string.IsNullOrEmpty((string)cevent.Value))
             {
-                cevent.Value = new Font(owner.Font.FontFamily, DEFAULT_FONT_SIZE);
+                cevent.Value = new Font(Font.FontFamily, DEFAULT_FONT_SIZE);
                 return;
             }
-            cevent.Value = new Font(owner.Font.FontFamily, float.Parse((string)cevent.Value));
+            cevent.Value = new Font(Font.FontFamily, float.Parse((string)cevent.Value));
         }
 
         private void FontSizeParse(object sender, ConvertEventArgs cevent)

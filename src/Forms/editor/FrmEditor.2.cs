@@ -17,12 +17,9 @@ using FastReport;
 using JalvaTor.Framework;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
-using JalvaTor.Framework.panel;
-using JalvaTor.Framework.printer;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.util;
 using JalvaTor.Framework.service;
-using JalvaTor.Framework.Events;
 
 using JalvaTor.Carnet;
 using JalvaTor.Carnet.action;
@@ -31,13 +28,9 @@ using JalvaTor.Carnet.util.exception;
 using JalvaTor.Carnet.command;
 using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.models;
-using JalvaTor.Carnet.formatters;
-using JalvaTor.Carnet.printer;
 using JalvaTor.Carnet.Forms.certificate;
 using JalvaTor.Carnet.Forms.events;
-using JalvaTor.Carnet.Forms.confirm;
 using JalvaTor.Carnet.Forms.reference;
-using JalvaTor.Carnet.Forms.simulation;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.Forms.controls;
 using System.Resources;
@@ -284,6 +277,13 @@ namespace JalvaTor.Carnet.Forms.editor {
                 bsRepresentatives.DataSource = new BindingList<RepresentativeItem>(c.Representatives);
                 bsUsages.DataSource = new BindingList<UsageItem>(c.Usages);
                 bsCountries.DataSource = new BindingList<CountryItem>(c.Countries);
+                // Under Mono a grid maps its columns to the data only when its DataSource is set,
+                // so each grid is bound again now that its list is there.
+                foreach (DataGridView grid in new[] { dgvRepresentatives, dgvUsages, dgvCountries }) {
+                    object source = grid.DataSource;
+                    grid.DataSource = null;
+                    grid.DataSource = source;
+                }
             }
         }
 
@@ -605,6 +605,9 @@ namespace JalvaTor.Carnet.Forms.editor {
             bsCertificate.DataSource = currentCertificate;
             // обновление
             bsCertificate.ResetBindings(false);
+            bsRepresentatives.DataSource = new BindingList<RepresentativeItem>(currentCertificate.Representatives);
+            bsUsages.DataSource = new BindingList<UsageItem>(currentCertificate.Usages);
+            bsCountries.DataSource = new BindingList<CountryItem>(currentCertificate.Countries);
 
             CreatePagerCertificateItems();
             InitPages((uint)this.Tag);

@@ -14,10 +14,7 @@ using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.Forms.controls;
 using JalvaTor.Carnet.Forms.reference;
-using JalvaTor.Carnet.models.dao;
 using JalvaTor.Carnet.util;
-using JalvaTor.Carnet.util.file;
-using JalvaTor.Carnet.util.sheet;
 using JalvaTor.Carnet.util.exception;
 using JalvaTor.Framework.exception;
 using FastReport;
@@ -26,7 +23,6 @@ using FastReport.Export.Pdf;
 using log4net;
 using Environment = System.Environment;
 using NHibernate.Impl;
-using JalvaTor.Carnet.util.dbf;
 using FastReport.Export.Image;
 using FastReport.Export.RichText;
 

@@ -7,21 +7,15 @@ using System.Drawing.Printing;
 using System.Management;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util;
-using JalvaTor.Carnet.db;
-using JalvaTor.Carnet.Forms.archive;
 using JalvaTor.Carnet.Forms.reference;
 using JalvaTor.Carnet.Forms.controls;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.Forms.events;
 using JalvaTor.Carnet.action;
-using JalvaTor.Carnet.exceptions;
-using JalvaTor.Carnet.resources;
-using JalvaTor.Carnet.validators;
 using JalvaTor.Carnet.Forms.import;
 using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.Forms.controls.holder;
 using JalvaTor.Framework.exception;
-using JalvaTor.Framework.paging;
 
 namespace JalvaTor.Carnet.Forms.editor {
     /// <summary>
@@ -273,8 +267,8 @@ namespace JalvaTor.Carnet.Forms.editor {
         /// Запускает проверку правильности номеров товаров
         /// </summary>
         private void RenumberItemString() {
-            foreach (CertificateItemString i in itemStrings) {
-                i.ResetValidationErrors();
+            foreach (CertificateItemString itemString in itemStrings) {
+                itemString.ResetValidationErrors();
             }
 
             // Renumbering is refused while any item has fill-in errors, because the ranges are

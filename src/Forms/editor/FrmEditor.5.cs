@@ -2,12 +2,10 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using JalvaTor.Carnet.manager;
+using CurrencyManager = JalvaTor.Carnet.manager.CurrencyManager;
 using log4net;
-using JalvaTor.Carnet.Forms.editor.panels;
 using JalvaTor.Carnet.util.helper;
 using JalvaTor.Carnet.models;
-using JalvaTor.Carnet.persistence;
-using JalvaTor.Carnet.models.validation;
 using JalvaTor.Carnet.Forms.controls;
 using JalvaTor.Carnet.Forms.events;
 using JalvaTor.Framework;
@@ -144,7 +142,7 @@ namespace JalvaTor.Carnet.Forms.editor
                             int costKopInt = int.Parse(costKopRaw);
                             costKop = costKopInt + " " + (c.Currency == "RUB" ? "kopecks" : "cents"); ;
                         }
-                        tbSumText.Text = string.Format(_sumTextFormat, new object[] { totalItekCount, totalCost.ToString("#.00"), c.Currency, costRUB.TrimEnd(), currencyTitle, costKop });
+                        tbSumText.Text = string.Format(_sumTextFormat, new object[] { totalItekCount, totalCost.ToString("0.00", CultureInfo.InvariantCulture), c.Currency, costRUB.TrimEnd(), currencyTitle, costKop });
                         // The text is set from code, so it is pushed to the bound certificate
                         // here.
                         tbSumText.DataBindings["Text"].WriteValue();
