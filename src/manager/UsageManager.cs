@@ -1,6 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Xml.Serialization;
 using JalvaTor.Carnet.models;
+using JalvaTor.Framework.events;
 using JalvaTor.Framework.manager;
+using JalvaTor.Framework.model;
+using JalvaTor.Framework.util;
 
 namespace JalvaTor.Carnet.manager
 {
@@ -21,6 +28,24 @@ namespace JalvaTor.Carnet.manager
         public bool IsElementByTitleExists(string title)
         {
             return IsTitleExists(title);
+        }
+
+        /// <summary>
+        /// Replaces the usage list with that of a reference file from the central server.
+        /// </summary>
+        public void UpdateReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e)
+        {
+            string xml = new StreamReader(e.Content, Encoding.UTF8).ReadToEnd();
+            if (String.IsNullOrEmpty(xml))
+                return;
+            ReplaceReference(arm, XmlParser.Parse<UsageList>(xml, "usage.xsd").Usages, e.FileVersion);
+        }
+
+        [XmlRoot("usages")]
+        public class UsageList
+        {
+            [XmlElement("usage")]
+            public List<Usage> Usages = new List<Usage>();
         }
     }
 }
