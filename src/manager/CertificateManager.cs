@@ -14,6 +14,7 @@ using JalvaTor.Framework.service;
 using JalvaTor.Framework.util;
 using JalvaTor.Framework.util.enumeration;
 using ExpressionCondition = JalvaTor.Framework.util.enumeration.Condition;
+using Expression = JalvaTor.Framework.util.Expression;
 using System.IO;
 using System.Windows.Forms;
 using JalvaTor.Carnet.util.exception;
@@ -61,7 +62,7 @@ namespace JalvaTor.Carnet.manager {
                 ICollection<Expression> exps = new List<Expression>();
                 exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
-                exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0u));
+                exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0));
                 return getList(null, exps, null).RetList;
             } catch(AppException) {
                 throw;

@@ -17,16 +17,16 @@ using JalvaTor;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util.exception;
 using JalvaTor.Carnet.util.xml;
-using JalvaTor.Carnet.util.xml.PojoClasses;
+using static JalvaTor.Carnet.util.xml.PojoClasses;
 using JalvaTor.Framework;
-using JalvaTor.Framework.events.InternetSyncEventArgs;
+using static JalvaTor.Framework.events.InternetSyncEventArgs;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.util;
 using JalvaTor.Framework.util.attribute;
 using JalvaTor.Framework.util.enumeration;
-using JalvaTor.Framework.util.xml.PojoClasses;
+using static JalvaTor.Framework.util.xml.PojoClasses;
 
 namespace JalvaTor.Carnet.manager {
 	public class SynchronizationManager : AbstractSynchronizationManager {

@@ -42,6 +42,7 @@ namespace JalvaTor.Framework.manager
             cfg.AddInputStream(HbmSerializer.Default.Serialize(typeof(UserProfile)));
             cfg.AddInputStream(HbmSerializer.Default.Serialize(typeof(XsdSchema)));
             cfg.AddInputStream(HbmSerializer.Default.Serialize(typeof(ArmFileVersion)));
+            cfg.AppendListeners(NHibernate.Event.ListenerType.PostLoad, new NHibernate.Event.IPostLoadEventListener[] { new XmlContentLoadListener() });
         }
 
         public void InitSessionFactory()

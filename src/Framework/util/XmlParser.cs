@@ -6,6 +6,8 @@ using System.Xml.Schema;
 using System.Xml.Serialization;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util.xml;
+using CarnetPojo = JalvaTor.Carnet.util.xml.PojoClasses;
+using FrameworkPojo = JalvaTor.Framework.util.xml.PojoClasses;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
@@ -27,7 +29,7 @@ namespace JalvaTor.Framework.util
             parser = XmlParserImpl.GetInstance();
         }
 
-        public static PojoClasses.IcodInfo GetIcodInfo(XmlDocument doc)
+        public static FrameworkPojo.IcodInfo GetIcodInfo(XmlDocument doc)
         {
             if (parser == null)
             {
@@ -39,6 +41,52 @@ namespace JalvaTor.Framework.util
         public static IList<Country> ParseCountry(string xml, string xsdName)
         {
             return Parse<CountryList>(xml, xsdName).Countries;
+        }
+
+        /// <summary>A certificate project of the SIM server.</summary>
+        public static Certificate ParseSimProject(string xml, string xsdName)
+        {
+            return Parse<Certificate>(xml, xsdName);
+        }
+
+        /// <summary>
+        /// The changes of the central server; each carnet change is turned into a certificate
+        /// change (its blank statuses into certificate statuses).
+        /// </summary>
+        public static FrameworkPojo.CertificateChanges ParseChanges(string xml, string xsdName)
+        {
+            ChangesList list = Parse<ChangesList>(xml, xsdName);
+            FrameworkPojo.CertificateChanges changes = new FrameworkPojo.CertificateChanges();
+            changes.lastChangeId = list.lastChangeId;
+            changes.date = string.IsNullOrEmpty(list.date) ? DateTime.MinValue : DateUtil.GetDateFromString(list.date);
+            foreach (CarnetPojo.CertificateChangeCarnets change in list.Changes)
+            {
+                changes.certificateList.Add(change.GetCertificateChange());
+            }
+            return changes;
+        }
+
+        /// <summary>The central database's verdict on a certificate (validation, return).</summary>
+        public static CarnetPojo.ValidateCertificate ParseValidateCertificate(string xml, string xsdName)
+        {
+            return Parse<CarnetPojo.ValidateCertificate>(xml, xsdName);
+        }
+
+        /// <summary>
+        /// The whole certificate read back from its XmlContent (the row holds only the scalar
+        /// columns), on the workstation; the certificate itself when it has no XML yet.
+        /// </summary>
+        public static Certificate DeserializeCertificate(Certificate certificate, Arm arm)
+        {
+            if (string.IsNullOrEmpty(certificate.XmlContent))
+            {
+                return certificate;
+            }
+            Certificate result = Parse<Certificate>(certificate.XmlContent, null);
+            result.Sync = certificate.Sync;
+            result.XmlContent = certificate.XmlContent;
+            result.Arm = arm;
+            return result;
         }
 
         /// <summary>
@@ -69,6 +117,20 @@ namespace JalvaTor.Framework.util
             {
                 throw new AppParseException("error_parse_xml", e);
             }
+        }
+
+        /// <summary>The changes document: its certificate-change elements, newest change id and date.</summary>
+        [XmlRoot("changes")]
+        public class ChangesList
+        {
+            [XmlAttribute]
+            public int lastChangeId;
+
+            [XmlAttribute]
+            public string date;
+
+            [XmlElement("certificate-change")]
+            public List<CarnetPojo.CertificateChangeCarnets> Changes = new List<CarnetPojo.CertificateChangeCarnets>();
         }
 
         [XmlRoot("countries")]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using JalvaTor.Framework.exception;
+using ValidateCertificate = JalvaTor.Carnet.util.xml.PojoClasses.ValidateCertificate;
 using static JalvaTor.Framework.util.xml.PojoClasses;
 
 namespace JalvaTor.Carnet.util.exception
@@ -37,6 +38,34 @@ namespace JalvaTor.Carnet.util.exception
                                   change.oldStatus, change.newReferenceNo, change.newStatus).AppendLine();
             }
             return text;
+        }
+    }
+
+    /// <summary>
+    /// The central database found the certificate invalid: its reasons, and what could not be
+    /// done because of them (OperationErrorMessage).
+    /// </summary>
+    public class AppSyncValidateException : AppSyncException
+    {
+        private readonly ValidateCertificate validateCertificate;
+
+        public string OperationErrorMessage { get; set; }
+
+        public AppSyncValidateException(string message, ValidateCertificate validateCertificate) : base(message)
+        {
+            this.validateCertificate = validateCertificate;
+        }
+
+        /// <summary>The operation that failed, the message, then the server's reasons, one a line.</summary>
+        public string GetErrorDescription()
+        {
+            StringBuilder text = new StringBuilder();
+            if (!String.IsNullOrEmpty(OperationErrorMessage))
+                text.AppendLine(OperationErrorMessage);
+            text.AppendLine(Message);
+            if (validateCertificate != null)
+                text.Append(validateCertificate.GetErrorString);
+            return text.ToString().TrimEnd();
         }
     }
 

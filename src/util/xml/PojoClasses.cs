@@ -11,7 +11,6 @@ using JalvaTor.Framework.manager;
 using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.util.enumerations;
 using JalvaTor.Framework.util.attribute;
-using JalvaTor.Framework.util.interfaces;
 using System.Collections;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
@@ -115,19 +114,19 @@ namespace JalvaTor.Carnet.util.xml
                         switch ((int)obj[0])
                         {
                             case 7:
-                                stat7 = (int)obj[1];
+                                stat7 = (long)obj[1];
                                 break;
                             case 8:
-                                stat8 = (int)obj[1];
+                                stat8 = (long)obj[1];
                                 break;
                             case 9:
-                                stat9 = (int)obj[1];
+                                stat9 = (long)obj[1];
                                 break;
                             case 10:
-                                stat10 = (int)obj[1];
+                                stat10 = (long)obj[1];
                                 break;
                             case 11:
-                                stat11 = (int)obj[1];
+                                stat11 = (long)obj[1];
                                 break;
                         }
                     }

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.util.exception;
-using JalvaTor.Framework.events.InternetSyncEventArgs;
+using static JalvaTor.Framework.events.InternetSyncEventArgs;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
