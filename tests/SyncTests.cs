@@ -14,6 +14,7 @@ using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util;
 using JalvaTor.Carnet.util.exception;
+using JalvaTor.Carnet.util.xml;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
@@ -181,6 +182,109 @@ namespace Carnet.Tests
 
             Assert.Contains(messages, m => m.Contains("Продление ключа АРМ отклонено"));
             form.Close();
+        }
+
+        [Fact]
+        public void BackgroundSyncMarksWhatTheServerTookAsSynced()
+        {
+            Certificate issued = Stored((int)CertificateStatus.Issued), spoiled = Stored((int)CertificateStatus.Corrupt);
+            Assert.True(certificates.IsExistsUnsync(arm));
+
+            new SynchronizationManager(arm).DoSyncCertificate(certificates.GetUnsyncCertificates(arm));
+
+            Assert.Equal(1, Reload(issued).Sync);
+            Assert.Equal(1, Reload(spoiled).Sync);
+            Assert.Contains("cbdStatus=\"8\"", AtServer(spoiled));
+            Assert.False(certificates.IsExistsUnsync(arm));
+        }
+
+        [Fact]
+        public void VersionCheckAnnouncesOnlyANewerProgram()
+        {
+            new SynchronizationManager(arm).CheckVersion();
+
+            File.WriteAllText(Path.Combine(data, "versions.txt"), "program Carnet.zip 9.1\n");
+            AppSyncNewVersion e = Assert.Throws<AppSyncNewVersion>(() => new SynchronizationManager(arm).CheckVersion());
+            Assert.Equal("new_verion_avaliable", e.Message);
+            Assert.Equal("9.1", e.NewVerion);
+        }
+
+        [Fact]
+        public void IssueReturnAndSpoilReachTheServer()
+        {
+            Certificate carnet = Stored((int)CertificateStatus.New), other = Stored((int)CertificateStatus.Issued);
+
+            certificates.DoIssue(carnet, "Иванов", arm, CertificateStatus.New, "выдан");
+            Assert.Equal((int)CertificateStatus.Issued, Reload(carnet).Status);
+            Assert.Contains("cbdStatus=\"1\"", AtServer(carnet));
+
+            carnet.Returned = DateTime.Today;
+            carnet.ReturnExpert = "Петров";
+            carnet.ReturnComment = "возвращен";
+            certificates.DoReturned(carnet, arm);
+            Assert.Contains("returnExpert=\"Петров\"", AtServer(carnet));
+
+            certificates.DoCorrupt(other, "Петров", arm, CertificateStatus.Issued, "испорчен");
+            Assert.Equal((int)CertificateStatus.Corrupt, Reload(other).Status);
+            Assert.Equal(1, Reload(other).Sync);
+
+            // The server closed the returned carnet: the next synchronisation brings that change.
+            new SynchronizationManager(arm).DoSync();
+            Assert.Equal((int)CertificateStatus.ANULLATED, Reload(carnet).Status);
+            Assert.Equal(1, new ArmSyncInfoManager().GetLastArmSyncInfo(arm).LastChangeId);
+        }
+
+        [Fact]
+        public void SimProjectIsDownloadedByItsNumber()
+        {
+            Certificate project = new Certificate { ReferenceNo = "RU/AB/" + DateUtilImpl.Get2LastNumOfYear() + "/0001" };
+            project.Items.Add(new CertificateItem { ItemOrder = "1", Title = "Оборудование для выставки" });
+            Directory.CreateDirectory(Path.Combine(data, "sim"));
+            File.WriteAllText(Path.Combine(data, "sim", "77.xml"), XmlBuilder.BuildCertificate(project));
+            SynchronizationManager manager = new SynchronizationManager(arm);
+
+            manager.DoSimProject("77");
+            Assert.Equal("Оборудование для выставки", manager.simProject.Items.Single().Title);
+
+            AppSyncException e = Assert.Throws<AppSyncException>(() => manager.DoSimProject("78"));
+            Assert.Equal("info_sim_response_error", e.Message);
+            Assert.Contains("78 не найден", e.ErrorMsgSim.message);
+        }
+
+        [Fact]
+        public void RefusalsRollBackAndFaultsAreReported()
+        {
+            Certificate foreign = Stored((int)CertificateStatus.New);
+            foreign.ReferenceNo = foreign.ReferenceNo.Replace("RU/AB/", "RU/XX/");
+            certificates.updateModelWithoutValidate(foreign);
+            AppSyncValidateException refused = Assert.Throws<AppSyncValidateException>(
+                () => certificates.DoIssue(foreign, "Иванов", arm, CertificateStatus.New, "выдан"));
+            Assert.Contains("Карнет не может быть выдан.", refused.GetErrorDescription());
+            Assert.Contains("не принадлежит палате AB", refused.GetErrorDescription());
+            Assert.Equal((int)CertificateStatus.New, Reload(foreign).Status);
+
+            Certificate unknown = Stored((int)CertificateStatus.Issued);
+            unknown.Returned = DateTime.Today;
+            Assert.Contains("не найден в ЦБД", Assert.Throws<AppSyncException>(() => certificates.DoReturned(unknown, arm)).Message);
+            Assert.Null(Reload(unknown).Returned);
+
+            Certificate closed = Stored((int)CertificateStatus.Issued);
+            new SynchronizationManager(arm).DoSyncCertificate(new List<Certificate> { closed });
+            closed.Returned = DateTime.Today;
+            certificates.DoReturned(closed, arm);
+            Assert.Contains("закрыт в ЦБД", Assert.Throws<AppSyncException>(
+                () => certificates.DoCorrupt(closed, "Петров", arm, CertificateStatus.Issued, "испорчен")).Message);
+            Assert.Equal((int)CertificateStatus.Issued, Reload(closed).Status);
+
+            // The change the server recorded for the returned carnet names one this workstation no longer holds.
+            certificates.DeleteCertificate(closed);
+            AppSyncCertificateChangeException change = Assert.Throws<AppSyncCertificateChangeException>(
+                () => new SynchronizationManager(arm).DoSync());
+            Assert.Contains(closed.ReferenceNo, change.GetErrorString().ToString());
+            Assert.Null(new ArmSyncInfoManager().GetLastArmSyncInfo(arm));
+
+            server.Dispose();
+            Assert.IsType<AppSyncConnectionException>(Assert.ThrowsAny<AppException>(() => new SynchronizationManager(arm).DoSync()));
         }
     }
 }

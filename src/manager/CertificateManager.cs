@@ -710,14 +710,14 @@ namespace JalvaTor.Carnet.manager {
 
         public bool IsExistsUnsync(Arm arm) {
             // Status 12 is left out of every unsynchronised check, here and in the queries below.
-            int? count = SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
-                .SetParameter<int>(0, arm.Id).UniqueResult<int?>();
+            int? count = (int?)SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
+                .SetParameter<int>(0, arm.Id).UniqueResult<long?>();
             return count.GetValueOrDefault() > 0;
         }
 
         public int? GetUnsyncCount(Arm arm) {
-            return SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
-                .SetParameter<int>(0, arm.Id).UniqueResult<int?>();
+            return (int?)SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
+                .SetParameter<int>(0, arm.Id).UniqueResult<long?>();
         }
 
         public StringBuilder GetUnsyncCertificatesToString(Arm arm) {

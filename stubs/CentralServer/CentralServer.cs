@@ -192,7 +192,8 @@ namespace CentralServer
             }
             int refused = answer.Elements().Count(e => (int)e.Attribute("status") == 2);
             answer.Add(new XAttribute("status", refused == 0 ? 0 : refused < certificates.Count ? 1 : 2),
-                new XAttribute("statusText", refused == 0 ? "" : "ЦБД не приняла карнетов: " + refused));
+                new XAttribute("statusText", refused == 0 ? "" : "ЦБД не приняла карнетов: " + refused + ". "
+                    + string.Join("; ", answer.Elements().Elements("error").Select(e => e.Value))));
             return answer;
         }
 
