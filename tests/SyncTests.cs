@@ -199,14 +199,20 @@ namespace Carnet.Tests
         }
 
         [Fact]
-        public void VersionCheckAnnouncesOnlyANewerProgram()
+        public void VersionCheckAnnouncesOnlyANewerProgramAndSyncFetchesIt()
         {
             new SynchronizationManager(arm).CheckVersion();
 
             File.WriteAllText(Path.Combine(data, "versions.txt"), "program Carnet.zip 9.1\n");
-            AppSyncNewVersion e = Assert.Throws<AppSyncNewVersion>(() => new SynchronizationManager(arm).CheckVersion());
+            File.WriteAllText(Path.Combine(data, "files", "Carnet.zip"), "program 9.1");
+            SynchronizationManager manager = new SynchronizationManager(arm);
+            AppSyncNewVersion e = Assert.Throws<AppSyncNewVersion>(() => manager.CheckVersion());
             Assert.Equal("new_verion_avaliable", e.Message);
             Assert.Equal("9.1", e.NewVerion);
+
+            // Accepted, the synchronisation downloads the program file for the updater.
+            manager.DoSync();
+            Assert.Equal("program 9.1", File.ReadAllText(manager.ProgramUpdateFilePath));
         }
 
         [Fact]

@@ -237,7 +237,7 @@ namespace CentralServer
                 stored.SetAttributeValue("cbdStatus", 2);
                 ws.Store(blank, stored);
                 string number = (string)stored.Attribute("referenceNo");
-                ws.AddChange(DateTime.Now.ToString("dd.MM.yyyy HH:mm"), number, 1, number, 2, blank);
+                ws.AddChange(DateTime.Now.ToString("dd.MM.yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture), number, 1, number, 2, blank);
             }
             return new XElement("certificate", new XAttribute("status", error == null ? 0 : 2), new XAttribute("blankNr", blank ?? ""),
                 error == null ? null : new XElement("error", error));
