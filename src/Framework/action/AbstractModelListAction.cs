@@ -22,6 +22,7 @@ namespace JalvaTor.Framework.action
         private readonly Scroller<MODEL> scroller = new Scroller<MODEL>();
         private readonly Dictionary<string, Expression> expressions = new Dictionary<string, Expression>();
         private readonly List<SortField> sorts = new List<SortField>();
+        private bool loaded;
 
         protected AbstractModelListAction()
         {
@@ -39,10 +40,17 @@ namespace JalvaTor.Framework.action
 
         protected abstract IModelManager<MODEL> getModelManager();
 
-        /// <summary>The loaded page; empty before the first search, never null.</summary>
+        /// <summary>The loaded page; the first page is loaded when no search has run yet.</summary>
         public IList<MODEL> List
         {
-            get { return scroller.RetList; }
+            get
+            {
+                if (!loaded)
+                {
+                    find();
+                }
+                return scroller.RetList;
+            }
         }
 
         /// <summary>Rows on a page; 0 loads every row on one page.</summary>
@@ -140,6 +148,7 @@ namespace JalvaTor.Framework.action
         {
             scroller.SelectPos = page;
             getModelManager().getList(scroller, expressions.Values, sorts);
+            loaded = true;
         }
 
         public void first()
