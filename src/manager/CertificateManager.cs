@@ -14,6 +14,7 @@ using JalvaTor.Framework.service;
 using JalvaTor.Framework.util;
 using JalvaTor.Framework.util.enumeration;
 using ExpressionCondition = JalvaTor.Framework.util.enumeration.Condition;
+using Expression = JalvaTor.Framework.util.Expression;
 using System.IO;
 using System.Windows.Forms;
 using JalvaTor.Carnet.util.exception;
@@ -61,7 +62,7 @@ namespace JalvaTor.Carnet.manager {
                 ICollection<Expression> exps = new List<Expression>();
                 exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
-                exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0u));
+                exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0));
                 return getList(null, exps, null).RetList;
             } catch(AppException) {
                 throw;
@@ -709,14 +710,14 @@ namespace JalvaTor.Carnet.manager {
 
         public bool IsExistsUnsync(Arm arm) {
             // Status 12 is left out of every unsynchronised check, here and in the queries below.
-            int? count = SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
-                .SetParameter<int>(0, arm.Id).UniqueResult<int?>();
+            int? count = (int?)SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
+                .SetParameter<int>(0, arm.Id).UniqueResult<long?>();
             return count.GetValueOrDefault() > 0;
         }
 
         public int? GetUnsyncCount(Arm arm) {
-            return SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
-                .SetParameter<int>(0, arm.Id).UniqueResult<int?>();
+            return (int?)SessionManager.GetSession().CreateSQLQuery("select count(*) from certificate as c where c.sync=0 and c.arm = ? and c.status <> 12")
+                .SetParameter<int>(0, arm.Id).UniqueResult<long?>();
         }
 
         public StringBuilder GetUnsyncCertificatesToString(Arm arm) {
