@@ -7,6 +7,7 @@ using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.models;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.service;
+using JalvaTor.Framework.util.enumeration;
 using log4net;
 
 namespace JalvaTor.Carnet.Forms.actionForm
@@ -44,6 +45,7 @@ namespace JalvaTor.Carnet.Forms.actionForm
             currentModel = certificate;
             currentAction = new CertificateListAction();
             currentUser = user;
+            Tag = (int)CertificateStatus.RETURNED;
         }
 
         private ReturnedForm()
@@ -91,15 +93,14 @@ namespace JalvaTor.Carnet.Forms.actionForm
             }
             catch (AppException ex)
             {
-                // The numeric Tag is appended to the resource key, so Tag 3 gives
-                // "error_certificate_statuschange.3". Tag must hold a boxed int, or the cast
-                // throws inside the catch.
+                // The numeric Tag (the status code of a return, set by the constructor) is
+                // appended to the resource key: "error_certificate_statuschange.7".
                 ErrorMessage.ShowAndLog("message_error", "error_certificate_statuschange." + (int)Tag, ex);
                 this.DialogResult = DialogResult.Cancel;
             }
             catch (System.Exception ex)
             {
-                ErrorMessage.ShowAndLog("message_error", "error.certificate_statuschange." + (int)Tag, ex);
+                ErrorMessage.ShowAndLog("message_error", "error_certificate_statuschange." + (int)Tag, ex);
                 this.DialogResult = DialogResult.Cancel;
             }
             finally

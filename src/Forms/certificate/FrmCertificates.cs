@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using log4net;
 using JalvaTor.Carnet.action;
 using JalvaTor.Carnet.Forms.actionForm;
-using JalvaTor.Carnet.Forms.certificate.search;
 using JalvaTor.Carnet.Forms.editor;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.manager;
@@ -289,6 +288,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 		
 		public void RefreshGrid()
 		{
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 			this.bsCertificateItems.DataSource = currentAction.getModel().Items;
 			dgvCertificateItem.Refresh();
@@ -343,6 +343,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 				
 				currentAction.setModel(modelFind.First());
 				
+				bsCertificateItems.Position = 0; // under Mono a kept position past the end of a shorter list throws
 				bsCertificateItems.DataSource = currentAction.GetItems(modelFind.First());
                 SetToolBar(currentAction.getModel());
 		}
@@ -890,6 +891,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			
 			// The model is looked up by id through CertificateManager.Instance rather than taken
 			// from the page list, and the menu items are then enabled to match its status.
+			contextMenuCertificate.Enabled = true;
 			currentAction.setModel(CertificateManager.Instance.findModelById(dgvCertificates.CurrentRow.Cells["ColumnId"].Value));
 			InitContextMenu(this.currentAction.getModel());
 		}
@@ -1083,6 +1085,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			currentAction.setPage(pageNumber);
 			// A fresh BindingList is a new reference, so DataSourceChanged fires and the pager is
 			// rebuilt even when the action hands back the same list.
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 		
@@ -1097,6 +1100,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 		{
 			currentAction.first();
 			currentAction.getScroller().SelectPos = 1;
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 		
@@ -1106,6 +1110,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			currentAction.prev();
 			// SelectPos is kept one-based and in step with the action's page move.
 			currentAction.getScroller().SelectPos -= 1;
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 
@@ -1113,6 +1118,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 		{
 			currentAction.next();
 			currentAction.getScroller().SelectPos += 1;
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 		
@@ -1122,6 +1128,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			// The last page is the row count divided by page size, rounded up. For example, 95
 			// rows at 20 per page give ceil(4.75) = 5.
 			currentAction.getScroller().SelectPos = (int)Math.Ceiling((float)currentAction.getScroller().AllRowCount/(float)currentAction.getScroller().RowCount);
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 
@@ -1142,6 +1149,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			
 			currentAction.getScroller().SelectPos = 1;
 			
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 		}
 		
@@ -1156,6 +1164,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 		void OnFindCertificates(object sender, EventArgs e)
 		{
 			currentAction.find();
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 			this.bsCertificateItems.DataSource = currentAction.getModel().Items;
 			
@@ -1479,14 +1488,15 @@ namespace JalvaTor.Carnet.Forms.certificate
 				saveFolder = AppDomain.CurrentDomain.BaseDirectory + "export";
 			}
 			
-			// The file name is the reference number plus a suffix; reference A123, for example,
-			// gives A123_annex.pdf. Characters not allowed in paths end up in the catch below.
-			string fullname = saveFolder + "\\" + certificate.ReferenceNo + "_annex.pdf";
+			// The file name is the reference number with its slashes as underscores plus a suffix;
+			// RU/AB/24/0007, for example, gives RU_AB_24_0007_annex.pdf.
+			string fullname = saveFolder + "\\" + certificate.ReferenceNo.Replace("/", "_") + "_annex.pdf";
 
 			try
 			{
 				FastReport.Report report = PrepareAnnexPrint(certificate);
 				var pdfExport = new FastReport.Export.Pdf.PDFExport();
+				Directory.CreateDirectory(saveFolder);
 				
 				report.Export(pdfExport, fullname);
 				report.Dispose();
@@ -1528,12 +1538,13 @@ namespace JalvaTor.Carnet.Forms.certificate
 				saveFolder = AppDomain.CurrentDomain.BaseDirectory + "export";
 			}
 			
-			// Same naming without the suffix: reference A123 gives A123.pdf.
-			string fullname = saveFolder + "\\" + certificate.ReferenceNo + ".pdf";
+			// Same naming without the suffix: RU/AB/24/0007 gives RU_AB_24_0007.pdf.
+			string fullname = saveFolder + "\\" + certificate.ReferenceNo.Replace("/", "_") + ".pdf";
 			try
 			{
 				FastReport.Report report = PrepareCertificatePrint(certificate);
 				var pdfExport = new FastReport.Export.Pdf.PDFExport();
+				Directory.CreateDirectory(saveFolder);
 				
 				report.Export(pdfExport, fullname);
 				report.Dispose();
@@ -1627,6 +1638,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 		{
 			this.CurrentAction.getScroller().SelectPos = 1;
 			this.CurrentAction.defaultFind();
+			this.bsCertificates.Position = 0; // under Mono a kept position past the end of a shorter list throws
 			this.bsCertificates.DataSource = new BindingList<Certificate>(currentAction.List);
 			this.bsCertificateItems.DataSource = currentAction.getModel().Items;
 			dgvCertificateItem.Refresh();

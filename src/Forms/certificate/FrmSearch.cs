@@ -57,6 +57,7 @@ namespace JalvaTor.Carnet.Forms.certificate
         private void InitSatusList()
         {
             Dictionary<String, Int32> list = new Dictionary<String, Int32>();
+            list.Add("все", 0);
 
             var blStatusList = GetValuesByCertificateType(CertificateType.TR_CARNET);
             foreach (CertificateStatus status in blStatusList)
@@ -218,7 +219,7 @@ namespace JalvaTor.Carnet.Forms.certificate
                 frmOwner.CurrentAction.getExpression("RefYear").ExpValue = null;
             else
                 frmOwner.CurrentAction.getExpression("RefYear").ExpValue = tbRefYear.Text;
-            refNo += tbRefYear.Lines[0] + @"/";
+            refNo += (String.IsNullOrEmpty(tbRefYear.Text) ? "%" : tbRefYear.Text) + @"/";
 
             if (String.IsNullOrEmpty(tbRefNoNr.Text))
                 frmOwner.CurrentAction.getExpression("RefNoNr").ExpValue = null;            
@@ -284,9 +285,9 @@ namespace JalvaTor.Carnet.Forms.certificate
             frmOwner.CurrentAction.RemoveExpression("NotReturned");
             frmOwner.CurrentAction.RemoveExpression("Returned");
 
-            // 0 clears the status filter. A positive value is a CertificateStatus code. -1 adds an
-            // EQ expression and -2 a NEQ expression on Returned, and in both cases Status is
-            // cleared.
+            // 0 clears the status filter. A positive value is a CertificateStatus code. -1 adds a
+            // NEQ (not null) expression and -2 an EQ (null) expression on Returned, and in both
+            // cases Status is cleared.
             if ((Int32)cbStatus.SelectedValue == 0)
             {
                 frmOwner.CurrentAction.getExpression("Status").ExpValue = null;
@@ -301,12 +302,12 @@ namespace JalvaTor.Carnet.Forms.certificate
                 if ((Int32)cbStatus.SelectedValue == -1)
                 {
                     frmOwner.CurrentAction.AddExpression("Returned",
-                        new Expression(Condition.EQ, "Returned", false, false, null, null));
+                        new Expression(Condition.NEQ, "Returned", false, false, null, null));
                 }
                 if ((Int32)cbStatus.SelectedValue == -2)
                 {
                     frmOwner.CurrentAction.AddExpression("NotReturned",
-                        new Expression(Condition.NEQ, "Returned", false, false, null, null));
+                        new Expression(Condition.EQ, "Returned", false, false, null, null));
                 }
             }
 

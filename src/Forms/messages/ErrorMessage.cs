@@ -20,6 +20,13 @@ namespace JalvaTor.Carnet.Forms.messages
                 titleKey == "message_warning" ? MessageBoxIcon.Warning : MessageBoxIcon.Error);
         }
 
+        /// <summary>Shows the message and logs it.</summary>
+        public static void ShowAndLog(string titleKey, string messageKey)
+        {
+            log.Error(GetText(messageKey));
+            Show(titleKey, messageKey);
+        }
+
         public static void ShowAndLog(string messageKey, Exception ex)
         {
             ShowAndLog("message_error", messageKey, ex);

@@ -16,5 +16,23 @@ namespace JalvaTor.Framework.model
         public IList<string> LstExporters { get; set; }
         public IList<string> LstGoods { get; set; }
         public IList StatList { get; set; }
+
+        /// <summary>The goods asked for, for the report's header.</summary>
+        public string GetGoodsString
+        {
+            get { return LstGoods == null ? "" : string.Join("; ", LstGoods); }
+        }
+
+        /// <summary>The exporters asked for, for the report's header.</summary>
+        public string GetExportersString
+        {
+            get { return LstExporters == null ? "" : string.Join("; ", LstExporters); }
+        }
+
+        /// <summary>The chamber and the workstation number, for the report's header.</summary>
+        public string GetArmLabel
+        {
+            get { return BelmevelInfo + ", АРМ № " + Arm; }
+        }
     }
 }

@@ -23,6 +23,19 @@ namespace JalvaTor.Framework.util
     {
         private static IXmlParser parser;
 
+        /// <summary>The program's parser.</summary>
+        public static IXmlParser Instance
+        {
+            get
+            {
+                if (parser == null)
+                {
+                    Init();
+                }
+                return parser;
+            }
+        }
+
         /// <summary>Registers the program's parser; done before the key file is read.</summary>
         public static void Init()
         {

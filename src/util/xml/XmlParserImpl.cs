@@ -154,5 +154,29 @@ namespace JalvaTor.Carnet.util.xml
             return retVal;
         }
 
+        /// <summary>
+        /// The statistics report template, checked to be a report document (its root element
+        /// Report), in memory for the report to load; AppParseException when it is not one.
+        /// </summary>
+        public System.IO.Stream PrepareStatReport(JalvaTor.Framework.model.CertificateStat stat, string templatePath)
+        {
+            XmlDocument template = new XmlDocument();
+            try
+            {
+                template.Load(templatePath);
+            }
+            catch (XmlException e)
+            {
+                throw new AppParseException("error_prepare_statreport", e);
+            }
+            if (template.DocumentElement.Name != "Report")
+            {
+                throw new AppParseException("error_prepare_statreport");
+            }
+            System.IO.MemoryStream stream = new System.IO.MemoryStream();
+            template.Save(stream);
+            stream.Position = 0;
+            return stream;
+        }
     }
 }

@@ -206,5 +206,8 @@ namespace JalvaTor.Framework.util.xml
     public interface IXmlParser
     {
         PojoClasses.IcodInfo GetIcodInfo(XmlDocument doc);
+
+        /// <summary>The statistics report template read for the report, as a stream.</summary>
+        System.IO.Stream PrepareStatReport(JalvaTor.Framework.model.CertificateStat stat, string templatePath);
     }
 }
