@@ -728,9 +728,7 @@ namespace JalvaTor.Carnet.manager {
             int number = 0;
             IGlobalResourceManager grm = GlobalContextService.GetGlobalResourseManager();
             foreach (object[] row in list) {
-                // The format reads row[2], but the query selects only two columns, so index 2 is
-                // out of range for these rows.
-                str.AppendFormat(" {0}   {1}   {2}   {3}", ++number, row[0], ((int)row[1]).ToString("0000000"), grm.GetString(ExtentionCertificateStatus.GetDescription((int)row[2]))).AppendLine();
+                str.AppendFormat(" {0}   {1}   {2}   {3}", ++number, row[0], ((int)row[1]).ToString("0000000"), grm.GetString(ExtentionCertificateStatus.GetDescription((int)row[1]))).AppendLine();
             }
             return str;
         }
