@@ -143,6 +143,7 @@ namespace JalvaTor.Carnet.Forms
             }
 
             InitNavigationPanel(currentUser);
+            InitMainMenu(currentUser);
         }
 
         /// <summary>
