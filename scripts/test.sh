@@ -25,6 +25,13 @@ export MONO_REGISTRY_PATH=$TEST_DIR/registry       # Mono machine registry with 
 fb_write_registry "$MONO_REGISTRY_PATH" "$FB_INSTANCE/"
 export MONO_IOMAP=all                              # Windows paths (\, case) as the code writes them
 
+# The forms read their report templates from the running program's folder
+# (Application.ExecutablePath\Templates); under dotnet test that is the SDK's net48 test host.
+DOTNET_DIR=$(dirname "$(readlink -f "$(command -v dotnet)")")
+find "$DOTNET_DIR/sdk" -name testhost.net48.exe -printf '%h\n' 2>/dev/null | while read -r host; do
+    ln -sfn "$REPO/src/Data/Templates" "$host/Templates"
+done
+
 rc=0
 xvfb-run -a -s "-screen 0 1280x1024x24" \
     dotnet test "$REPO/tests/Carnet.Tests.csproj" --logger "console;verbosity=normal" "$@" || rc=$?
