@@ -10,8 +10,8 @@ using JalvaTor.Framework.service;
 namespace JalvaTor.Carnet.Forms
 {
     /// <summary>
-    /// The log-in window of the workstation's users. The starter stays hidden behind it, so
-    /// closing it without logging in ends the program.
+    /// The log-in window of the workstation's users; a user who logs in gets the main window.
+    /// The starter stays hidden behind it, so closing it without logging in ends the program.
     /// </summary>
     public partial class FrmLogin : Form
     {
@@ -58,6 +58,7 @@ namespace JalvaTor.Carnet.Forms
             }
             loggedIn = true;
             DialogResult = DialogResult.OK;
+            new FrmMainForm().Show();
         }
 
         private void FrmLogin_FormClosed(object sender, FormClosedEventArgs e)

@@ -221,6 +221,15 @@ namespace JalvaTor.Carnet.action
             getExpression("ExpirationTo").ExpValue = DateTime.Today.AddDays(ExpirationWarningDays);
         }
 
+        /// <summary>
+        /// Makes the certificate the current one; with none (an empty page) an empty draft, so
+        /// the goods grid has a list.
+        /// </summary>
+        public new void setModel(Certificate certificate)
+        {
+            base.setModel(certificate ?? new Certificate());
+        }
+
         private void SelectFirst()
         {
             model = List.Count > 0 ? List[0] : new Certificate();

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using JalvaTor.Carnet.Forms.certificate;
 using JalvaTor.Framework.service;
 using JalvaTor.Framework.util;
 using log4net;
@@ -44,6 +45,18 @@ namespace JalvaTor.Carnet.Forms.messages
                 text += Environment.NewLine + GetText(ex.Message);
             }
             MessageBox.Show(text, GetText(titleKey), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+
+        /// <summary>
+        /// Shows what is wrong with the certificate (a key or the server's text), with the offer
+        /// to open it in the editor of the list.
+        /// </summary>
+        public static void ShowCertificateInvalid(string titleKey, string content, int certificateId, FrmCertificates owner)
+        {
+            using (FrmMessageCertificateInvalid form = new FrmMessageCertificateInvalid(titleKey, content, certificateId, owner))
+            {
+                form.ShowDialog(owner);
+            }
         }
 
         private static string GetText(string key)

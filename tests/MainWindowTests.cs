@@ -1,0 +1,182 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using JalvaTor.Carnet.action;
+using JalvaTor.Carnet.Forms;
+using JalvaTor.Carnet.Forms.admin;
+using JalvaTor.Carnet.Forms.admin.synchronization;
+using JalvaTor.Carnet.Forms.certificate;
+using JalvaTor.Carnet.manager;
+using JalvaTor.Carnet.models;
+using JalvaTor.Carnet.util.helper;
+using JalvaTor.Framework.manager;
+using JalvaTor.Framework.model;
+using JalvaTor.Framework.service;
+using Xunit;
+using static JalvaTor.Framework.util.xml.PojoClasses;
+
+namespace Carnet.Tests
+{
+    /// <summary>
+    /// The main window and what it opens, from the state a passed key check leaves: a stored
+    /// workstation with its key record, made current, and a user of it.
+    /// </summary>
+    [Collection("database")]
+    public class MainWindowTests
+    {
+        private readonly Arm arm;
+
+        public MainWindowTests(TestDatabase db)
+        {
+            arm = StartTests.StoreArm();
+            arm.ArmIcod = new ArmIcod
+            {
+                Arm = arm, Created = DateTime.Now, KeyExpiration = DateTime.Today.AddYears(1),
+                IcodInfo = new IcodInfo { armKey = "key", armNr = arm.Idx, serverAddr = "127.0.0.1", serverPort = 9, keyExpiration = DateTime.Today.AddYears(1) }
+            };
+            NHibernateSessionManager.Instance.GetSession().Save(arm.ArmIcod);
+            NHibernateSessionManager.Instance.GetSession().Flush();
+            NHibernateSessionManager.Instance.CloseSession();
+            ArmSettingsHelper.InitDefaultArmSettings(arm.ArmSettings, arm);
+        }
+
+        private UserProfile StoreUser(string login, string permissions = null)
+        {
+            UserProfile user = new UserProfile { Login = login, Password = "secret", Arm = arm, Permissions = permissions };
+            UserProfileManager.Instance.createModel(user);
+            return user;
+        }
+
+        private void SetArchivePath(string path)
+        {
+            arm.ArmSettings.SetValue("ArchiveFilePath", path);
+            ArmManager.Instance.SaveArmSettings(arm);
+        }
+
+        private static FrmMainForm OpenMain()
+        {
+            FrmMainForm main = new FrmMainForm();
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        private static T Item<T>(Form form, string field)
+        {
+            return ReferenceListTests.Get<T>(form, field);
+        }
+
+        [Fact]
+        public void LoginRefusesAWrongPasswordThenOpensTheMainWindow()
+        {
+            SetArchivePath(Path.GetTempPath());
+            StoreUser("operator");
+            FrmLogin login = new FrmLogin(true);
+            Item<TextBox>(login, "tbLogin").Text = "operator";
+            Item<TextBox>(login, "tbPassword").Text = "wrong";
+            Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(login, "btnOk_Click")));
+            Assert.False(Application.OpenForms.OfType<FrmMainForm>().Any(f => f.Visible));
+
+            Item<TextBox>(login, "tbPassword").Text = "secret";
+            ReferenceListTests.Call(login, "btnOk_Click");
+            FrmMainForm main = Application.OpenForms.OfType<FrmMainForm>().Last();
+            Assert.Equal("operator", GlobalContextService.GetCurrentUser().Login);
+            Assert.Contains(main.MdiChildren, f => f is FrmCertificates);
+            main.Hide();
+        }
+
+        [Fact]
+        public void FirstLoginOfAWorkstationWithoutUsersCreatesTheUser()
+        {
+            SetArchivePath(Path.GetTempPath());
+            FrmLogin login = new FrmLogin(false);
+            Item<TextBox>(login, "tbLogin").Text = "first";
+            Item<TextBox>(login, "tbPassword").Text = "pass";
+            ReferenceListTests.Call(login, "btnOk_Click");
+            Assert.Equal("first", Assert.Single(UserProfileManager.Instance.GetUserListByArm(arm)).Login);
+            Application.OpenForms.OfType<FrmMainForm>().Last().Hide();
+        }
+
+        [Fact]
+        public void PermissionsEnableThePaneAndTheMenus()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("clerk", "frm_certificates;frm_search"));
+            FrmMainForm main = OpenMain();
+            Assert.True(Item<Button>(main, "btnSearch").Enabled);
+            Assert.False(main.btnEdit.Enabled);
+            Assert.False(Item<ToolStripMenuItem>(main, "menuUsersToolStripMenuItem").Enabled);
+            Assert.True(Item<ToolStripMenuItem>(main, "listToolStripMenuItem").Enabled);
+            Assert.Contains(main.MdiChildren, f => f is FrmCertificates);
+            main.Hide();
+        }
+
+        [Fact]
+        public void WithoutArchiveFolderSettingsOpenAndAnExpiredKeyOpensRegistration()
+        {
+            arm.ArmIcod.IcodInfo.keyExpiration = DateTime.Today.AddDays(-1);
+            GlobalContextService.SetCurrentUser(StoreUser("admin"));
+            FrmMainForm main = null;
+            ReferenceListTests.Drive<FrmSettings>(() => main = OpenMain(), settings => settings.Close());
+            Assert.DoesNotContain(main.MdiChildren, f => f is FrmCertificates);
+            Assert.Contains(main.MdiChildren, f => f is FrmSynchronization);
+            main.Hide();
+        }
+
+        [Fact]
+        public void RestoreAndImportAreRefusedWhileCertificatesExist()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("archivist"));
+            CertificateManager.Instance.createModel(new Certificate { Arm = arm, Status = 12, ReferenceNo = "RU/AB/26/0100" });
+            FrmMainForm main = OpenMain();
+            Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(main, "menuRestoreFromArchiveToolStripMenuItem_Click")));
+            Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(main, "menuImportFromCdbToolStripMenuItem_Click")));
+            main.Hide();
+        }
+
+        [Fact]
+        public void SettingsChangeThePageSizeAndReopenTheList()
+        {
+            SetArchivePath(Path.GetTempPath());
+            UserProfile user = StoreUser("reader");
+            GlobalContextService.SetCurrentUser(user);
+            FrmMainForm main = OpenMain();
+            FrmCertificates before = main.MdiChildren.OfType<FrmCertificates>().Single();
+            ReferenceListTests.Call(main, "menuSettingsToolStripMenuItem_Click");
+            FrmSettings settings = main.MdiChildren.OfType<FrmSettings>().Single();
+            Item<NumericUpDown>(settings, "nudItemCount").Value = 50;
+            ReferenceListTests.Call(settings, "btnOk_Click");
+            Assert.Equal(50, user.UserSettings.ItemCountOnPage);
+            FrmCertificates after = main.MdiChildren.OfType<FrmCertificates>().Single();
+            Assert.NotSame(before, after);
+            main.Hide();
+        }
+
+        [Fact]
+        public void CleanCertificatesDeletesTheWorkstationsCertificates()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("cleaner"));
+            CertificateManager.Instance.createModel(new Certificate { Arm = arm, Status = 12, ReferenceNo = "RU/AB/26/0200" });
+            FrmMainForm main = OpenMain();
+            Dialogs.Answer(() => ReferenceListTests.Call(main, "cleanCertificateToolStripMenuItem_Click"));
+            Assert.True(new CertificateListAction().IsEmptyCertificateTable(arm));
+            main.Hide();
+        }
+
+        [Fact]
+        public void ExitMakesTheArchiveInTheArchiveFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "carnet-exit-" + arm.Id);
+            Directory.CreateDirectory(folder);
+            SetArchivePath(folder);
+            GlobalContextService.SetCurrentUser(StoreUser("leaver"));
+            FrmMainForm main = OpenMain();
+            TestDatabase.Invoke(main, "ArchiveBeforeFinish");
+            Assert.True(File.Exists(Path.Combine(folder, "CARNET_000_01.zip")));
+            main.Hide();
+        }
+    }
+}
