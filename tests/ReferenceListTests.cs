@@ -314,6 +314,14 @@ namespace Carnet.Tests
             TestDatabase.Invoke(usages, "dgvList_CellDoubleClick", null, new DataGridViewCellEventArgs(1, 1));
             Assert.Equal("Ремонт", ((Usage)chosen).Title);
             Assert.True(usages.IsDisposed);
+
+            Countries();
+            FrmCountryList countries = Show(new FrmCountryList(true));
+            countries.ChooseModel += (sender, e) => chosen = e.ChoosenModel;
+            Assert.Equal(new[] { "ГЕРМАНИЯ" }, Rows(countries));
+            Call(countries, "btnChoose_Click");
+            Assert.Equal("DE", ((Country)chosen).Code);
+            Assert.True(countries.IsDisposed);
         }
 
         [Theory]
