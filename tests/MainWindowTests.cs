@@ -178,5 +178,25 @@ namespace Carnet.Tests
             Assert.True(File.Exists(Path.Combine(folder, "CARNET_000_01.zip")));
             main.Hide();
         }
+
+        [Fact]
+        public void UsersAreListedAndAddedAndAShortLoginIsRefused()
+        {
+            StoreUser("keeper");
+            FrmUsers users = new FrmUsers(arm);
+            users.Show();
+            ReferenceListTests.Drive<FrmUser>(() => ReferenceListTests.Call(users, "btnAdd_Click"), form =>
+            {
+                Item<TextBox>(form, "tbLogin").Text = "ab";
+                Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(form, "btnOk_Click")));
+                Item<TextBox>(form, "tbLogin").Text = "newbie";
+                Item<MaskedTextBox>(form, "tbPassword1").Text = "pw";
+                Item<MaskedTextBox>(form, "tbPassword2").Text = "pw";
+                ReferenceListTests.Call(form, "btnOk_Click");
+            });
+            DataGridView grid = Item<DataGridView>(users, "dgvUsers");
+            Assert.Equal(new[] { "keeper", "newbie" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((UserProfile)r.DataBoundItem).Login));
+            users.Close();
+        }
     }
 }
