@@ -198,5 +198,15 @@ namespace Carnet.Tests
             Assert.Equal(new[] { "keeper", "newbie" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((UserProfile)r.DataBoundItem).Login));
             users.Close();
         }
+        [Fact]
+        public void AboutShowsTheProgramsVersion()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("curious"));
+            FrmMainForm main = OpenMain();
+            string about = Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(main, "menuAboutToolStripMenuItem_Click")));
+            Assert.Contains("2.3", about);
+            main.Hide();
+        }
     }
 }
