@@ -208,5 +208,28 @@ namespace Carnet.Tests
             Assert.Contains("2.3", about);
             main.Hide();
         }
+        [Fact]
+        public void ImportFromTheCentralDatabaseStoresItsCertificatesAsSynced()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("importer"));
+            Certificate sent = new Certificate { Arm = arm, Status = 7, ReferenceNo = "RU/AB/26/0300", Created = DateTime.Today };
+            string packet = JalvaTor.Carnet.util.xml.XmlBuilder.BuildCertificatePackage(arm, new[] { sent });
+            string file = Path.Combine(Path.GetTempPath(), "DataFromServer" + arm.Id + ".cod");
+            File.WriteAllBytes(file, JalvaTor.Framework.util.AESDecryptor.Encrypt(System.Text.Encoding.UTF8.GetBytes(packet), "key"));
+            FrmMainForm main = OpenMain();
+
+            ReferenceListTests.Drive<FrmImportDataFromCdb>(() => ReferenceListTests.Call(main, "menuImportFromCdbToolStripMenuItem_Click"), import =>
+            {
+                Item<TextBox>(import, "tbFile").Text = file;
+                ReferenceListTests.Call(import, "btnImport_Click");
+            });
+
+            Certificate stored = CertificateManager.Instance.GetCertificateByRefNo("RU/AB/26/0300");
+            Assert.Equal(7, stored.Status);
+            Assert.Equal(1, stored.Sync);
+            Assert.Equal(arm.Id, stored.Arm.Id);
+            main.Hide();
+        }
     }
 }
