@@ -231,5 +231,25 @@ namespace Carnet.Tests
             Assert.Equal(arm.Id, stored.Arm.Id);
             main.Hide();
         }
+        [Fact]
+        public void XsdSchemeIsStoredEncryptedAndReplacedByName()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("schemer"));
+            string file = Path.Combine(Path.GetTempPath(), "scheme" + arm.Id + ".xsd");
+            FrmMainForm main = OpenMain();
+            foreach (string content in new[] { "<xs:schema/>", "<xs:schema version=\"2\"/>" })
+            {
+                File.WriteAllText(file, content);
+                ReferenceListTests.Drive<Form>(() => ReferenceListTests.Call(main, "loadXsdSchemeToolStripMenuItem_Click"), dialog =>
+                {
+                    EditorTests.Descendants(dialog).OfType<ComboBox>().Single(c => c.Text == "").Text = file;
+                    EditorTests.Descendants(dialog).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+            }
+            JalvaTor.Framework.model.XsdSchema stored = new XsdSchemaManager().GetXsdSchemaByFileName(Path.GetFileName(file));
+            Assert.Equal("<xs:schema version=\"2\"/>", System.Text.Encoding.UTF8.GetString(JalvaTor.Framework.util.AESDecryptor.Decrypt(stored.FileContent)));
+            main.Hide();
+        }
     }
 }
