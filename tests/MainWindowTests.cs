@@ -33,7 +33,7 @@ namespace Carnet.Tests
             arm.ArmIcod = new ArmIcod
             {
                 Arm = arm, Created = DateTime.Now, KeyExpiration = DateTime.Today.AddYears(1),
-                IcodInfo = new IcodInfo { armKey = "key", armNr = arm.Idx, serverAddr = "127.0.0.1", serverPort = 9, keyExpiration = DateTime.Today.AddYears(1) }
+                IcodInfo = new IcodInfo { armKey = "key", armNr = arm.Idx, belmevelNrStr = "AB", serverAddr = "127.0.0.1", serverPort = 9, keyExpiration = DateTime.Today.AddYears(1) }
             };
             NHibernateSessionManager.Instance.GetSession().Save(arm.ArmIcod);
             NHibernateSessionManager.Instance.GetSession().Flush();
@@ -249,6 +249,50 @@ namespace Carnet.Tests
             }
             JalvaTor.Framework.model.XsdSchema stored = new XsdSchemaManager().GetXsdSchemaByFileName(Path.GetFileName(file));
             Assert.Equal("<xs:schema version=\"2\"/>", System.Text.Encoding.UTF8.GetString(JalvaTor.Framework.util.AESDecryptor.Decrypt(stored.FileContent)));
+            main.Hide();
+        }
+        [Fact]
+        public void NewerVersionOnTheServerIsAnnounced()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("updater"));
+            string data = Path.Combine(Path.GetTempPath(), "carnet-version-" + arm.Id);
+            Directory.CreateDirectory(Path.Combine(data, "files"));
+            File.WriteAllText(Path.Combine(data, "versions.txt"), "program Carnet.zip 9.1\n");
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            FrmMainForm main = OpenMain();
+            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
+            while (check.IsBusy)
+            {
+                Application.DoEvents();
+            }
+            using (CentralServer.Server server = new CentralServer.Server(port, data))
+            {
+                server.Start();
+                arm.ArmIcod.IcodInfo.serverPort = port;
+                string seen = Assert.Single(Dialogs.Answer(() => TestDatabase.Invoke(main, "bwCheckVersion_DoWork", check, new System.ComponentModel.DoWorkEventArgs(null))));
+                Assert.StartsWith("Предупреждение", seen);
+            }
+            main.Hide();
+        }
+        [Fact]
+        public void UnsyncedCertificatesLeftAfterTheBackgroundSyncAreNamed()
+        {
+            SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(StoreUser("syncer"));
+            Certificate unsynced = new Certificate { Arm = arm, Status = 7, ReferenceNo = "RU/AB/26/0400", Created = DateTime.Today };
+            CertificateManager.Instance.createModel(unsynced);
+            FrmMainForm main = OpenMain();
+            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
+            while (check.IsBusy)
+            {
+                Application.DoEvents();
+            }
+            Assert.Single(Dialogs.Answer(() => TestDatabase.Invoke(main, "syncWorker_DoWork", null, new System.ComponentModel.DoWorkEventArgs(null))));
+            Assert.Contains("RU/AB/26/0400", CertificateManager.Instance.GetUnsyncCertificatesToString(arm).ToString());
             main.Hide();
         }
     }
