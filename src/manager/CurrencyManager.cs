@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
 using System.Xml.Serialization;
 using JalvaTor.Carnet.models;
 using JalvaTor.Framework.events;
@@ -37,10 +35,7 @@ namespace JalvaTor.Carnet.manager
         /// </summary>
         public void UpdateReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e)
         {
-            string xml = new StreamReader(e.Content, Encoding.UTF8).ReadToEnd();
-            if (String.IsNullOrEmpty(xml))
-                return;
-            ReplaceReference(arm, XmlParser.Parse<CurrencyList>(xml, "currency.xsd").Currencies, e.FileVersion);
+            ReplaceReference(arm, e, xml => XmlParser.Parse<CurrencyList>(xml, "currency.xsd").Currencies);
         }
 
         [XmlRoot("currencies")]

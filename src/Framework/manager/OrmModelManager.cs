@@ -1,6 +1,9 @@
 using System;
 using JalvaTor.Framework.exception;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using JalvaTor.Framework.events;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.util;
 using NHibernate;
@@ -210,15 +213,19 @@ namespace JalvaTor.Framework.manager
         }
 
         /// <summary>
-        /// Replaces every stored model of this kind with those of a reference file, then records
-        /// the file's version for the workstation. An empty list leaves the reference as it is.
+        /// Replaces every stored model of this kind with those the reference file received from
+        /// the central server reads as (parse), then records the file's version for the
+        /// workstation. An empty file or list leaves the reference as it is.
         /// </summary>
-        protected void ReplaceReference(Arm arm, IList<T> models, FileVersion fileVersion)
+        protected void ReplaceReference(Arm arm, InternetSyncEventArgs.ReferenceFileRecieveEventArgs e, Func<string, IList<T>> parse)
         {
+            string xml = new StreamReader(e.Content, Encoding.UTF8).ReadToEnd();
+            IList<T> models = string.IsNullOrEmpty(xml) ? null : parse(xml);
             if (models == null || models.Count == 0)
             {
                 return;
             }
+            FileVersion fileVersion = e.FileVersion;
             Store(null, session =>
             {
                 session.Delete("from " + getModelClass().Name);
