@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -137,6 +138,20 @@ namespace Carnet.Tests
             return messages;
         }
 
+        /// <summary>
+        /// The window's workers only show the wait box (FrmProgress) on a second GUI thread while
+        /// the window works. Under Mono two GUI threads at once can corrupt the native heap and end
+        /// the test host, so here the workers run without the box and just enable the buttons again.
+        /// </summary>
+        private static FrmSynchronization WithoutWaitBox(FrmSynchronization form)
+        {
+            MethodInfo doWork = typeof(FrmSynchronization).GetMethod("DoWork", BindingFlags.Instance | BindingFlags.NonPublic);
+            DoWorkEventHandler waitBox = (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), form, doWork);
+            foreach (string worker in new[] { "bgwSync", "bgwInFile", "bgwFromCbd" })
+                Control<BackgroundWorker>(form, worker).DoWork -= waitBox;
+            return form;
+        }
+
         [Fact]
         public void SynchronizationWindowSyncsAndSavesFiles()
         {
@@ -144,7 +159,7 @@ namespace Carnet.Tests
             File.AppendAllText(Path.Combine(data, "versions.txt"), "Usage.xml 2\n");
             File.WriteAllText(Path.Combine(data, "files", "Usage.xml"), "<usages><usage title=\"Выставки и ярмарки\"/></usages>");
 
-            FrmSynchronization form = new FrmSynchronization(0);
+            FrmSynchronization form = WithoutWaitBox(new FrmSynchronization(0));
             form.Show();
             Assert.Empty(Click(form, "btnStart"));
 
@@ -174,7 +189,7 @@ namespace Carnet.Tests
         public void ExpiredKeyRenewalIsRefusedAndShown()
         {
             arm.ArmIcod.IcodInfo.keyExpiration = DateTime.Today.AddDays(-1);
-            FrmSynchronization form = new FrmSynchronization(1);
+            FrmSynchronization form = WithoutWaitBox(new FrmSynchronization(1));
             form.Show();
             Assert.False(Control<Button>(form, "btnInFile").Enabled);
 
