@@ -18,9 +18,11 @@ TEST_DIR=$REPO/run/test
 rm -rf "$TEST_DIR"
 mkdir -p "$TEST_DIR"
 fb_create_db "$TEST_DIR/DBCARNET.FDB" "$REPO/src/Data/DBCARNET.sql"
+fb_create_db "$TEST_DIR/CLEAN.FDB" "$REPO/src/Data/DBCARNET.sql"
 
 # What the tests get.
 export CARNET_TEST_DB=$TEST_DIR/DBCARNET.FDB        # fresh database (server localhost, SYSDBA)
+export CARNET_CLEAN_DB=$TEST_DIR/CLEAN.FDB         # another, which Full clean DB empties
 export MONO_REGISTRY_PATH=$TEST_DIR/registry       # Mono machine registry with DefaultInstance
 fb_write_registry "$MONO_REGISTRY_PATH" "$FB_INSTANCE/"
 export MONO_IOMAP=all                              # Windows paths (\, case) as the code writes them

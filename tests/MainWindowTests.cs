@@ -1,6 +1,8 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JalvaTor.Carnet.action;
 using JalvaTor.Carnet.Forms;
@@ -13,6 +15,7 @@ using JalvaTor.Carnet.util.helper;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.service;
+using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 using static JalvaTor.Framework.util.xml.PojoClasses;
 
@@ -164,6 +167,42 @@ namespace Carnet.Tests
             Dialogs.Answer(() => ReferenceListTests.Call(main, "cleanCertificateToolStripMenuItem_Click"));
             Assert.True(new CertificateListAction().IsEmptyCertificateTable(arm));
             main.Hide();
+        }
+
+        /// <summary>
+        /// Full clean DB ends the process, so it runs in a child process (this assembly's Main) on
+        /// a database of its own (CARNET_CLEAN_DB, made by scripts/test.sh).
+        /// </summary>
+        [Fact]
+        public void FullCleanEmptiesTheDatabaseAndEndsTheProgram()
+        {
+            string database = Environment.GetEnvironmentVariable("CARNET_CLEAN_DB");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + new Uri(typeof(MainWindowTests).Assembly.CodeBase).LocalPath + "\"") { UseShellExecute = false, RedirectStandardError = true };
+            start.EnvironmentVariables["CARNET_TEST_DB"] = database;
+            using (Process child = Process.Start(start))
+            {
+                string errors = child.StandardError.ReadToEnd();
+                Assert.True(child.WaitForExit(120000) && child.ExitCode == 255, errors);
+            }
+            string connection = Regex.Replace((string)TestDatabase.Field("connectionString").GetValue(new FrmStarter()), "Database=[^;]*", "Database=" + database);
+            using (FbConnection db = new FbConnection(connection))
+            {
+                db.Open();
+                foreach (string table in new[] { "CERTIFICATE", "USERPROFILE", "ARM", "BELMEVEL" })
+                    Assert.Equal(0, Convert.ToInt32(new FbCommand("select count(*) from " + table, db).ExecuteScalar()));
+            }
+        }
+
+        /// <summary>The child process: the main window's Full clean DB, answered OK.</summary>
+        [STAThread]
+        public static void Main()
+        {
+            MainWindowTests test = new MainWindowTests(new TestDatabase());
+            test.SetArchivePath(Path.GetTempPath());
+            GlobalContextService.SetCurrentUser(test.StoreUser("cleaner"));
+            CertificateManager.Instance.createModel(new Certificate { Arm = test.arm, Status = 12, ReferenceNo = "RU/AB/26/0500" });
+            FrmMainForm main = OpenMain();
+            Dialogs.Answer(() => Item<ToolStripMenuItem>(main, "fullCleanDBToolStripMenuItem").PerformClick());
         }
 
         [Fact]
