@@ -14,6 +14,7 @@ using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util.helper;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
+using JalvaTor.Framework.security;
 using JalvaTor.Framework.service;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
@@ -237,6 +238,28 @@ namespace Carnet.Tests
             Assert.Equal(new[] { "keeper", "newbie" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((UserProfile)r.DataBoundItem).Login));
             users.Close();
         }
+        [Fact]
+        public void ChangePasswordStoresTheNewPasswordOnlyWhenConfirmed()
+        {
+            SetArchivePath(Path.GetTempPath());
+            UserProfile user = StoreUser("changer");
+            GlobalContextService.SetCurrentUser(user);
+            FrmMainForm main = OpenMain();
+            ReferenceListTests.Drive<FrmUser>(() => ReferenceListTests.Call(main, "menuChangePasswordToolStripMenuItem_Click"), form =>
+            {
+                Assert.False(Item<TextBox>(form, "tbLogin").Enabled);
+                Item<MaskedTextBox>(form, "tbPassword1").Text = "fresh";
+                Item<MaskedTextBox>(form, "tbPassword2").Text = "typo";
+                Assert.Single(Dialogs.Answer(() => ReferenceListTests.Call(form, "btnOk_Click")));
+                Item<MaskedTextBox>(form, "tbPassword1").Text = "fresh";
+                Item<MaskedTextBox>(form, "tbPassword2").Text = "fresh";
+                ReferenceListTests.Call(form, "btnOk_Click");
+            });
+            NHibernateSessionManager.Instance.CloseSession();
+            Assert.Equal(user.Id, Authenticator.Instance.Authenticate("changer", "fresh", arm, false).Id);
+            main.Hide();
+        }
+
         [Fact]
         public void AboutShowsTheProgramsVersion()
         {
