@@ -182,8 +182,10 @@ namespace Carnet.Tests
             start.EnvironmentVariables["CARNET_TEST_DB"] = database;
             using (Process child = Process.Start(start))
             {
-                string errors = child.StandardError.ReadToEnd();
-                Assert.True(child.WaitForExit(120000) && child.ExitCode == 255, errors);
+                System.Threading.Tasks.Task<string> errors = child.StandardError.ReadToEndAsync();
+                if (!child.WaitForExit(120000))
+                    child.Kill();
+                Assert.True(child.ExitCode == 255, errors.Result);
             }
             string connection = Regex.Replace((string)TestDatabase.Field("connectionString").GetValue(new FrmStarter()), "Database=[^;]*", "Database=" + database);
             using (FbConnection db = new FbConnection(connection))
