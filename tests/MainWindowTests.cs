@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using JalvaTor.Carnet.action;
 using JalvaTor.Carnet.Forms;
@@ -187,8 +186,9 @@ namespace Carnet.Tests
                     child.Kill();
                 Assert.True(child.ExitCode == 255, errors.Result);
             }
-            string connection = Regex.Replace((string)TestDatabase.Field("connectionString").GetValue(new FrmStarter()), "Database=[^;]*", "Database=" + database);
-            using (FbConnection db = new FbConnection(connection))
+            FbConnectionStringBuilder connection = new FbConnectionStringBuilder(
+                NHibernateSessionManager.Instance.cfg.GetProperty(NHibernate.Cfg.Environment.ConnectionString)) { Database = database };
+            using (FbConnection db = new FbConnection(connection.ToString()))
             {
                 db.Open();
                 foreach (string table in new[] { "CERTIFICATE", "USERPROFILE", "ARM", "BELMEVEL" })

@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using JalvaTor.Framework.exception;
 using JalvaTor.Framework.model;
 
 namespace JalvaTor.Framework.manager
@@ -24,27 +22,7 @@ namespace JalvaTor.Framework.manager
         /// <summary>The newest record of the workstation, or null before its first synchronisation.</summary>
         public ArmSyncInfo GetLastArmSyncInfo(Arm arm)
         {
-            try
-            {
-                IList<ArmSyncInfo> list = OpenSession()
-                    .CreateQuery("from ArmSyncInfo s where s.Arm.Id = :armId order by s.Id desc")
-                    .SetParameter("armId", arm.Id)
-                    .SetMaxResults(1)
-                    .List<ArmSyncInfo>();
-                return list.Count > 0 ? list[0] : null;
-            }
-            catch (AppException)
-            {
-                throw;
-            }
-            catch (Exception e)
-            {
-                throw new AppException("error_model_find", e);
-            }
-            finally
-            {
-                SessionManager.CloseSession();
-            }
+            return FindFirst("from ArmSyncInfo s where s.Arm.Id = :armId order by s.Id desc", "armId", arm.Id);
         }
     }
 }
