@@ -156,8 +156,11 @@ namespace Carnet.Tests
         public void SynchronizationWindowSyncsAndSavesFiles()
         {
             Certificate issued = Stored((int)CertificateStatus.Issued);
-            File.AppendAllText(Path.Combine(data, "versions.txt"), "Usage.xml 2\n");
-            File.WriteAllText(Path.Combine(data, "files", "Usage.xml"), "<usages><usage title=\"Выставки и ярмарки\"/></usages>");
+            // The reference lists the stand-in ships with (stubs/CentralServer/data).
+            string shipped = Path.Combine(Environment.GetEnvironmentVariable("CARNET_REPO"), "stubs", "CentralServer", "data");
+            File.AppendAllText(Path.Combine(data, "versions.txt"), File.ReadAllText(Path.Combine(shipped, "versions.txt")));
+            foreach (string list in Directory.GetFiles(Path.Combine(shipped, "files")))
+                File.Copy(list, Path.Combine(data, "files", Path.GetFileName(list)));
 
             FrmSynchronization form = WithoutWaitBox(new FrmSynchronization(0));
             form.Show();
@@ -168,8 +171,10 @@ namespace Carnet.Tests
             Assert.Contains(GlobalContextService.GetGlobalResourseManager().GetString("label_finish_synchronization"), log);
             Assert.Equal(1, Reload(issued).Sync);
             Assert.Contains("Образцы тканей", AtServer(issued));
-            Assert.Equal("Выставки и ярмарки", UsageManager.Instance.getList(null, null, null).RetList.Single().Title);
-            Assert.Equal(2, ArmFileVersionManager.Instance.GetArmFileVersion(arm, "Usage.xml").Version);
+            Assert.Contains("Выставки и ярмарки", UsageManager.Instance.getList(null, null, null).RetList.Select(u => u.Title));
+            Assert.Equal("Евро", JalvaTor.Carnet.manager.CurrencyManager.Instance.GetCurrencyByCode("EUR").Title);
+            Assert.Contains("FRANCE", CountryManager.Instance.getList(null, null, null).RetList.Select(c => c.TitleEn));
+            Assert.Equal(1, ArmFileVersionManager.Instance.GetArmFileVersion(arm, "Country.xml").Version);
 
             string send = AppDomain.CurrentDomain.BaseDirectory + "send";
             Assert.Empty(Click(form, "btnInFile"));
