@@ -83,7 +83,7 @@ namespace JalvaTor.Carnet.Forms.admin
 			// tlpChild3
 			// 
 			resources.ApplyResources(this.tlpChild3, "tlpChild3");
-			this.tlpChild3.Controls.Add(this.tbPassword2, 0, 0);
+			this.tlpChild3.Controls.Add(this.tbPassword2, 1, 0);
 			this.tlpChild3.Controls.Add(this.lbPassword2, 0, 0);
 			this.tlpChild3.Name = "tlpChild3";
 			// 
