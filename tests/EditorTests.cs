@@ -143,10 +143,21 @@ namespace Carnet.Tests
         {
             Fill(new Holder { Title = "ЗАО Вектор", Town = "Тверь", Address = "ул. Мира, 1" });
             Fill(new Usage { Title = "Выставка" });
-            Certificate certificate = null;
+            Certificate certificate = null, cancelled = null;
+            // Cancel: Нет keeps the editor, Да closes it and stores nothing (the next New gets the same number).
+            New(editor =>
+            {
+                cancelled = editor.currentCertificate;
+                Assert.Contains("Вы действительно хотите выйти", Answer(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel).Single());
+                Assert.True(editor.Visible);
+                Assert.Single(Answer(() => Call(editor, "btnCancel_Click")));
+                Assert.False(editor.Visible);
+            });
+            Assert.Null(CertificateManager.Instance.GetCertificateByRefNo(cancelled.ReferenceNo));
             New(editor =>
             {
                 certificate = editor.currentCertificate;
+                Assert.Equal(cancelled.ReferenceNo, certificate.ReferenceNo);
                 Assert.Single(Rows(editor));
                 Drive<HolderLineManage>(() => Call(editor, "tbHolder_DoubleClick"), dialog =>
                 {
@@ -187,8 +198,6 @@ namespace Carnet.Tests
                 Assert.Empty(Answer(() => Get<TabControl>(editor, "tabControl1").SelectedIndex = 1));
                 Assert.Contains("1       Образцы тканей", Get<FastReport.Preview.PreviewControl>(editor, "pcCertificate").Text);
 
-                Assert.Contains("Вы действительно хотите выйти", Answer(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel).Single());
-                Assert.True(editor.Visible);
                 Call(editor, "btnSave_Click");
             });
             Certificate stored = CertificateManager.Instance.GetCertificateByRefNo(certificate.ReferenceNo);

@@ -64,7 +64,7 @@ namespace Carnet.Tests
 
         /// <summary>
         /// Opens a modal window with open and, once the window is up, works it with act; a failed
-        /// act closes the window and fails the test.
+        /// act disposes the window (which ends it even when it refuses to close) and fails the test.
         /// </summary>
         internal static void Drive<T>(Action open, Action<T> act) where T : Form
         {
@@ -85,7 +85,7 @@ namespace Carnet.Tests
                 catch (Exception x)
                 {
                     failure = x;
-                    window.Close();
+                    window.Dispose();
                 }
             };
             timer.Start();

@@ -257,7 +257,9 @@ namespace JalvaTor.Carnet.Forms.editor {
 
             InitCurrencies();
 
-            cbCurrency.DataBindings.Add("SelectedValue", bsCertificate, "Currency");
+            // No currency chosen is written back as null: Mono's default, DBNull, fails the string
+            // property, and Mono's Close, which validates every control, then kept the editor open.
+            cbCurrency.DataBindings.Add("SelectedValue", bsCertificate, "Currency").DataSourceNullValue = null;
 
             // The reference number labels are display-only; DataSourceUpdateMode.Never means
             // typing in tbRefNo never changes the certificate.
