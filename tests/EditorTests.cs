@@ -187,7 +187,18 @@ namespace Carnet.Tests
                 Assert.Equal("Выставка", Get<DataGridView>(editor, "dgvUsages").Rows[0].Cells[1].Value);
                 Assert.Equal("FR", Get<DataGridView>(editor, "dgvCountries").Rows[0].Cells[2].Value);
 
-                Type(Rows(editor)[0], "1", "Образцы тканей", "1", "2,5", "1234.5", "FR");
+                Type(Rows(editor)[0], "1", "Образцы тканей", "1", "2,5", "1234.5");
+                TextBox country = Get<TextBox>(Rows(editor)[0], "tbCountry");
+                Assert.Null(Get<ContextMenu>(country, "context_menu")); // Mono's own menu, which it would show (modal) before the strip
+                TestDatabase.Invoke(country, "WndProc", Message.Create(country.Handle, 0x7B /* WM_CONTEXTMENU, a right click */, country.Handle, (IntPtr)(-1)));
+                ToolStripItem chooseCountry = Get<ToolStripItem>(editor, "fis_mi_choose_country");
+                Assert.True(editor.cmsCertificateItem.Visible && chooseCountry.Visible);
+                Drive<FrmCountryList>(() => chooseCountry.PerformClick(), list =>
+                {
+                    Assert.True(Find<Button>(list, "btnChoose").Visible);
+                    Call(list, "btnChoose_Click");
+                });
+                Assert.Equal("FR", editor.currentCertificate.Items[0].Country);
                 ComboBox currency = Get<ComboBox>(editor, "cbCurrency");
                 currency.SelectedValue = "EUR";
                 currency.DataBindings["SelectedValue"].WriteValue();

@@ -53,6 +53,7 @@ namespace JalvaTor.Carnet.Forms.controls
             // back to FSize4.
             tbTitle.Font = new Font(tbTitle.Font.FontFamily, DEFAULT_FONT_SIZE);            
             tbCountry.ContextMenuStrip = owner.cmsCertificateItem;
+            tbCountry.ContextMenu = null; // under Mono a TextBox's own Undo/Cut/Copy/Paste menu is shown before the strip
 
             tbItemOrder.ContextMenuStrip = owner.cmsEmpty;
             tbCost.ContextMenuStrip = owner.cmsEmpty;
