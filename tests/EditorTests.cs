@@ -143,10 +143,21 @@ namespace Carnet.Tests
         {
             Fill(new Holder { Title = "ЗАО Вектор", Town = "Тверь", Address = "ул. Мира, 1" });
             Fill(new Usage { Title = "Выставка" });
-            Certificate certificate = null;
+            Certificate certificate = null, cancelled = null;
+            // Cancel: Нет keeps the editor, Да closes it and stores nothing (the next New gets the same number).
+            New(editor =>
+            {
+                cancelled = editor.currentCertificate;
+                Assert.Contains("Вы действительно хотите выйти", Answer(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel).Single());
+                Assert.True(editor.Visible);
+                Assert.Single(Answer(() => Call(editor, "btnCancel_Click")));
+                Assert.False(editor.Visible);
+            });
+            Assert.Null(CertificateManager.Instance.GetCertificateByRefNo(cancelled.ReferenceNo));
             New(editor =>
             {
                 certificate = editor.currentCertificate;
+                Assert.Equal(cancelled.ReferenceNo, certificate.ReferenceNo);
                 Assert.Single(Rows(editor));
                 Drive<HolderLineManage>(() => Call(editor, "tbHolder_DoubleClick"), dialog =>
                 {
@@ -176,7 +187,18 @@ namespace Carnet.Tests
                 Assert.Equal("Выставка", Get<DataGridView>(editor, "dgvUsages").Rows[0].Cells[1].Value);
                 Assert.Equal("FR", Get<DataGridView>(editor, "dgvCountries").Rows[0].Cells[2].Value);
 
-                Type(Rows(editor)[0], "1", "Образцы тканей", "1", "2,5", "1234.5", "FR");
+                Type(Rows(editor)[0], "1", "Образцы тканей", "1", "2,5", "1234.5");
+                TextBox country = Get<TextBox>(Rows(editor)[0], "tbCountry");
+                Assert.Null(Get<ContextMenu>(country, "context_menu")); // Mono's own menu, which it would show (modal) before the strip
+                TestDatabase.Invoke(country, "WndProc", Message.Create(country.Handle, 0x7B /* WM_CONTEXTMENU, a right click */, country.Handle, (IntPtr)(-1)));
+                ToolStripItem chooseCountry = Get<ToolStripItem>(editor, "fis_mi_choose_country");
+                Assert.True(editor.cmsCertificateItem.Visible && chooseCountry.Visible);
+                Drive<FrmCountryList>(() => chooseCountry.PerformClick(), list =>
+                {
+                    Assert.True(Find<Button>(list, "btnChoose").Visible);
+                    Call(list, "btnChoose_Click");
+                });
+                Assert.Equal("FR", editor.currentCertificate.Items[0].Country);
                 ComboBox currency = Get<ComboBox>(editor, "cbCurrency");
                 currency.SelectedValue = "EUR";
                 currency.DataBindings["SelectedValue"].WriteValue();
@@ -187,8 +209,6 @@ namespace Carnet.Tests
                 Assert.Empty(Answer(() => Get<TabControl>(editor, "tabControl1").SelectedIndex = 1));
                 Assert.Contains("1       Образцы тканей", Get<FastReport.Preview.PreviewControl>(editor, "pcCertificate").Text);
 
-                Assert.Contains("Вы действительно хотите выйти", Answer(() => Call(editor, "btnCancel_Click"), DialogResult.Cancel).Single());
-                Assert.True(editor.Visible);
                 Call(editor, "btnSave_Click");
             });
             Certificate stored = CertificateManager.Instance.GetCertificateByRefNo(certificate.ReferenceNo);
