@@ -172,7 +172,7 @@ namespace Carnet.Tests
             Assert.Equal(1, Reload(issued).Sync);
             Assert.Contains("Образцы тканей", AtServer(issued));
             Assert.Contains("Выставки и ярмарки", UsageManager.Instance.getList(null, null, null).RetList.Select(u => u.Title));
-            Assert.Equal("Евро", JalvaTor.Carnet.manager.CurrencyManager.Instance.GetCurrencyByCode("EUR").Title);
+            Assert.Equal("euro", JalvaTor.Carnet.manager.CurrencyManager.Instance.GetCurrencyByCode("EUR").Title);
             Assert.Contains("FRANCE", CountryManager.Instance.getList(null, null, null).RetList.Select(c => c.TitleEn));
             Assert.Equal(1, ArmFileVersionManager.Instance.GetArmFileVersion(arm, "Country.xml").Version);
 
