@@ -221,6 +221,63 @@ namespace Carnet.Tests
             main.Hide();
         }
 
+        /// <summary>
+        /// Create archive, clean the certificates, then restore from the menu with the list open,
+        /// while the version check (asking the central server stand-in) reads the database and
+        /// another worker's session holds a transaction. The wait box is left out (see
+        /// SyncTests.WithoutWaitBox); a message box would be closed and recorded.
+        /// </summary>
+        [Fact]
+        public void RestoreFromArchiveBringsBackTheCleanedCertificates()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "carnet-archive-" + arm.Id);
+            Directory.CreateDirectory(folder);
+            SetArchivePath(folder);
+            GlobalContextService.SetCurrentUser(StoreUser("restorer"));
+            CertificateManager.Instance.createModel(new Certificate { Arm = arm, Status = 12, ReferenceNo = "RU/AB/26/0600" });
+            FrmMainForm main = OpenMain();
+            string archive = ArchiveManager.Instance.CreateArchive(folder, "CARNET");
+            Assert.Matches(@"CARNET_\d{8}_\d{6}\.zip$", archive);
+            Dialogs.Answer(() => ReferenceListTests.Call(main, "cleanCertificateToolStripMenuItem_Click"));
+            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
+            while (check.IsBusy)
+            {
+                Application.DoEvents();
+            }
+            System.Threading.Thread worker = new System.Threading.Thread(() => NHibernateSessionManager.Instance.BeginTransaction());
+            worker.Start();
+            worker.Join();
+            Item<System.ComponentModel.BackgroundWorker>(main, "bwRestoreArchive").DoWork -= (System.ComponentModel.DoWorkEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.DoWorkEventHandler), main, "bwRestoreArchive_DoWork");
+            System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
+            Timer boxes = new Timer { Interval = 100 };
+            boxes.Tick += (sender, e) => Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList().ForEach(f => { seen.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(f)); f.Close(); });
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            arm.ArmIcod.IcodInfo.serverPort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using (CentralServer.Server server = new CentralServer.Server(arm.ArmIcod.IcodInfo.serverPort, folder))
+            {
+                server.Start();
+                ReferenceListTests.Drive<Form>(() => ReferenceListTests.Call(main, "menuRestoreFromArchiveToolStripMenuItem_Click"), dialog =>
+                {
+                    EditorTests.Descendants(dialog).OfType<ComboBox>().Single(c => c.Text == "").Text = archive;
+                    boxes.Start();
+                    EditorTests.Descendants(dialog).OfType<Button>().Single(b => b.Text == "Open").PerformClick();
+                });
+            }
+            boxes.Dispose();
+
+            Assert.Empty(seen);
+            DataGridView grid = Item<DataGridView>(main.MdiChildren.OfType<FrmCertificates>().Last(), "dgvCertificates");
+            Assert.Equal(new[] { "RU/AB/26/0600" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["ColumnReferenceNo"].Value));
+            TestDatabase.Invoke(main, "ArchiveBeforeFinish");
+            using (System.IO.Compression.ZipArchive exit = System.IO.Compression.ZipFile.OpenRead(Path.Combine(folder, "CARNET_000_01.zip")))
+            {
+                Assert.NotEqual(0, exit.GetEntry("DBCARNET.fbk").Length);
+            }
+            main.Hide();
+        }
+
         [Fact]
         public void UsersAreListedAndAddedAndAShortLoginIsRefused()
         {

@@ -273,9 +273,12 @@ namespace JalvaTor.Carnet.Forms
             else
             {
                 // The version check runs only while the key is still valid. Load can run more than
-                // once (after a restore and from ChildFormsClose), and RunWorkerAsync throws
-                // InvalidOperationException if this worker is still busy.
-                bwCheckVersion.RunWorkerAsync();
+                // once (after a restore and from ChildFormsClose); a check still running is not
+                // started again.
+                if (!bwCheckVersion.IsBusy)
+                {
+                    bwCheckVersion.RunWorkerAsync();
+                }
             }
         }
 

@@ -56,8 +56,9 @@ namespace JalvaTor.Framework.manager
         }
 
         /// <summary>
-        /// Replaces the database with the backup of the archive. Every session must be closed
-        /// first; the pooled connections are dropped here.
+        /// Replaces the database with the backup of the archive. The database is shut down first,
+        /// which ends the attachments of every thread (a worker may be reading it), and is brought
+        /// online again when the restore fails; the pooled connections so ended are dropped.
         /// </summary>
         public void RestoreFromArchive(string archive)
         {
@@ -74,12 +75,21 @@ namespace JalvaTor.Framework.manager
                     entry.ExtractToFile(backup);
                 }
                 NHibernateSessionManager.Instance.CloseSession();
-                FbConnection.ClearAllPools();
+                FbConfiguration configuration = new FbConfiguration(ConnectionString());
+                configuration.DatabaseShutdown2(FbShutdownOnlineMode.Full, FbShutdownType.ForceShutdown, 0);
                 FbRestore service = new FbRestore(ConnectionString());
                 service.BackupFiles.Add(new FbBackupFile(backup));
                 service.Verbose = true;
                 service.Options = FbRestoreFlags.Replace;
-                service.Execute();
+                try
+                {
+                    service.Execute();
+                }
+                catch
+                {
+                    configuration.DatabaseOnline2(FbShutdownOnlineMode.Normal);
+                    throw;
+                }
             }
             catch (AppException)
             {
@@ -91,6 +101,7 @@ namespace JalvaTor.Framework.manager
             }
             finally
             {
+                FbConnection.ClearAllPools();
                 File.Delete(backup);
             }
         }
