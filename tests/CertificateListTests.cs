@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -43,10 +41,7 @@ namespace Carnet.Tests
 
         public CertificateListTests(TestDatabase db)
         {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestDatabase.FreePort();
             string data = Path.Combine(Path.GetTempPath(), "carnet-list-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(data);
             server = new Server(port, data);

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using JalvaTor.Carnet.action;
@@ -302,10 +300,7 @@ namespace Carnet.Tests
         {
             string data = Path.Combine(Path.GetTempPath(), "carnet-sim-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(data, "sim"));
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestDatabase.FreePort();
             arm.ArmIcod.IcodInfo.serverPort = port;
             Certificate project = Draft(new[] { "1-3", "Мебель выставочная", "3", "40", "900", "IT" });
             project.HolderItem = new Holder { Title = "ООО Выставка", Town = "Казань" };

@@ -65,6 +65,17 @@ namespace Carnet.Tests
             return main;
         }
 
+        /// <summary>The main window's version check, once the run Load started has ended.</summary>
+        private static System.ComponentModel.BackgroundWorker VersionCheckDone(FrmMainForm main)
+        {
+            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
+            while (check.IsBusy)
+            {
+                Application.DoEvents();
+            }
+            return check;
+        }
+
         private static T Item<T>(Form form, string field)
         {
             return ReferenceListTests.Get<T>(form, field);
@@ -239,11 +250,7 @@ namespace Carnet.Tests
             string archive = ArchiveManager.Instance.CreateArchive(folder, "CARNET");
             Assert.Matches(@"CARNET_\d{8}_\d{6}\.zip$", archive);
             Dialogs.Answer(() => ReferenceListTests.Call(main, "cleanCertificateToolStripMenuItem_Click"));
-            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
-            while (check.IsBusy)
-            {
-                Application.DoEvents();
-            }
+            VersionCheckDone(main);
             System.Threading.Thread worker = new System.Threading.Thread(() => NHibernateSessionManager.Instance.BeginTransaction());
             worker.Start();
             worker.Join();
@@ -251,10 +258,7 @@ namespace Carnet.Tests
             System.Collections.Generic.List<string> seen = new System.Collections.Generic.List<string>();
             Timer boxes = new Timer { Interval = 100 };
             boxes.Tick += (sender, e) => Application.OpenForms.OfType<Form>().Where(f => f.Modal).ToList().ForEach(f => { seen.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(f)); f.Close(); });
-            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            arm.ArmIcod.IcodInfo.serverPort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            arm.ArmIcod.IcodInfo.serverPort = TestDatabase.FreePort();
             using (CentralServer.Server server = new CentralServer.Server(arm.ArmIcod.IcodInfo.serverPort, folder))
             {
                 server.Start();
@@ -380,16 +384,9 @@ namespace Carnet.Tests
             string data = Path.Combine(Path.GetTempPath(), "carnet-version-" + arm.Id);
             Directory.CreateDirectory(Path.Combine(data, "files"));
             File.WriteAllText(Path.Combine(data, "versions.txt"), "program Carnet.zip 9.1\n");
-            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestDatabase.FreePort();
             FrmMainForm main = OpenMain();
-            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
-            while (check.IsBusy)
-            {
-                Application.DoEvents();
-            }
+            System.ComponentModel.BackgroundWorker check = VersionCheckDone(main);
             using (CentralServer.Server server = new CentralServer.Server(port, data))
             {
                 server.Start();
@@ -407,11 +404,7 @@ namespace Carnet.Tests
             Certificate unsynced = new Certificate { Arm = arm, Status = 7, ReferenceNo = "RU/AB/26/0400", Created = DateTime.Today };
             CertificateManager.Instance.createModel(unsynced);
             FrmMainForm main = OpenMain();
-            System.ComponentModel.BackgroundWorker check = Item<System.ComponentModel.BackgroundWorker>(main, "bwCheckVersion");
-            while (check.IsBusy)
-            {
-                Application.DoEvents();
-            }
+            VersionCheckDone(main);
             Assert.Single(Dialogs.Answer(() => TestDatabase.Invoke(main, "syncWorker_DoWork", null, new System.ComponentModel.DoWorkEventArgs(null))));
             Assert.Contains("RU/AB/26/0400", CertificateManager.Instance.GetUnsyncCertificatesToString(arm).ToString());
             main.Hide();

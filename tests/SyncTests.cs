@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -45,10 +43,7 @@ namespace Carnet.Tests
         public SyncTests(TestDatabase db)
         {
             Directory.CreateDirectory(Path.Combine(data, "files"));
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = TestDatabase.FreePort();
             server = new Server(port, data);
             server.Start();
             arm = StartTests.StoreArm();

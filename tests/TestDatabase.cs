@@ -42,6 +42,16 @@ namespace Carnet.Tests
             return typeof(FrmStarter).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
         }
 
+        /// <summary>A port of this machine that nothing listens on, for a central server stand-in.</summary>
+        public static int FreePort()
+        {
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
+        }
+
         public static object Invoke(object target, string method, params object[] args)
         {
             Type type = target as Type ?? target.GetType();
