@@ -215,6 +215,29 @@ namespace Carnet.Tests
             Assert.Contains("Петров4 Пётр", stored.RepresentativeString);
         }
 
+        /// <summary>Save keeps the text of the box that still has the focus, a header box or a goods line's, both bound OnValidation.</summary>
+        [Theory]
+        [InlineData(false, "tbInsuranceCertificate", "СТР-77")]
+        [InlineData(true, "tbCost", "15007")]
+        public void SaveCommitsTheFocusedBox(bool goodsLine, string box, string text)
+        {
+            Certificate draft = Draft(new[] { "1", "Ковёр", "1", "3", "1500", "FR" });
+            draft.HolderItem = new Holder { Title = "ООО Ковры", Town = "Омск" };
+            draft.SetHolderString();
+            draft.Representatives.Add(new RepresentativeItem { Idx = 1, Title = "Орлов Иван", LastName = "Орлов", FirstName = "Иван" });
+            draft.SumText = "Fifteen hundred euro";
+            Edit(draft, editor =>
+            {
+                TextBoxBase field = Get<TextBoxBase>(goodsLine ? (object)Rows(editor).Single() : editor, box);
+                field.Focus();
+                field.Text = text;
+                Call(editor, "btnSave_Click");
+                Assert.False(editor.Visible);
+            });
+            Certificate saved = CertificateManager.Instance.GetCertificateByRefNo(draft.ReferenceNo);
+            Assert.Equal(text, goodsLine ? saved.Items.Single().Cost : saved.InsuranceCertificate);
+        }
+
         [Fact]
         public void InvalidFieldsRowsAndPagesAreMarkedAndSaveIsRefused()
         {

@@ -336,6 +336,21 @@ namespace JalvaTor.Carnet.Forms.editor {
         }
 
         /// <summary>
+        /// Commits the pending edit of the focused control, as Form.Validate does. Mono's Validate
+        /// only prints "not yet implemented", so there the focused controls' OnValidation bindings
+        /// are written here; a value that does not parse fails validation and is not written.
+        /// </summary>
+        private new bool Validate(bool checkAutoValidate = false) {
+            if (Type.GetType("Mono.Runtime") == null)
+                return base.Validate(checkAutoValidate);
+            for (Control control = ActiveControl; control != null; control = (control as ContainerControl)?.ActiveControl)
+                foreach (Binding binding in control.DataBindings)
+                    if (binding.DataSourceUpdateMode == DataSourceUpdateMode.OnValidation)
+                        try { binding.WriteValue(); } catch (Exception) { return false; }
+            return true;
+        }
+
+        /// <summary>
         /// Проверка и сохранение карнета
         /// </summary>
         private void btnSave_Click(object sender, EventArgs e) {
