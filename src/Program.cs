@@ -148,6 +148,7 @@ namespace JalvaTor.Carnet
             if (subKey == null) { return; }
 
             string _FBPath = (string)subKey.GetValue("DefaultInstance");
+            subKey.Close();
             if (String.IsNullOrEmpty(_FBPath)) { return; }
             System.IO.DirectoryInfo iniDir = new System.IO.DirectoryInfo(_FBPath);
             if (!iniDir.Exists) { return; }
@@ -158,7 +159,7 @@ namespace JalvaTor.Carnet
 
             if (!info.Exists) { return; }
 
-            string[] fileList = System.IO.File.ReadAllLines(info.FullName);
+            string[] fileList = System.IO.File.ReadAllLines(info.FullName, System.Text.Encoding.GetEncoding(1251));
             List<string> strList = new List<string>();
             bool isExist = false;
             foreach (string str in fileList)
@@ -187,7 +188,7 @@ namespace JalvaTor.Carnet
             {
                 fileList = new string[strList.Count];
                 strList.CopyTo(fileList);
-                // The file is rewritten in the Windows-1251 code page rather than UTF-8.
+                // The file is read and rewritten in the Windows-1251 code page.
                 System.IO.File.WriteAllLines(info.FullName, fileList, System.Text.Encoding.GetEncoding(1251));
             }
         }

@@ -272,7 +272,7 @@ namespace Carnet.Tests
             boxes.Dispose();
 
             Assert.Empty(seen);
-            DataGridView grid = Item<DataGridView>(main.MdiChildren.OfType<FrmCertificates>().Last(), "dgvCertificates");
+            DataGridView grid = Item<DataGridView>(main.MdiChildren.OfType<FrmCertificates>().Single(), "dgvCertificates");
             Assert.Equal(new[] { "RU/AB/26/0600" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["ColumnReferenceNo"].Value));
             TestDatabase.Invoke(main, "ArchiveBeforeFinish");
             using (System.IO.Compression.ZipArchive exit = System.IO.Compression.ZipFile.OpenRead(Path.Combine(folder, "CARNET_000_01.zip")))

@@ -87,6 +87,27 @@ namespace Carnet.Tests
             Assert.Equal(key, e.Message);
         }
 
+        [Fact]
+        public void AliasFileKeepsItsOtherLinesAndPointsTheAliasAtTheProgramsDatabase()
+        {
+            string folder = (string)Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Firebird Project\Firebird Server\Instances").GetValue("DefaultInstance");
+            string aliases = folder + "aliases.conf";
+            System.Text.Encoding cp1251 = System.Text.Encoding.GetEncoding(1251);
+            File.WriteAllLines(aliases, new[] { "# Базы данных", "CARNETdb = C:\\old.fdb" }, cp1251);
+            try
+            {
+                TestDatabase.Invoke(typeof(FrmStarter).Assembly.GetType("JalvaTor.Carnet.Program"), "changeAlias");
+                string[] lines = File.ReadAllLines(aliases, cp1251);
+                Assert.Equal("# Базы данных", lines[0]);
+                Assert.EndsWith("\\Data\\DBCARNET.FDB", lines[1]);
+                Assert.Equal(2, lines.Length);
+            }
+            finally
+            {
+                File.Delete(aliases);
+            }
+        }
+
         internal static Arm StoreArm()
         {
             Belmevel belmevel = new Belmevel { BelmevelNr = "AB", Title = "Test chamber" };

@@ -196,6 +196,12 @@ namespace Carnet.Tests
             List<string> messages = Click(form, "btnStart");
 
             Assert.Contains(messages, m => m.Contains("Продление ключа АРМ отклонено"));
+            for (int i = 0; i < 200 && !Control<Button>(form, "btnStart").Enabled; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.False(Control<Button>(form, "btnInFile").Enabled);
             form.Close();
         }
 

@@ -273,7 +273,7 @@ namespace JalvaTor.Carnet.Forms
             else
             {
                 // The version check runs only while the key is still valid. Load can run more than
-                // once (after a restore and from ChildFormsClose); a check still running is not
+                // once (after a restore); a check still running is not
                 // started again.
                 if (!bwCheckVersion.IsBusy)
                 {
@@ -647,16 +647,11 @@ namespace JalvaTor.Carnet.Forms
         {
             // MdiChildren returns a fresh array, so closing forms inside this loop does not
             // disturb the iteration.
+            // The certificate list is not reopened here: the restore that closes every form runs
+            // Load itself once the database is replaced.
             foreach (Form frm in this.MdiChildren)
             {
                 frm.Close();
-                // Closing the certificate list re-runs Load, which may open a new list, the
-                // settings dialog or the registration form, depending on the archive path and the
-                // key expiration.
-                if (frm.GetType().Equals(typeof(FrmCertificates)))
-                {
-                    this.FrmMainForm_Load(this, new EventArgs());
-                }
             }
         }
 

@@ -223,6 +223,7 @@ namespace JalvaTor.Carnet.Forms
             // The value is used as a directory prefix with "bin\fbserver.exe" appended directly,
             // so it must end with a path separator.
             string firebird_path = (string)key.GetValue("DefaultInstance");
+            key.Close();
             if (String.IsNullOrEmpty(firebird_path))
             {
                 PrintCriticalError(localRm.GetString("label_app_firebird_notfound") + Environment.NewLine);
@@ -602,6 +603,7 @@ namespace JalvaTor.Carnet.Forms
                 FileStream fs = new FileStream(file.DirectoryName + "\\" + file.Name, FileMode.Open, FileAccess.Read);
                 byte[] bytes = new byte[fs.Length];
                 fs.Read(bytes, 0, bytes.Length);
+                fs.Close();
                 // The database stores the output of AESDecryptor.Encrypt, not the file's raw
                 // bytes.
                 byte[] bytes_new = AESDecryptor.Encrypt(bytes);

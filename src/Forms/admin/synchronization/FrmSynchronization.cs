@@ -67,8 +67,7 @@ namespace JalvaTor.Carnet.Forms.admin.synchronization
 
         private void InitForm()
         {
-            // These states are set on Load only. RunWorkerCompleted later enables both buttons
-            // whatever formMode is.
+            // RunWorkerCompleted sets these two the same way.
             btnInFile.Enabled = (formMode == 0);
             btnFromCdb.Enabled = (formMode == 0);
         }
@@ -115,6 +114,7 @@ namespace JalvaTor.Carnet.Forms.admin.synchronization
                 if (arm == null)
                 {
                     ErrorMessage.Show("message_error", "error_current_armundefined");
+                    return;
                 }
 
                 // All three buttons stay disabled until a worker finishes and RunWorkerCompleted
@@ -201,6 +201,7 @@ namespace JalvaTor.Carnet.Forms.admin.synchronization
                 if (arm == null)
                 {
                     ErrorMessage.Show("message_error", "error_current_armundefined");
+                    return;
                 }
 
                 // The default "send" folder under the program directory is created so the dialog
@@ -343,14 +344,14 @@ namespace JalvaTor.Carnet.Forms.admin.synchronization
         }
 
         /// <summary>
-        /// All three workers share this handler, and it enables every button no matter which worker
-        /// finished.
+        /// All three workers share this handler, and it enables the buttons again no matter which
+        /// worker finished, the file buttons only in formMode 0 as on Load.
         /// </summary>
         private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             btnStart.Enabled = true;
-            btnFromCdb.Enabled = true;
-            btnInFile.Enabled = true;
+            btnFromCdb.Enabled = (formMode == 0);
+            btnInFile.Enabled = (formMode == 0);
         }
 
         private void OnErrorXsd(object sender, string msg)
