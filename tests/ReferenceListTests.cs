@@ -230,6 +230,12 @@ namespace Carnet.Tests
             Get<RichTextBox>(list, "filterInfo").Text = "петр";
             Call(list, "btnSearch_Click");
             Assert.Equal(new[] { "Петров Иван" }, Rows(list));
+            Get<RichTextBox>(list, "filterInfo").Text = "сидор";
+            Call(list, "btnSearch_Click");
+            Assert.Empty(Rows(list));
+            Get<RichTextBox>(list, "filterInfo").Text = "петр";
+            Call(list, "btnSearch_Click");
+            Assert.Equal(new[] { "Петров Иван" }, Rows(list));
             Call(list, "btnDelete_Click");
             Assert.Equal(new[] { "ООО Вектор" }, Rows(list));
             list.Close();
@@ -322,6 +328,20 @@ namespace Carnet.Tests
             Call(countries, "btnChoose_Click");
             Assert.Equal("DE", ((Country)chosen).Code);
             Assert.True(countries.IsDisposed);
+        }
+
+        [Fact]
+        public void ProductListTakesANewFilterAfterAnEmptyResult()
+        {
+            Fill(new Product("Стол"), new Product("Шкаф"));
+            FrmProductList list = Show(new FrmProductList(0, null));
+            Get<RichTextBox>(list, "filterInfo").Text = "ковер";
+            Call(list, "btnSearch_Click");
+            Assert.Empty(Rows(list));
+            Get<RichTextBox>(list, "filterInfo").Text = "шк";
+            Call(list, "btnSearch_Click");
+            Assert.Equal(new[] { "Шкаф" }, Rows(list));
+            list.Close();
         }
 
         [Theory]

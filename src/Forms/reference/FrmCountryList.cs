@@ -183,15 +183,15 @@ namespace JalvaTor.Carnet.Forms.reference
 			if (!String.IsNullOrEmpty(filterInfo.Text.Trim()))
 			{
 				// какой столбец выбран в гриде
-				string dataPropertyName = "";
+				string dataPropertyName = ColumnTitle.DataPropertyName;
 
 				if (this.dgvList.CurrentCell != null)
 				{
 					dataPropertyName = dgvList.CurrentCell.OwningColumn.DataPropertyName;
 				}
 
-				// If filter text is present but no column is current, the previous expression
-				// values stay in force.
+				// If filter text is present but no column is current (an empty result), the title
+				// column is taken.
 				if (!String.IsNullOrEmpty(dataPropertyName))
 				{
 					if (dataPropertyName.Equals("Title"))

@@ -489,14 +489,14 @@ namespace JalvaTor.Carnet.Forms.reference {
                 // all rows.
                 if (!string.IsNullOrEmpty(filterInfo.Text.Trim()))
                 {
-				    string primaryColumn = "";
+				    string primaryColumn = ColumnTitle.DataPropertyName;
                     if(dgvList.CurrentCell != null){
                         primaryColumn = dgvList.CurrentCell.OwningColumn.DataPropertyName;
                     }
 				
-				    // The typed text always filters on Title, whichever column is current; the
-				    // current cell only decides whether the filter is applied, and with no current
-				    // cell the Title condition keeps its earlier value.
+				    // The typed text always filters on Title, whichever column is current; with no
+				    // current cell (an empty result) the title column is taken, so the filter
+				    // still applies.
 				    if(!string.IsNullOrEmpty(primaryColumn))
 					 currentAction.getExpression("Title").ExpValue = filterInfo.Text.Trim();
                 }else 

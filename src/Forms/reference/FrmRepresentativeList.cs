@@ -122,12 +122,12 @@ namespace JalvaTor.Carnet.Forms.reference
         public void btnSearch_Click(object sender, EventArgs e)
         {
             tbFilter.Text = "";
-            // The Title expression is set only when a grid cell is current. Whichever column that
-            // cell is in, the text always goes to Title. With no current cell, the previous value
-            // stays in place.
+            // Whichever column the current cell is in, the text always goes to Title. With no
+            // current cell (an empty result) the title column is taken, so the filter still
+            // applies.
             if (!string.IsNullOrEmpty(filterInfo.Text.Trim()))
             {
-                string dataPropertyName = "";
+                string dataPropertyName = ColumnTitle.DataPropertyName;
                 if (dgvList.CurrentCell != null)
                 {
                     dataPropertyName = dgvList.CurrentCell.OwningColumn.DataPropertyName;

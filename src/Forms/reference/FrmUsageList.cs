@@ -118,10 +118,11 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             // The quick search is cleared before new results are loaded.
             tbFilter.Text = "";
-            string column_name = "";
+            string column_name = ColumnTitle.DataPropertyName;
 
-            // The filter text goes into the Title expression only when the grid has a current cell
-            // with a bound property. An empty filter clears the expression.
+            // The filter text goes into the Title expression when the current cell's column has a
+            // bound property; with no current cell (an empty result) the title column is taken. An
+            // empty filter clears the expression.
             if (filterInfo.Text.Trim() != "")
             {
                 if (dgvList.CurrentCell != null)
