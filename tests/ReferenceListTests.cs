@@ -310,6 +310,8 @@ namespace Carnet.Tests
             FrmRepresentativeList representatives = Show(new FrmRepresentativeList(1u));
             representatives.ChooseModel += (sender, e) => chosen = e.ChoosenModel;
             Assert.False(Get<ToolStripButton>(representatives, "btnEdit").Enabled);
+            TestDatabase.Invoke(representatives, "dgvList_CellDoubleClick", null, new DataGridViewCellEventArgs(1, -1));
+            Assert.False(representatives.IsDisposed);
             Call(representatives, "btnChoose_Click");
             Assert.Equal("ООО Вектор", ((Representative)chosen).Title);
             Assert.True(representatives.IsDisposed);

@@ -251,6 +251,11 @@ namespace JalvaTor.Carnet.Forms.reference
 		/// </summary>
 		private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
+			// A double click on a column header (row -1) picks nothing.
+			if (e != null && e.RowIndex < 0)
+			{
+				return;
+			}
 			if (dgvList.CurrentRow == null)
 			{
 				return;
@@ -261,7 +266,8 @@ namespace JalvaTor.Carnet.Forms.reference
 				return;
 			}
 
-			// CurrentRow is used rather than e, because btnChoose_Click passes null arguments.
+			// CurrentRow is used rather than e, because btnChoose_Click passes null arguments; e is
+			// read only above, to skip header double clicks.
 			// ColumnId is hidden but still carries the Id.
 			if (dgvList.CurrentRow.Cells["ColumnId"].Value == null)
 			{

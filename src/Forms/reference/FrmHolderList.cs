@@ -200,6 +200,8 @@ namespace JalvaTor.Carnet.Forms.reference
         // Двойной клик на строку таблицы
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0) return;
             if (dgvList.CurrentRow == null) return;
             if (dgvList.CurrentRow.Index < 0) return;
             if (dgvList.CurrentRow.Cells["ColumnId"].Value == null) return;
@@ -225,8 +227,8 @@ namespace JalvaTor.Carnet.Forms.reference
         // нажата кнопка выбора
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads neither argument and works from CurrentRow, so null
-            // arguments are accepted.
+            // The double-click handler reads no sender and works from CurrentRow without e, so
+            // null arguments are accepted.
             dgvList_CellDoubleClick(null, null);
         }
 

@@ -534,6 +534,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     OnUpdateList(this, new EventArgs());
             }
             private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
+                    // A double click on a column header (row -1) picks nothing.
+                    if (e != null && e.RowIndex < 0) { return; }
                     if (dgvList.CurrentRow == null) { return; }
                     if (dgvList.CurrentRow.Index < 0) { return; }
                     if (dgvList.CurrentRow.Cells["ColumnId"].Value == null) { return; }
@@ -554,7 +556,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     }
             }
             /// <summary>
-            /// CellDoubleClick reads neither argument, so passing nulls is accepted.
+            /// CellDoubleClick reads no sender and works from CurrentRow without e, so passing
+            /// nulls is accepted.
             /// </summary>
             private void btnChoose_Click(object sender, EventArgs e) {
                 dgvList_CellDoubleClick(null, null);

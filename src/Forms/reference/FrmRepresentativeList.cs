@@ -230,6 +230,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0)
+            {
+                return;
+            }
             if (dgvList.CurrentRow == null)
             {
                 return;
@@ -269,8 +274,8 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads neither sender nor e, so it can be reused here with
-            // nulls.
+            // The double-click handler reads no sender and works from CurrentRow without e, so it
+            // can be reused here with nulls.
             dgvList_CellDoubleClick(null, null);
         }
 

@@ -229,6 +229,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0)
+            {
+                return;
+            }
             if (dgvList.CurrentRow == null)
             {
                 return;
@@ -264,7 +269,8 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // Both arguments are null because the double-click handler does not use them.
+            // Both arguments are null because the double-click handler works from CurrentRow and
+            // reads e only to skip header double clicks.
             dgvList_CellDoubleClick(null, null);
         }
 
