@@ -141,12 +141,13 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             try
             {
-                FrmHolder frm = new FrmHolder(new models.Holder(), _countryCacheForAddress);
-
-                frm.Owner = this;
-                // After the editor saves, OnUpdateList clears both filters and reloads the list.
-                frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
-                frm.ShowDialog();
+                using (FrmHolder frm = new FrmHolder(new models.Holder(), _countryCacheForAddress))
+                {
+                    frm.Owner = this;
+                    // After the editor saves, OnUpdateList clears both filters and reloads the list.
+                    frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
+                    frm.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
@@ -170,10 +171,12 @@ namespace JalvaTor.Carnet.Forms.reference
             }
             
             this.currentAction.setModel(currentModel);
-            FrmHolder frm = new FrmHolder(currentAction.getModel(), _countryCacheForAddress);
-            frm.Owner = this;
-            frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
-            frm.ShowDialog();
+            using (FrmHolder frm = new FrmHolder(currentAction.getModel(), _countryCacheForAddress))
+            {
+                frm.Owner = this;
+                frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
+                frm.ShowDialog();
+            }
         }
 
         // Удалить
@@ -307,6 +310,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int pos = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

@@ -640,6 +640,9 @@ namespace JalvaTor.Carnet.Forms.reference {
                 // Position of the next link within the block being filled; it hides the field of
                 // the same name.
                 int rowIdx = 0;
+                // The last redraw's links and separators are disposed, freeing their handles.
+                foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                    foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
                 tlpLeftBlock.ColumnStyles.Clear();
                 tlpLeftBlock.Controls.Clear();
                 tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

@@ -157,10 +157,12 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             // New records get only countries with an English title, while edit gets the full list.
             // Both lists are filled in Load and stay empty until then.
-            var representativeInfo = new FrmRepresentative(new Representative(), _countryCacheForAddress) { Owner = this };
-            // After the dialog saves, OnUpdateList clears both filters and searches again.
-            representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
-            representativeInfo.ShowDialog();
+            using (var representativeInfo = new FrmRepresentative(new Representative(), _countryCacheForAddress) { Owner = this })
+            {
+                // After the dialog saves, OnUpdateList clears both filters and searches again.
+                representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
+                representativeInfo.ShowDialog();
+            }
 
         }
 
@@ -192,9 +194,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
             currentAction.setModel(model);
 
-            var representativeInfo = new FrmRepresentative(currentAction.getModel(), _countryCache) { Owner = this };
-            representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
-            representativeInfo.ShowDialog();
+            using (var representativeInfo = new FrmRepresentative(currentAction.getModel(), _countryCache) { Owner = this })
+            {
+                representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
+                representativeInfo.ShowDialog();
+            }
         }
 
         private void btnDelete_Click(object sender, EventArgs e)
@@ -376,6 +380,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int columnIdx = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

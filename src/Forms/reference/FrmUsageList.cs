@@ -364,6 +364,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int cnt = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();
