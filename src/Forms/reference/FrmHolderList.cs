@@ -230,8 +230,8 @@ namespace JalvaTor.Carnet.Forms.reference
         // нажата кнопка выбора
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads no sender and works from CurrentRow without e, so
-            // null arguments are accepted.
+            // The double-click handler works from CurrentRow and reads e only to skip header
+            // double clicks, so null arguments are accepted.
             dgvList_CellDoubleClick(null, null);
         }
 

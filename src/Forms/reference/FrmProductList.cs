@@ -556,8 +556,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     }
             }
             /// <summary>
-            /// CellDoubleClick reads no sender and works from CurrentRow without e, so passing
-            /// nulls is accepted.
+            /// CellDoubleClick works from CurrentRow and reads e only to skip header double clicks,
+            /// so passing nulls is accepted.
             /// </summary>
             private void btnChoose_Click(object sender, EventArgs e) {
                 dgvList_CellDoubleClick(null, null);

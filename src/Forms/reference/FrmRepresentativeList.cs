@@ -278,8 +278,8 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads no sender and works from CurrentRow without e, so it
-            // can be reused here with nulls.
+            // The double-click handler works from CurrentRow and reads e only to skip header double
+            // clicks, so it can be reused here with nulls.
             dgvList_CellDoubleClick(null, null);
         }
 
