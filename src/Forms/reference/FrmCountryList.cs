@@ -183,15 +183,15 @@ namespace JalvaTor.Carnet.Forms.reference
 			if (!String.IsNullOrEmpty(filterInfo.Text.Trim()))
 			{
 				// какой столбец выбран в гриде
-				string dataPropertyName = "";
+				string dataPropertyName = ColumnTitle.DataPropertyName;
 
 				if (this.dgvList.CurrentCell != null)
 				{
 					dataPropertyName = dgvList.CurrentCell.OwningColumn.DataPropertyName;
 				}
 
-				// If filter text is present but no column is current, the previous expression
-				// values stay in force.
+				// If filter text is present but no column is current (an empty result), the title
+				// column is taken.
 				if (!String.IsNullOrEmpty(dataPropertyName))
 				{
 					if (dataPropertyName.Equals("Title"))
@@ -251,6 +251,11 @@ namespace JalvaTor.Carnet.Forms.reference
 		/// </summary>
 		private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
 		{
+			// A double click on a column header (row -1) picks nothing.
+			if (e != null && e.RowIndex < 0)
+			{
+				return;
+			}
 			if (dgvList.CurrentRow == null)
 			{
 				return;
@@ -261,7 +266,8 @@ namespace JalvaTor.Carnet.Forms.reference
 				return;
 			}
 
-			// CurrentRow is used rather than e, because btnChoose_Click passes null arguments.
+			// CurrentRow is used rather than e, because btnChoose_Click passes null arguments; e is
+			// read only above, to skip header double clicks.
 			// ColumnId is hidden but still carries the Id.
 			if (dgvList.CurrentRow.Cells["ColumnId"].Value == null)
 			{
@@ -398,6 +404,9 @@ namespace JalvaTor.Carnet.Forms.reference
 			linkLastPage.Enabled = scroller.hasNext();
 			int index = 0;
 
+			// The last redraw's links and separators are disposed, freeing their handles.
+			foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+				foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
 			tlpLeftBlock.ColumnStyles.Clear();
 			tlpLeftBlock.Controls.Clear();
 			tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

@@ -141,12 +141,13 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             try
             {
-                FrmHolder frm = new FrmHolder(new models.Holder(), _countryCacheForAddress);
-
-                frm.Owner = this;
-                // After the editor saves, OnUpdateList clears both filters and reloads the list.
-                frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
-                frm.ShowDialog();
+                using (FrmHolder frm = new FrmHolder(new models.Holder(), _countryCacheForAddress))
+                {
+                    frm.Owner = this;
+                    // After the editor saves, OnUpdateList clears both filters and reloads the list.
+                    frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
+                    frm.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
@@ -170,10 +171,12 @@ namespace JalvaTor.Carnet.Forms.reference
             }
             
             this.currentAction.setModel(currentModel);
-            FrmHolder frm = new FrmHolder(currentAction.getModel(), _countryCacheForAddress);
-            frm.Owner = this;
-            frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
-            frm.ShowDialog();
+            using (FrmHolder frm = new FrmHolder(currentAction.getModel(), _countryCacheForAddress))
+            {
+                frm.Owner = this;
+                frm.UpdateList += new FrmHolder.UpdateListEventHandler(OnUpdateList);
+                frm.ShowDialog();
+            }
         }
 
         // Удалить
@@ -200,6 +203,8 @@ namespace JalvaTor.Carnet.Forms.reference
         // Двойной клик на строку таблицы
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0) return;
             if (dgvList.CurrentRow == null) return;
             if (dgvList.CurrentRow.Index < 0) return;
             if (dgvList.CurrentRow.Cells["ColumnId"].Value == null) return;
@@ -225,8 +230,8 @@ namespace JalvaTor.Carnet.Forms.reference
         // нажата кнопка выбора
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads neither argument and works from CurrentRow, so null
-            // arguments are accepted.
+            // The double-click handler works from CurrentRow and reads e only to skip header
+            // double clicks, so null arguments are accepted.
             dgvList_CellDoubleClick(null, null);
         }
 
@@ -305,6 +310,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int pos = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

@@ -489,14 +489,14 @@ namespace JalvaTor.Carnet.Forms.reference {
                 // all rows.
                 if (!string.IsNullOrEmpty(filterInfo.Text.Trim()))
                 {
-				    string primaryColumn = "";
+				    string primaryColumn = ColumnTitle.DataPropertyName;
                     if(dgvList.CurrentCell != null){
                         primaryColumn = dgvList.CurrentCell.OwningColumn.DataPropertyName;
                     }
 				
-				    // The typed text always filters on Title, whichever column is current; the
-				    // current cell only decides whether the filter is applied, and with no current
-				    // cell the Title condition keeps its earlier value.
+				    // The typed text always filters on Title, whichever column is current; with no
+				    // current cell (an empty result) the title column is taken, so the filter
+				    // still applies.
 				    if(!string.IsNullOrEmpty(primaryColumn))
 					 currentAction.getExpression("Title").ExpValue = filterInfo.Text.Trim();
                 }else 
@@ -534,6 +534,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     OnUpdateList(this, new EventArgs());
             }
             private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e) {
+                    // A double click on a column header (row -1) picks nothing.
+                    if (e != null && e.RowIndex < 0) { return; }
                     if (dgvList.CurrentRow == null) { return; }
                     if (dgvList.CurrentRow.Index < 0) { return; }
                     if (dgvList.CurrentRow.Cells["ColumnId"].Value == null) { return; }
@@ -554,7 +556,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     }
             }
             /// <summary>
-            /// CellDoubleClick reads neither argument, so passing nulls is accepted.
+            /// CellDoubleClick works from CurrentRow and reads e only to skip header double clicks,
+            /// so passing nulls is accepted.
             /// </summary>
             private void btnChoose_Click(object sender, EventArgs e) {
                 dgvList_CellDoubleClick(null, null);
@@ -637,6 +640,9 @@ namespace JalvaTor.Carnet.Forms.reference {
                 // Position of the next link within the block being filled; it hides the field of
                 // the same name.
                 int rowIdx = 0;
+                // The last redraw's links and separators are disposed, freeing their handles.
+                foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                    foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
                 tlpLeftBlock.ColumnStyles.Clear();
                 tlpLeftBlock.Controls.Clear();
                 tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

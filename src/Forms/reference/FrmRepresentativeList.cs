@@ -122,12 +122,12 @@ namespace JalvaTor.Carnet.Forms.reference
         public void btnSearch_Click(object sender, EventArgs e)
         {
             tbFilter.Text = "";
-            // The Title expression is set only when a grid cell is current. Whichever column that
-            // cell is in, the text always goes to Title. With no current cell, the previous value
-            // stays in place.
+            // Whichever column the current cell is in, the text always goes to Title. With no
+            // current cell (an empty result) the title column is taken, so the filter still
+            // applies.
             if (!string.IsNullOrEmpty(filterInfo.Text.Trim()))
             {
-                string dataPropertyName = "";
+                string dataPropertyName = ColumnTitle.DataPropertyName;
                 if (dgvList.CurrentCell != null)
                 {
                     dataPropertyName = dgvList.CurrentCell.OwningColumn.DataPropertyName;
@@ -157,10 +157,12 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             // New records get only countries with an English title, while edit gets the full list.
             // Both lists are filled in Load and stay empty until then.
-            var representativeInfo = new FrmRepresentative(new Representative(), _countryCacheForAddress) { Owner = this };
-            // After the dialog saves, OnUpdateList clears both filters and searches again.
-            representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
-            representativeInfo.ShowDialog();
+            using (var representativeInfo = new FrmRepresentative(new Representative(), _countryCacheForAddress) { Owner = this })
+            {
+                // After the dialog saves, OnUpdateList clears both filters and searches again.
+                representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
+                representativeInfo.ShowDialog();
+            }
 
         }
 
@@ -192,9 +194,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
             currentAction.setModel(model);
 
-            var representativeInfo = new FrmRepresentative(currentAction.getModel(), _countryCache) { Owner = this };
-            representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
-            representativeInfo.ShowDialog();
+            using (var representativeInfo = new FrmRepresentative(currentAction.getModel(), _countryCache) { Owner = this })
+            {
+                representativeInfo.UpdateList += new FrmRepresentative.UpdateListEventHandler(OnUpdateList);
+                representativeInfo.ShowDialog();
+            }
         }
 
         private void btnDelete_Click(object sender, EventArgs e)
@@ -230,6 +234,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0)
+            {
+                return;
+            }
             if (dgvList.CurrentRow == null)
             {
                 return;
@@ -269,8 +278,8 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // The double-click handler reads neither sender nor e, so it can be reused here with
-            // nulls.
+            // The double-click handler works from CurrentRow and reads e only to skip header double
+            // clicks, so it can be reused here with nulls.
             dgvList_CellDoubleClick(null, null);
         }
 
@@ -371,6 +380,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int columnIdx = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();

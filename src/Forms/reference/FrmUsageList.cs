@@ -118,10 +118,11 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             // The quick search is cleared before new results are loaded.
             tbFilter.Text = "";
-            string column_name = "";
+            string column_name = ColumnTitle.DataPropertyName;
 
-            // The filter text goes into the Title expression only when the grid has a current cell
-            // with a bound property. An empty filter clears the expression.
+            // The filter text goes into the Title expression when the current cell's column has a
+            // bound property; with no current cell (an empty result) the title column is taken. An
+            // empty filter clears the expression.
             if (filterInfo.Text.Trim() != "")
             {
                 if (dgvList.CurrentCell != null)
@@ -228,6 +229,11 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // A double click on a column header (row -1) picks nothing.
+            if (e != null && e.RowIndex < 0)
+            {
+                return;
+            }
             if (dgvList.CurrentRow == null)
             {
                 return;
@@ -263,7 +269,8 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void btnChoose_Click(object sender, EventArgs e)
         {
-            // Both arguments are null because the double-click handler does not use them.
+            // Both arguments are null because the double-click handler works from CurrentRow and
+            // reads e only to skip header double clicks.
             dgvList_CellDoubleClick(null, null);
         }
 
@@ -357,6 +364,9 @@ namespace JalvaTor.Carnet.Forms.reference
             linkLastPage.Enabled = scroller.hasNext();
 
             int cnt = 0;
+            // The last redraw's links and separators are disposed, freeing their handles.
+            foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+                foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
             tlpLeftBlock.ColumnStyles.Clear();
             tlpLeftBlock.Controls.Clear();
             tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();
