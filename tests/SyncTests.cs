@@ -14,6 +14,7 @@ using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util;
 using JalvaTor.Carnet.util.exception;
 using JalvaTor.Carnet.util.xml;
+using JalvaTor.Framework.events;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
@@ -183,6 +184,31 @@ namespace Carnet.Tests
             byte[] restore = File.ReadAllBytes(download);
             Assert.Contains("Образцы тканей", Encoding.UTF8.GetString(AESDecryptor.Decrypt(restore, arm.ArmIcod.IcodInfo.armKey)));
             form.Close();
+        }
+
+        [Fact]
+        public void CountryListThatCannotBeStoredFailsTheSyncAndIsFetchedAgain()
+        {
+            File.AppendAllText(Path.Combine(data, "versions.txt"), "Country.xml 2\n");
+            File.WriteAllText(Path.Combine(data, "files", "Country.xml"), "<countries><country code=\"DE\" title=\"ГЕРМАНИЯ\" titleEn=\"GERMANY\"/>"
+                + "<country code=\"GBR\" title=\"ВЕЛИКОБРИТАНИЯ\" titleEn=\"UNITED KINGDOM\"/></countries>");
+
+            Assert.ThrowsAny<AppException>(() => new SynchronizationManager(arm).DoSync());
+            Assert.Equal(0, ArmFileVersionManager.Instance.GetArmFileVersion(arm, "Country.xml").Version);
+        }
+
+        /// <summary>The language list a synchronisation hands to the language reference.</summary>
+        [Fact]
+        public void LanguageListReplacesTheLanguagesAndRecordsItsVersion()
+        {
+            ArmFileVersionManager.Instance.createModel(new ArmFileVersion { Arm = arm, FileName = "Language.xml" });
+            string xml = "<languages><language title=\"Русский\"/><language title=\"Английский\"/></languages>";
+
+            LanguageManager.Instance.UpdateReference(arm, new InternetSyncEventArgs.ReferenceFileRecieveEventArgs(
+                new MemoryStream(Encoding.UTF8.GetBytes(xml)), new FileVersion { name = "Language.xml", version = "1" }));
+
+            Assert.Equal(new[] { "Английский", "Русский" }, LanguageManager.Instance.getList(null, null, null).RetList.Select(l => l.Title).OrderBy(t => t, StringComparer.Ordinal));
+            Assert.Equal(1, ArmFileVersionManager.Instance.GetArmFileVersion(arm, "Language.xml").Version);
         }
 
         [Fact]

@@ -50,19 +50,16 @@ namespace JalvaTor.Carnet.manager
                     return;
 
                 // Old countries are deleted before new ones are inserted, in a separate
-                // transaction, so a failure while inserting can leave the table partly filled.
+                // transaction, so a failure while inserting can leave the table partly filled;
+                // the failure is thrown and the version is not recorded, so the next sync brings
+                // the file again.
                 ClearReference();
 
                 foreach (Country Country in Countries)
                 {
-                    try
-                    {
-                        createModel(Country);
-                    }
-                    catch (Exception) { }
+                    createModel(Country);
                 }
 
-                // Version is recorded even if some countries were skipped.
                 SaveReferenceFileVersion(arm, e.FileVersion);
             }
             catch (AppParseException ex)

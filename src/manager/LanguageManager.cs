@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Xml.Serialization;
 
 using NHibernate;
 
@@ -43,8 +45,17 @@ namespace JalvaTor.Carnet.manager {
             }
             // Desem nova versió:
             try {
-                // App exceptions pass through unchanged; any other failure is wrapped so callers
-                // only ever see an AppException.
+                // The file's languages replace the stored ones; a file with none leaves them as
+                // they are. App exceptions pass through unchanged; any other failure is wrapped so
+                // callers only ever see an AppException.
+                IList<Language> languages = XmlParser.Parse<LanguageList>(content, "language.xsd").Languages;
+                if (languages.Count == 0) {
+                    return;
+                }
+                ClearReference();
+                foreach (Language language in languages) {
+                    createModel(language);
+                }
                 SaveReferenceFileVersion(arm, e.FileVersion);
             } catch(AppParseException pe) {
                 throw pe;
@@ -88,6 +99,12 @@ namespace JalvaTor.Carnet.manager {
             } catch(Exception ex) {
                 throw new AppException("error_save_fileversion_reference_" + fileVersion.name, ex);
             }
+        }
+
+        [XmlRoot("languages")]
+        public class LanguageList {
+            [XmlElement("language")]
+            public List<Language> Languages = new List<Language>();
         }
     }    
 }

@@ -37,6 +37,7 @@ namespace JalvaTor.Carnet.models
 		/// </summary>
 		[Property(Column = "TITLE", Length = 100)]
 		[CriterionElement(value = Condition.StringContainsLowerCase)]
+		[XmlAttribute("title")]
 		public virtual string Title
 		{
 			get { return title; }
