@@ -301,6 +301,11 @@ namespace Carnet.Tests
         [Fact]
         public void RefusalsRollBackAndFaultsAreReported()
         {
+            Certificate taken = Stored((int)CertificateStatus.New), copy = Stored((int)CertificateStatus.New);
+            copy.ReferenceNo = taken.ReferenceNo;
+            Assert.Equal("error_certificate_validate_referenceNo_exsist", Assert.Throws<AppValidateException>(
+                () => certificates.DoIssue(copy, "Иванов", arm, CertificateStatus.New, "выдан")).Message);
+
             Certificate foreign = Stored((int)CertificateStatus.New);
             foreign.ReferenceNo = foreign.ReferenceNo.Replace("RU/AB/", "RU/XX/");
             certificates.updateModelWithoutValidate(foreign);

@@ -239,9 +239,8 @@ namespace JalvaTor.Carnet.manager {
             }
             string orderBy = " ORDER BY ";
             foreach(SortField sortField in sorts) {
-                // The fields are joined without commas, so this gives valid ORDER BY text only for
-                // one sort field.
-                orderBy += " " + alias + "." + sortField.FieldName + " " + sortField.Orders;
+                // The fields are joined with commas, in the order given.
+                orderBy += (orderBy == " ORDER BY " ? " " : ", ") + alias + "." + sortField.FieldName + " " + sortField.Orders;
             }
             return orderBy;
         }
@@ -403,11 +402,11 @@ namespace JalvaTor.Carnet.manager {
         #endregion
         /// <summary>
         /// Validates, then marks the certificate issued (status 7) and synchronises it. On any
-        /// failure, status, expert and comment are reset and saved. Created is not reset, so it
-        /// keeps the issue time.
+        /// failure, status, expert and comment are reset, Created is put back, and all is saved.
         /// </summary>
         public Certificate DoIssue(Certificate certificate, string expert, Arm arm, CertificateStatus oldStatus, string comment) {
             ValidateBeforeIssue(certificate);
+            DateTime oldCreated = certificate.Created;
             certificate.Status = 7;
             certificate.Created = DateTime.Now;
             certificate.IssueExpert = expert;
@@ -426,6 +425,7 @@ namespace JalvaTor.Carnet.manager {
                  certificate.IssueExpert = string.Empty;
                  certificate.Comment = string.Empty;
                  certificate.Status = (int)oldStatus;
+                 certificate.Created = oldCreated;
                  exsv.OperationErrorMessage = "Карнет не может быть выдан.";
 
                 updateModelWithoutValidate(certificate);
@@ -434,12 +434,14 @@ namespace JalvaTor.Carnet.manager {
                 certificate.IssueExpert = string.Empty;
                 certificate.Comment = string.Empty;
                 certificate.Status = (int)oldStatus;
+                certificate.Created = oldCreated;
                 updateModelWithoutValidate(certificate);
                 throw appEx;
             } catch(Exception ex) {
                 certificate.IssueExpert = string.Empty;
                 certificate.Comment = string.Empty;
                 certificate.Status = (int)oldStatus;
+                certificate.Created = oldCreated;
                 updateModelWithoutValidate(certificate);
                 throw new AppException("Карнет не может быть выдан.", ex);
             } 
@@ -524,7 +526,7 @@ namespace JalvaTor.Carnet.manager {
                 throw new AppValidateException("error_certificate_validate_createdDateLess2Month");
             }
 
-            if (!CheckUniqueReferenceNo(model.ReferenceNo, isNew)) {
+            if (!CheckUniqueReferenceNo(model.ReferenceNo, isNew, model.Id)) {
                 throw new AppValidateException("error_certificate_validate_referenceNo_exsist");
             }
 
@@ -552,10 +554,10 @@ namespace JalvaTor.Carnet.manager {
 
         /// <summary>
         /// Spoiled certificates (status 8) do not take up a reference number. A new record needs
-        /// zero matches. An existing record may match only itself, so one match is allowed. The
-        /// comparison ignores case.
+        /// zero matches. An existing record (of that id) may match only itself. The comparison
+        /// ignores case.
         /// </summary>
-        public bool CheckUniqueReferenceNo(string referenceNo, bool isNew) {
+        public bool CheckUniqueReferenceNo(string referenceNo, bool isNew, int id) {
             ICollection<Expression> exps = new List<Expression>();
             exps.Add(new Expression(ExpressionCondition.CaseInsensitiveEqually, "ReferenceNo", false, false, null, referenceNo));
             exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 8));
@@ -565,7 +567,7 @@ namespace JalvaTor.Carnet.manager {
                     return false;
                 }
             }
-            if (!isNew && lst != null && lst.Count > 1) {
+            if (!isNew && lst != null && (lst.Count > 1 || (lst.Count == 1 && lst[0].Id != id))) {
                 return false;
             }
             return true;

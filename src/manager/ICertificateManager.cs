@@ -44,9 +44,9 @@ namespace JalvaTor.Carnet.manager
         JalvaTor.Framework.model.CertificateStat GetCertificateStat(IDictionary<string, Expression> expressions);
         /// <summary>
         /// isNew tells whether the record being checked is already stored, which affects how an
-        /// existing match is counted.
+        /// existing match is counted: a stored record (of that id) may match only itself.
         /// </summary>
-        bool CheckUniqueReferenceNo(string referenceNo, bool isNew);
+        bool CheckUniqueReferenceNo(string referenceNo, bool isNew, int id);
         IList<Object[]> GetCertificatesStatusCount(Arm arm);
         bool IsExistsUnsync(Arm arm);
         /// <summary>
