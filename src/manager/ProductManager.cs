@@ -79,17 +79,22 @@ namespace JalvaTor.Carnet.manager
 
                 SessionManager.CommitTransaction();
 
-                // The session is closed only on success; this method has no finally block.
                 session.Close();
 
             }
             catch (AppException e)
             {
+                SessionManager.RollbackTransaction();
                 throw e;
             }
             catch (Exception err)
             {
+                SessionManager.RollbackTransaction();
                 throw new AppException("system_error", err);
+            }
+            finally
+            {
+                SessionManager.CloseSession();
             }
         }
         public void FillProductList()
@@ -108,10 +113,10 @@ namespace JalvaTor.Carnet.manager
                 IQuery query = session.CreateSQLQuery("Delete from Product");
                 query.UniqueResult();
                 // Rebuilds the list from titles of items on certificates with status 7, skipping
-                // null titles; distinct removes exact duplicates, and the lower(trim()) check
-                // skips titles already in product ignoring case and outer spaces. Ids come from
-                // the GEN_PRODUCT_ID sequence.
-                query = session.CreateSQLQuery("insert into product(id, title) select next value for GEN_PRODUCT_ID, title     from (           select distinct ci.title as title from certificate_item ci            inner join certificate as cert on cert.ID = ci.certificate and cert.status = 7            where ci.title is not null                and not exists(                select id                from product g                where lower(trim(g.title)) = lower(trim(ci.title)) ) )"); 
+                // null titles; titles that differ only by case or outer spaces are grouped into
+                // one product, and the lower(trim()) check skips titles already in product. Ids
+                // come from the GEN_PRODUCT_ID sequence.
+                query = session.CreateSQLQuery("insert into product(id, title) select next value for GEN_PRODUCT_ID, title     from (           select min(ci.title) as title from certificate_item ci            inner join certificate as cert on cert.ID = ci.certificate and cert.status = 7            where ci.title is not null                and not exists(                select id                from product g                where lower(trim(g.title)) = lower(trim(ci.title)) ) group by lower(trim(ci.title)) )"); 
                query.UniqueResult();
                 session.Flush();
                 SessionManager.CommitTransaction();

@@ -248,8 +248,8 @@ namespace JalvaTor.Carnet.models {
                             _lastError = "Поле населенный пункт не может превышать 100 символов.";
                         break;
                     case "Address":
-                        if (!String.IsNullOrEmpty(this.Address) && this.Address.Length > 100)
-                            _lastError = "Поле адрес не может превышать 100 символов.";
+                        if (!String.IsNullOrEmpty(this.Address) && this.Address.Length > 700)
+                            _lastError = "Поле адрес не может превышать 700 символов.";
                         break;
                     case "Phone":
                         if (!String.IsNullOrEmpty(this.Phone) && this.Phone.Length > 100)
