@@ -147,6 +147,7 @@ namespace JalvaTor.Carnet.util.xml
                         cpu += obj["Name"] + " ";
                         procIt++;
                     }
+                    searcher.Dispose();
 
                     cpu = cpu.Trim();
                     if (cpu.Length > 128)
@@ -161,6 +162,7 @@ namespace JalvaTor.Carnet.util.xml
                         memory += ((UInt64)obj["FreePhysicalMemory"] / 1024).ToString();
                         osVersion += obj["Caption"] + " " + obj["CSDVersion"];
                     }
+                    searcher.Dispose();
 
                     if (osVersion.Length > 256)
                         osVersion = osVersion.Trim().Substring(0, 256);
@@ -184,6 +186,7 @@ namespace JalvaTor.Carnet.util.xml
                     // 500107862016 becomes "476940".
                     driveCapacity = ((UInt64)logicalDisk["Size"] / 1048576).ToString();
                     freeSpace = ((UInt64)logicalDisk["FreeSpace"] / 1048576).ToString();
+                    logicalDisk.Dispose();
 
                     Microsoft.Win32.RegistryKey dotNetHive =
                         Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
@@ -192,6 +195,7 @@ namespace JalvaTor.Carnet.util.xml
                     // joined with spaces and capped at 128 characters.
                     foreach (string keyName in dotNetHive.GetSubKeyNames())
                         netVersion += keyName + " ";
+                    dotNetHive.Close();
 
                     netVersion = netVersion.Trim();
                     if (netVersion.Length > 128)
