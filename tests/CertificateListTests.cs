@@ -331,6 +331,24 @@ namespace Carnet.Tests
                 }));
                 Assert.Equal(new[] { Ref(status.Item2) }, Column(Grid(list), "ColumnReferenceNo"));
             }
+
+            // A search that finds nothing empties the goods too; the row menu, disabled over the
+            // empty list, works again on a row once the list has rows.
+            ContextMenuStrip menu = Get<ContextMenuStrip>(list, "contextMenuCertificate");
+            foreach (string holder in new[] { "нет такого", "" })
+            {
+                Modal(() => TestDatabase.Invoke(list, "ShowSearchForm"), (Action<Form>)(search =>
+                {
+                    Get<TextBox>(search, "tbHolder").Text = holder;
+                    Press(Get<Button>(search, "btnOk"));
+                }));
+                if (holder != "")
+                    Assert.Empty(Get<BindingSource>(list, "bsCertificateItems").List);
+                else
+                    Select(list, Ref(1));
+                Call(list, "contextMenuCertificate_Opening", new System.ComponentModel.CancelEventArgs());
+                Assert.Equal(holder == "", menu.Enabled);
+            }
         }
 
         [Fact]

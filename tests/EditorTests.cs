@@ -273,6 +273,7 @@ namespace Carnet.Tests
         [Theory]
         [InlineData("RUB", "0.5", "This general list contains 1 Items of total value 0.50 RUB (zero rouble 50 kopecks)")]
         [InlineData("EUR", "3000", "This general list contains 1 Items of total value 3000.00 EUR (three thousand euro )")]
+        [InlineData("RUB", "0.333", "This general list contains 1 Items of total value 0.33 RUB (zero rouble 33 kopecks)")]
         public void SumInWordsNamesTheWholeAndTheCents(string currency, string cost, string text)
         {
             Certificate draft = Draft(new[] { "1", "Ткани", "1", "1", cost, "FR" });

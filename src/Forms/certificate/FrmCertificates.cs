@@ -323,8 +323,8 @@ namespace JalvaTor.Carnet.Forms.certificate
 		
 		private void dgvCertificates_CurrentCellChanged(object sender, EventArgs e)
 		{
-				// With no usable current row the model is cleared. Actions that read the model
-				// after this get null.
+				// With no usable current row the model is cleared: the action makes it an empty
+				// draft, never null, so its Items can still be bound.
 				if (this.dgvCertificates.CurrentRow == null || dgvCertificates.CurrentRow.Index < 0 || this.dgvCertificates.CurrentRow.Cells["ColumnId"].Value == null) {
 					currentAction.setModel(null);
 					return;
