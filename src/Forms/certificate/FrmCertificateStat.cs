@@ -251,8 +251,12 @@ namespace JalvaTor.Carnet.Forms.certificate {
 				report.Prepare();
 			}
 			catch(Exception ex) {
+				report.Dispose();
 				ErrorMessage.ShowAndLog("error_load_statreport", ex);
 				return null;
+			}
+			finally {
+				statStream.Dispose();
 			}
 
 			return report;

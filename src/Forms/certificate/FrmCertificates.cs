@@ -439,7 +439,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			} 
 			catch (Exception ex)
 			{
-				System.Console.WriteLine(ex.StackTrace);
+				ErrorMessage.ShowAndLog("message_error", "system_error", ex);
 			}
 		}
 
@@ -1494,12 +1494,12 @@ namespace JalvaTor.Carnet.Forms.certificate
 
 			try
 			{
-				FastReport.Report report = PrepareAnnexPrint(certificate);
-				var pdfExport = new FastReport.Export.Pdf.PDFExport();
-				Directory.CreateDirectory(saveFolder);
-				
-				report.Export(pdfExport, fullname);
-				report.Dispose();
+				using (FastReport.Report report = PrepareAnnexPrint(certificate)) {
+					var pdfExport = new FastReport.Export.Pdf.PDFExport();
+					Directory.CreateDirectory(saveFolder);
+					
+					report.Export(pdfExport, fullname);
+				}
 			}
 			catch (Exception exc)
 			{
@@ -1542,12 +1542,12 @@ namespace JalvaTor.Carnet.Forms.certificate
 			string fullname = saveFolder + "\\" + certificate.ReferenceNo.Replace("/", "_") + ".pdf";
 			try
 			{
-				FastReport.Report report = PrepareCertificatePrint(certificate);
-				var pdfExport = new FastReport.Export.Pdf.PDFExport();
-				Directory.CreateDirectory(saveFolder);
-				
-				report.Export(pdfExport, fullname);
-				report.Dispose();
+				using (FastReport.Report report = PrepareCertificatePrint(certificate)) {
+					var pdfExport = new FastReport.Export.Pdf.PDFExport();
+					Directory.CreateDirectory(saveFolder);
+					
+					report.Export(pdfExport, fullname);
+				}
 			}
 			catch (Exception exc)
 			{

@@ -227,14 +227,14 @@ namespace JalvaTor.Carnet.Forms.controls
         public string GetColumnNameMaximumHeightFont()
         {
             string sResult = String.Empty;
-            int max = 0;
+            float max = 0;
             foreach (Control item in tlpMain.Controls)
             {
-                // Sizes are compared against a truncated maximum, so of 10.5 and 10.8 the later
-                // one wins. When there is no rich text box, the result is empty.
+                // Of equal sizes the first one wins. When there is no rich text box, the result
+                // is empty.
                 if (item is RichTextBox && item.Font.Size > max)
                 {
-                    max = (int)item.Font.Size;
+                    max = item.Font.Size;
                     sResult = item.Name;
                 }
             }

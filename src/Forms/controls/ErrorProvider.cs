@@ -60,7 +60,7 @@ namespace JalvaTor.Carnet.Forms.controls
             _originalColors = new Dictionary<Control, Color>();
             _errorColors = new Dictionary<Control, Color>();
             _errorTexts = new Dictionary<Control, string>();
-            _toolTip = new ToolTip();
+            _toolTip = new ToolTip(components);
         }
 
         /// <summary>Извещает о событии изменения цвета подсветки для ошибочных контролов.</summary>

@@ -924,6 +924,8 @@ namespace JalvaTor.Carnet.Forms.editor {
                 pager.DeleteErrorPage(page);
                 foreach (CertificateItem item in items) {
                     idx++;
+                    if (item.IsEmptyString())
+                        continue;
                     ValidationResult validationResult = item.ValidateError();
                     if (validationResult.IsError) {
                         pager.AddErrorPage(page);

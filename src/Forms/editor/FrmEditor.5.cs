@@ -8,6 +8,7 @@ using JalvaTor.Carnet.util.helper;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.Forms.controls;
 using JalvaTor.Carnet.Forms.events;
+using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Framework;
 using System.Globalization;
 
@@ -149,8 +150,9 @@ namespace JalvaTor.Carnet.Forms.editor
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                ErrorMessage.ShowAndLog("Ошибка редактора", exc);
             }
 
         }

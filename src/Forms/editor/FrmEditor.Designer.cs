@@ -388,7 +388,7 @@ namespace JalvaTor.Carnet.Forms.editor
             this.tlpBelmevelCity.BackColor = global::System.Drawing.SystemColors.Window;
             resources.ApplyResources(this.tlpBelmevelCity, "tlpBelmevelCity");
             this.tlpBelmevelCity.Controls.Add(this.lbBelmevelCity, 0, 0);
-            this.tlpBelmevelCity.Controls.Add(this.label25, 0, 0);
+            this.tlpBelmevelCity.Controls.Add(this.label25, 1, 0);
             this.m_WarningProvider.SetErrorBackColor(this.tlpBelmevelCity, global::System.Drawing.SystemColors.GradientActiveCaption);
             this.tlpBelmevelCity.Name = "tlpBelmevelCity";
             // 
