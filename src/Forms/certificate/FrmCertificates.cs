@@ -323,8 +323,8 @@ namespace JalvaTor.Carnet.Forms.certificate
 		
 		private void dgvCertificates_CurrentCellChanged(object sender, EventArgs e)
 		{
-				// With no usable current row the model is cleared. Actions that read the model
-				// after this get null.
+				// With no usable current row the model is cleared: the action makes it an empty
+				// draft, never null, so its Items can still be bound.
 				if (this.dgvCertificates.CurrentRow == null || dgvCertificates.CurrentRow.Index < 0 || this.dgvCertificates.CurrentRow.Cells["ColumnId"].Value == null) {
 					currentAction.setModel(null);
 					return;
@@ -439,7 +439,7 @@ namespace JalvaTor.Carnet.Forms.certificate
 			} 
 			catch (Exception ex)
 			{
-				System.Console.WriteLine(ex.StackTrace);
+				ErrorMessage.ShowAndLog("message_error", "system_error", ex);
 			}
 		}
 
@@ -1494,12 +1494,12 @@ namespace JalvaTor.Carnet.Forms.certificate
 
 			try
 			{
-				FastReport.Report report = PrepareAnnexPrint(certificate);
-				var pdfExport = new FastReport.Export.Pdf.PDFExport();
-				Directory.CreateDirectory(saveFolder);
-				
-				report.Export(pdfExport, fullname);
-				report.Dispose();
+				using (FastReport.Report report = PrepareAnnexPrint(certificate)) {
+					var pdfExport = new FastReport.Export.Pdf.PDFExport();
+					Directory.CreateDirectory(saveFolder);
+					
+					report.Export(pdfExport, fullname);
+				}
 			}
 			catch (Exception exc)
 			{
@@ -1542,12 +1542,12 @@ namespace JalvaTor.Carnet.Forms.certificate
 			string fullname = saveFolder + "\\" + certificate.ReferenceNo.Replace("/", "_") + ".pdf";
 			try
 			{
-				FastReport.Report report = PrepareCertificatePrint(certificate);
-				var pdfExport = new FastReport.Export.Pdf.PDFExport();
-				Directory.CreateDirectory(saveFolder);
-				
-				report.Export(pdfExport, fullname);
-				report.Dispose();
+				using (FastReport.Report report = PrepareCertificatePrint(certificate)) {
+					var pdfExport = new FastReport.Export.Pdf.PDFExport();
+					Directory.CreateDirectory(saveFolder);
+					
+					report.Export(pdfExport, fullname);
+				}
 			}
 			catch (Exception exc)
 			{
