@@ -939,6 +939,9 @@ namespace JalvaTor.Carnet.Forms.certificate
 			
 		    int setColPos = 0;
 		    
+		    // The last redraw's links and separators are disposed, freeing their handles.
+		    foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
+		    	foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
 		    this.tlpLeftBlock.ColumnStyles.Clear();
 		    this.tlpLeftBlock.Controls.Clear();
 		    this.tlpLeftBlock.ColumnCount = pagerStrategy.getLeftSize();
