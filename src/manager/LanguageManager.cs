@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using System.Xml.Serialization;
 
 using NHibernate;
 
@@ -48,7 +47,7 @@ namespace JalvaTor.Carnet.manager {
                 // The file's languages replace the stored ones; a file with none leaves them as
                 // they are. App exceptions pass through unchanged; any other failure is wrapped so
                 // callers only ever see an AppException.
-                IList<Language> languages = XmlParser.Parse<LanguageList>(content, "language.xsd").Languages;
+                IList<Language> languages = XmlParser.ParseLanguage(content, "language.xsd");
                 if (languages.Count == 0) {
                     return;
                 }
@@ -99,12 +98,6 @@ namespace JalvaTor.Carnet.manager {
             } catch(Exception ex) {
                 throw new AppException("error_save_fileversion_reference_" + fileVersion.name, ex);
             }
-        }
-
-        [XmlRoot("languages")]
-        public class LanguageList {
-            [XmlElement("language")]
-            public List<Language> Languages = new List<Language>();
         }
     }    
 }

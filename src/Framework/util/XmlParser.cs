@@ -56,6 +56,11 @@ namespace JalvaTor.Framework.util
             return Parse<CountryList>(xml, xsdName).Countries;
         }
 
+        public static IList<Language> ParseLanguage(string xml, string xsdName)
+        {
+            return Parse<LanguageList>(xml, xsdName).Languages;
+        }
+
         /// <summary>A certificate project of the SIM server.</summary>
         public static Certificate ParseSimProject(string xml, string xsdName)
         {
@@ -151,6 +156,13 @@ namespace JalvaTor.Framework.util
         {
             [XmlElement("country")]
             public List<Country> Countries = new List<Country>();
+        }
+
+        [XmlRoot("languages")]
+        public class LanguageList
+        {
+            [XmlElement("language")]
+            public List<Language> Languages = new List<Language>();
         }
     }
 }
