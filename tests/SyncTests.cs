@@ -100,6 +100,16 @@ namespace Carnet.Tests
         /// and answers the dialogs it opens: file and folder choosers
         /// are accepted as proposed, message boxes read and closed. Returns the messages.
         /// </summary>
+        /// <summary>Waits (at most 10 s) for a worker's completion to enable the button again.</summary>
+        private static void WaitEnabled(Button button)
+        {
+            for (int i = 0; i < 200 && !button.Enabled; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+
         private static List<string> Click(Form form, string button)
         {
             List<string> messages = new List<string>();
@@ -117,11 +127,7 @@ namespace Carnet.Tests
                 }
             };
             Button target = Control<Button>(form, button);
-            for (int i = 0; i < 200 && !target.Enabled; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            WaitEnabled(target);
             timer.Start();
             try
             {
@@ -222,11 +228,7 @@ namespace Carnet.Tests
             List<string> messages = Click(form, "btnStart");
 
             Assert.Contains(messages, m => m.Contains("Продление ключа АРМ отклонено"));
-            for (int i = 0; i < 200 && !Control<Button>(form, "btnStart").Enabled; i++)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            WaitEnabled(Control<Button>(form, "btnStart"));
             Assert.False(Control<Button>(form, "btnInFile").Enabled);
             form.Close();
         }
