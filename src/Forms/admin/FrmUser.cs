@@ -7,6 +7,7 @@ using JalvaTor.Framework.action;
 using JalvaTor.Framework.model;
 
 using JalvaTor.Carnet.Forms.messages;
+using JalvaTor.Carnet.util.enums;
 
 namespace JalvaTor.Carnet.Forms.admin
 {
@@ -60,7 +61,7 @@ namespace JalvaTor.Carnet.Forms.admin
 			tbPassword1.Text = currentUser.Password;
 			
 			//Login is forbidden to change
-			if (frmMode == 1) {
+			if (frmMode == (uint)UserActionType.UpdatePassword) {
 				tbLogin.Enabled = false;
 			}
 		}
@@ -109,7 +110,7 @@ namespace JalvaTor.Carnet.Forms.admin
 		    	}
 	    	    
     	    	// The list is refreshed only in add mode; edits do not raise UpdateList.
-    	    	if (frmMode == 0) {
+    	    	if (frmMode == (uint)UserActionType.Add) {
 	       			this.OnUpdateList();
 	       		}
     	    }
