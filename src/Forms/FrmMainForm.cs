@@ -1,6 +1,7 @@
 namespace JalvaTor.Carnet.Forms
 {
     using action;
+    using actionForms;
     using admin;
     using admin.synchronization;
     using certificate;
@@ -1085,7 +1086,7 @@ namespace JalvaTor.Carnet.Forms
         private void menuUsage_Click(object sender, EventArgs e)
         {
             FrmUsageList frm =
-                 new FrmUsageList((uint)0) { MdiParent = this };
+                 new FrmUsageList((uint)FormActionMode.EDIT) { MdiParent = this };
             frm.Show();
         }
 
