@@ -116,7 +116,7 @@ namespace JalvaTor.Carnet.Forms.editor {
                 // with pageSize1 at 20, position 45 gives page ceil(45/20) = 3 and row 45 - 40 - 1
                 // = 4, the fifth line on page 3. Selecting the page here rebuilds itemStrings for
                 // that page before the row is marked.
-                int idxPage = (int)Math.Ceiling((decimal) result2.Idx / 20);
+                int idxPage = (int)Math.Ceiling((decimal) result2.Idx / pageSize1);
                 cbTable1Pager.SelectedValue = idxPage;
                 int idxString = result2.Idx - (idxPage - 1)* pageSize1 - 1;
                 // A row of -1 or one past the loaded lines has no control on the current page, so
@@ -845,7 +845,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             // items give 3 pages and 40 items give 2. Zero items give 0 pages, so the page loops
             // below do nothing. The new pager starts on page 1, so callers that want to keep their
             // place set the page again afterwards.
-            pagerCertificateItems = new Pager(1, (int) Math.Ceiling(currentCertificate.Items.Count / 20.0));
+            pagerCertificateItems = new Pager(1, (int) Math.Ceiling(currentCertificate.Items.Count / (double) pageSize1));
             
             CertificateItemsPagesValidate(pagerCertificateItems);
              

@@ -19,6 +19,7 @@ using JalvaTor.Framework.manager;
 using JalvaTor.Framework.model;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.util;
+using JalvaTor.Framework.action;
 using JalvaTor.Framework.service;
 
 using JalvaTor.Carnet;
@@ -147,10 +148,10 @@ namespace JalvaTor.Carnet.Forms.editor {
             bsCertificate.DataSource = currentCertificate;
 
             switch (formMode) {
-                case 0:
+                case ActionType.ADD:
                     this.Text += ". Новый карнет.";
                     break;
-                case 1:
+                case ActionType.EDIT:
                     this.Text += ". Редактирование карнета.";
                     break;
             }
@@ -380,7 +381,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             Arm currentArm = GlobalContextService.GetCurrentArm();
             // Only modes 0, 1 and 2 write the certificate; any other mode skips persistence but
             // still closes the form and raises CertificateChanged.
-            if ((uint)this.Tag == 0 || (uint)this.Tag == 1 || (uint)this.Tag == 2) {
+            if ((uint)this.Tag == ActionType.ADD || (uint)this.Tag == ActionType.EDIT || (uint)this.Tag == 2) {
                 try {
                     currentAction.SaveCertificateFromEditor(currentCertificate);
                 } catch (AppValidateException ave) {
@@ -396,7 +397,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             }
             // Arm settings are reloaded and saved back for every mode except editing (1), and only
             // when a current arm exists.
-            if ((uint)this.Tag != 1 && currentArm != null) {
+            if ((uint)this.Tag != ActionType.EDIT && currentArm != null) {
                 IArmManager des1 = ArmManager.Instance;
                 des1.LoadArmSettings(currentArm);
                 des1.SaveArmSettings(currentArm);
@@ -436,7 +437,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             // Only edit (1) and view (2) modes validate on open, so existing problems are shown at
             // once; validation errors and warnings are swallowed here because opening must not be
             // blocked.
-            if ((uint)this.Tag == 1 || (uint)this.Tag == 2) {
+            if ((uint)this.Tag == ActionType.EDIT || (uint)this.Tag == 2) {
                 try {
                     this.ValidateCertificate();
                 } catch (AppValidateException) {

@@ -196,10 +196,9 @@ namespace JalvaTor.Carnet.Forms.editor {
                 return;
             }
 
-            // The page size is hard-coded as 20 here while the row offset below uses pageSize1; if
-            // the two differ, the page chosen and the row marked will not match. Example: Idx 45
+            // The page is the position divided by pageSize1, rounded up. Example: Idx 45
             // gives Ceiling(45 / 20) = 3, so page 3 is selected.
-            int pageNumber = (int)Math.Ceiling(((double)(rec.Idx)) / 20d);
+            int pageNumber = (int)Math.Ceiling(((double)(rec.Idx)) / pageSize1);
             //Установим фильтр по ошибке нумерации
             cbTable1Pager.SelectedValue = pageNumber;
 
@@ -583,7 +582,7 @@ namespace JalvaTor.Carnet.Forms.editor {
                 }
             }
 
-            FrmRepresentativeList list = new FrmRepresentativeList(1u);
+            FrmRepresentativeList list = new FrmRepresentativeList((uint)ReferenceState.SELECT_MODE);
             list.Owner = this;
             list.ChooseModel += new FrmRepresentativeList.ChooseModelEventHandler(OnChooseRepresentative);
             list.ShowDialog();
@@ -793,7 +792,7 @@ namespace JalvaTor.Carnet.Forms.editor {
         /// </summary>
         /// <remarks>Использовать только из всплывающего меню</remarks>
         private void btnChooseUsage_Click(object sender, EventArgs e) {
-            FrmUsageList list = new FrmUsageList(1u);
+            FrmUsageList list = new FrmUsageList((uint)ReferenceState.SELECT_MODE);
             list.Owner = this;
             list.ChooseModel += new FrmUsageList.ChooseModelEventHandler(OnChooseUsage);
             list.ShowDialog();
