@@ -113,10 +113,10 @@ namespace JalvaTor.Carnet.Forms.controls
             bsCertificate.DataSource = certificate;
             bsCertificateItem.DataSource = item;
 
-            Binding stftb4 = new Binding("Font", bsCertificate, "FSize4",
+            Binding titleFontBinding = new Binding("Font", bsCertificate, "FSize4",
                 false, DataSourceUpdateMode.OnPropertyChanged);
-            stftb4.Format += new ConvertEventHandler(FontFormat);
-            stftb4.Parse += new ConvertEventHandler(FontSizeParse);
+            titleFontBinding.Format += new ConvertEventHandler(FontFormat);
+            titleFontBinding.Parse += new ConvertEventHandler(FontSizeParse);
 
             // Перезакрепление свойств
             tbItemOrder.DataBindings.Add("Text", bsCertificateItem, "ItemOrder", false, DataSourceUpdateMode.OnValidation);
@@ -126,7 +126,7 @@ namespace JalvaTor.Carnet.Forms.controls
             tbTitle.DataBindings.Add("Text", bsCertificateItem, "Title", false, DataSourceUpdateMode.OnValidation);
             // The title carries two bindings: Text at index 0 and Font at index 1. Code that uses
             // DataBindings[0] therefore writes Text.
-            tbTitle.DataBindings.Add(stftb4);
+            tbTitle.DataBindings.Add(titleFontBinding);
             tbCountry.DataBindings.Add("Text", bsCertificateItem, "Country", false, DataSourceUpdateMode.OnValidation);
             tbItemCount.DataBindings.Add("Text", bsCertificateItem, "ItemCount", false, DataSourceUpdateMode.OnValidation);
             tbWeight.DataBindings.Add("Text", bsCertificateItem, "Weight", false, DataSourceUpdateMode.OnValidation);

@@ -110,15 +110,15 @@ namespace JalvaTor.Carnet.Forms.editor {
                 throw new AppValidateException("Данные по представителям заполнены не правильно\n");
             }
             
-            ValidateNumerationResult result2 = ValidateNumerationItemStringEx();
-            if(!result2.Result) {
+            ValidateNumerationResult numerationResult = ValidateNumerationItemStringEx();
+            if(!numerationResult.Result) {
                 // The failing position is split into a page and a row on that page. For example,
                 // with pageSize1 at 20, position 45 gives page ceil(45/20) = 3 and row 45 - 40 - 1
                 // = 4, the fifth line on page 3. Selecting the page here rebuilds itemStrings for
                 // that page before the row is marked.
-                int idxPage = (int)Math.Ceiling((decimal) result2.Idx / pageSize1);
+                int idxPage = (int)Math.Ceiling((decimal) numerationResult.Idx / pageSize1);
                 cbTable1Pager.SelectedValue = idxPage;
-                int idxString = result2.Idx - (idxPage - 1)* pageSize1 - 1;
+                int idxString = numerationResult.Idx - (idxPage - 1)* pageSize1 - 1;
                 // A row of -1 or one past the loaded lines has no control on the current page, so
                 // no numbering mark is set. The exception below is still thrown.
                 if ((-1 != idxString) && (idxString < itemStrings.Count)) {
@@ -492,9 +492,9 @@ namespace JalvaTor.Carnet.Forms.editor {
             ContextMenuStrip owner = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
             Control control = owner.SourceControl;
             if (control != null) {
-                Control control2 = GetCurrentItemString((owner.SourceControl));
-                if (control2 != null) {
-                    FrmProductList frmProductList = new FrmProductList((uint)ReferenceState.SELECT_MODE, control2 as CertificateItemString) {Owner = this};
+                Control currentControl = GetCurrentItemString((owner.SourceControl));
+                if (currentControl != null) {
+                    FrmProductList frmProductList = new FrmProductList((uint)ReferenceState.SELECT_MODE, currentControl as CertificateItemString) {Owner = this};
                     frmProductList.ChooseModel += OnChooseProduct;
                     frmProductList.ShowDialog();
                 }
@@ -508,9 +508,9 @@ namespace JalvaTor.Carnet.Forms.editor {
             ContextMenuStrip owner = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
             Control control = owner.SourceControl;
             if (control != null) {
-                Control control2 = GetCurrentItemString((owner.SourceControl));
-                if (control2 != null) {
-                    FrmCountryList frmCountryList = new FrmCountryList(control2 as CertificateItemString) {Owner = this};
+                Control currentControl = GetCurrentItemString((owner.SourceControl));
+                if (currentControl != null) {
+                    FrmCountryList frmCountryList = new FrmCountryList(currentControl as CertificateItemString) {Owner = this};
                     frmCountryList.ChooseModel += OnChooseCountry;
                     frmCountryList.ShowDialog();
                 }
@@ -565,8 +565,8 @@ namespace JalvaTor.Carnet.Forms.editor {
             ContextMenuStrip owner = ((ToolStripMenuItem)sender).Owner as ContextMenuStrip;
             Control control = owner.SourceControl;
             if (control != null) {
-                Control control2 = GetCurrentItemString((owner.SourceControl));
-                if (control2 != null) {
+                Control currentControl = GetCurrentItemString((owner.SourceControl));
+                if (currentControl != null) {
                     AddCertificateItem();
                 }
             }
@@ -821,12 +821,12 @@ namespace JalvaTor.Carnet.Forms.editor {
                 string text = cbTable1Pager.Text;
                 
                 int number;
-                bool flag = int.TryParse(text, out number);
+                bool isNumber = int.TryParse(text, out number);
                 
                 // Text that is not a number, is negative, or is above the page total restores the
                 // current page. A typed 0 passes this check but fails the next one, so it leaves
                 // the selection unchanged.
-                if (!flag || number < 0 || number > pagerCertificateItems.GetPageTotal()) {
+                if (!isNumber || number < 0 || number > pagerCertificateItems.GetPageTotal()) {
                     cbTable1Pager.SelectedValue = pagerCertificateItems.GetPageCurrent();
                     return;
                 }

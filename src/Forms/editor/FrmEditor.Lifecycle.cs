@@ -398,9 +398,9 @@ namespace JalvaTor.Carnet.Forms.editor {
             // Arm settings are reloaded and saved back for every mode except editing (1), and only
             // when a current arm exists.
             if ((uint)this.Tag != ActionType.EDIT && currentArm != null) {
-                IArmManager des1 = ArmManager.Instance;
-                des1.LoadArmSettings(currentArm);
-                des1.SaveArmSettings(currentArm);
+                IArmManager armManager = ArmManager.Instance;
+                armManager.LoadArmSettings(currentArm);
+                armManager.SaveArmSettings(currentArm);
                 GlobalContextService.SetCurrentArm(currentArm);
             }
 
@@ -593,12 +593,12 @@ namespace JalvaTor.Carnet.Forms.editor {
         /// </summary>
         private void btnExcel_Click(object sender, EventArgs e) {
             String sFileName;
-            OpenFileDialog dlg0 = new OpenFileDialog();
-            dlg0.Filter = "XLSX|*.xlsx|XLS|*.xls";
-            dlg0.Title = "Выбирите Excel-файл";
-            dlg0.RestoreDirectory = true;
-            if (dlg0.ShowDialog() == DialogResult.OK) {
-                sFileName = dlg0.FileName;
+            OpenFileDialog dlg = new OpenFileDialog();
+            dlg.Filter = "XLSX|*.xlsx|XLS|*.xls";
+            dlg.Title = "Выбирите Excel-файл";
+            dlg.RestoreDirectory = true;
+            if (dlg.ShowDialog() == DialogResult.OK) {
+                sFileName = dlg.FileName;
             } else { sFileName = string.Empty; }
             if (string.IsNullOrEmpty(sFileName)) { return; }
             try {

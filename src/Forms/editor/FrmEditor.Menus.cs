@@ -188,8 +188,8 @@ namespace JalvaTor.Carnet.Forms.editor {
             // Idx is the 1-based position of the first item whose range breaks the chain, and 0
             // when the numbering is correct. The method returns after the success message, so the
             // page jump below only runs on an error.
-            ValidateNumerationResult rec = ValidateNumerationItemStringEx();
-            if (!rec.Result) {
+            ValidateNumerationResult numerationResult = ValidateNumerationItemStringEx();
+            if (!numerationResult.Result) {
                 ErrorMessage.Show("Предупреждение", "Нарушена нумерация товаров.");
             } else {
                 ErrorMessage.Show("Предупреждение", "Нумерация товара впорядке.");
@@ -198,7 +198,7 @@ namespace JalvaTor.Carnet.Forms.editor {
 
             // The page is the position divided by pageSize1, rounded up. Example: Idx 45
             // gives Ceiling(45 / 20) = 3, so page 3 is selected.
-            int pageNumber = (int)Math.Ceiling(((double)(rec.Idx)) / pageSize1);
+            int pageNumber = (int)Math.Ceiling(((double)(numerationResult.Idx)) / pageSize1);
             //Установим фильтр по ошибке нумерации
             cbTable1Pager.SelectedValue = pageNumber;
 
@@ -206,7 +206,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             // page. Example: Idx 45 on page 3 with 20 rows per page gives 45 - 40 - 1 = 4, the
             // fifth row. The bounds check skips marking when the result falls outside the rows
             // currently shown.
-            int currentNumberInPage = rec.Idx - ((pageNumber - 1) * pageSize1) - 1;
+            int currentNumberInPage = numerationResult.Idx - ((pageNumber - 1) * pageSize1) - 1;
             if (-1 != currentNumberInPage && currentNumberInPage < itemStrings.Count) {
                 CertificateItemString csc = itemStrings[currentNumberInPage];
                 csc.SetNumericError();
