@@ -258,12 +258,10 @@ namespace JalvaTor.Carnet.Forms.controls
         public int GetRichTextBoxHeightLines(RichTextBox ctrl, int line_count)
         {
             Font currentFont = ctrl.Font;
-            int scLines = line_count;
             int controlBorderSize = ctrl.Bounds.Height - ctrl.ClientSize.Height;
             // One line is measured with a single space, then multiplied and increased by the
             // border. For example, a 16 px line, 3 lines and a 2 px border give 50.
-            var result = TextRenderer.MeasureText(" ", currentFont).Height * scLines + controlBorderSize;            
-            return (int)result;
+            return TextRenderer.MeasureText(" ", currentFont).Height * line_count + controlBorderSize;
         }
 
         /// <summary>
