@@ -1362,10 +1362,10 @@ namespace JalvaTor.Carnet.Forms.certificate
 			masterData.Enabled = true;
 			// The "Data3" band in the template is rebound to the certificate's items. A template
 			// without that band makes the cast's result null and the next line throws.
-			FastReport.DataBand dataBand2 = (FastReport.DataBand) report.FindObject("Data3");
+			FastReport.DataBand dataBand = (FastReport.DataBand) report.FindObject("Data3");
 
-			dataBand2.DataSource = report.GetDataSource("Item");
-			dataBand2.DataSource.Enabled = true;
+			dataBand.DataSource = report.GetDataSource("Item");
+			dataBand.DataSource.Enabled = true;
 			
 			FastReport.ReportPage page = (FastReport.ReportPage) report.FindObject("Page2");
 			if (page  != null) {
@@ -1398,10 +1398,10 @@ namespace JalvaTor.Carnet.Forms.certificate
 			FastReport.Data.DataSourceBase masterData = report.GetDataSource("Certificate");
 
 			masterData.Enabled = true;
-			FastReport.DataBand dataBand2 = (FastReport.DataBand) report.FindObject("Data3");
+			FastReport.DataBand dataBand = (FastReport.DataBand) report.FindObject("Data3");
 
-			dataBand2.DataSource = report.GetDataSource("Item");
-			dataBand2.DataSource.Enabled = true;
+			dataBand.DataSource = report.GetDataSource("Item");
+			dataBand.DataSource.Enabled = true;
 			if (currentUser != null) {
 				FastReport.ReportPage page = (FastReport.ReportPage) report.FindObject("Page2");
 				if (page  != null) {
