@@ -113,10 +113,10 @@ namespace JalvaTor.Carnet.Forms.controls
             bsCertificate.DataSource = certificate;
             bsCertificateItem.DataSource = item;
 
-            Binding stftb4 = new Binding("Font", bsCertificate, "FSize4",
+            Binding titleFontBinding = new Binding("Font", bsCertificate, "FSize4",
                 false, DataSourceUpdateMode.OnPropertyChanged);
-            stftb4.Format += new ConvertEventHandler(FontFormat);
-            stftb4.Parse += new ConvertEventHandler(FontSizeParse);
+            titleFontBinding.Format += new ConvertEventHandler(FontFormat);
+            titleFontBinding.Parse += new ConvertEventHandler(FontSizeParse);
 
             // Перезакрепление свойств
             tbItemOrder.DataBindings.Add("Text", bsCertificateItem, "ItemOrder", false, DataSourceUpdateMode.OnValidation);
@@ -126,7 +126,7 @@ namespace JalvaTor.Carnet.Forms.controls
             tbTitle.DataBindings.Add("Text", bsCertificateItem, "Title", false, DataSourceUpdateMode.OnValidation);
             // The title carries two bindings: Text at index 0 and Font at index 1. Code that uses
             // DataBindings[0] therefore writes Text.
-            tbTitle.DataBindings.Add(stftb4);
+            tbTitle.DataBindings.Add(titleFontBinding);
             tbCountry.DataBindings.Add("Text", bsCertificateItem, "Country", false, DataSourceUpdateMode.OnValidation);
             tbItemCount.DataBindings.Add("Text", bsCertificateItem, "ItemCount", false, DataSourceUpdateMode.OnValidation);
             tbWeight.DataBindings.Add("Text", bsCertificateItem, "Weight", false, DataSourceUpdateMode.OnValidation);
@@ -258,12 +258,10 @@ namespace JalvaTor.Carnet.Forms.controls
         public int GetRichTextBoxHeightLines(RichTextBox ctrl, int line_count)
         {
             Font currentFont = ctrl.Font;
-            int scLines = line_count;
             int controlBorderSize = ctrl.Bounds.Height - ctrl.ClientSize.Height;
             // One line is measured with a single space, then multiplied and increased by the
             // border. For example, a 16 px line, 3 lines and a 2 px border give 50.
-            var result = TextRenderer.MeasureText(" ", currentFont).Height * scLines + controlBorderSize;            
-            return (int)result;
+            return TextRenderer.MeasureText(" ", currentFont).Height * line_count + controlBorderSize;
         }
 
         /// <summary>

@@ -188,18 +188,17 @@ namespace JalvaTor.Carnet.Forms.editor {
             // Idx is the 1-based position of the first item whose range breaks the chain, and 0
             // when the numbering is correct. The method returns after the success message, so the
             // page jump below only runs on an error.
-            ValidateNumerationResult rec = ValidateNumerationItemStringEx();
-            if (!rec.Result) {
+            ValidateNumerationResult numerationResult = ValidateNumerationItemStringEx();
+            if (!numerationResult.Result) {
                 ErrorMessage.Show("Предупреждение", "Нарушена нумерация товаров.");
             } else {
                 ErrorMessage.Show("Предупреждение", "Нумерация товара впорядке.");
                 return;
             }
 
-            // The page size is hard-coded as 20 here while the row offset below uses pageSize1; if
-            // the two differ, the page chosen and the row marked will not match. Example: Idx 45
+            // The page is the position divided by pageSize1, rounded up. Example: Idx 45
             // gives Ceiling(45 / 20) = 3, so page 3 is selected.
-            int pageNumber = (int)Math.Ceiling(((double)(rec.Idx)) / 20d);
+            int pageNumber = (int)Math.Ceiling(((double)(numerationResult.Idx)) / pageSize1);
             //Установим фильтр по ошибке нумерации
             cbTable1Pager.SelectedValue = pageNumber;
 
@@ -207,7 +206,7 @@ namespace JalvaTor.Carnet.Forms.editor {
             // page. Example: Idx 45 on page 3 with 20 rows per page gives 45 - 40 - 1 = 4, the
             // fifth row. The bounds check skips marking when the result falls outside the rows
             // currently shown.
-            int currentNumberInPage = rec.Idx - ((pageNumber - 1) * pageSize1) - 1;
+            int currentNumberInPage = numerationResult.Idx - ((pageNumber - 1) * pageSize1) - 1;
             if (-1 != currentNumberInPage && currentNumberInPage < itemStrings.Count) {
                 CertificateItemString csc = itemStrings[currentNumberInPage];
                 csc.SetNumericError();
@@ -583,7 +582,7 @@ namespace JalvaTor.Carnet.Forms.editor {
                 }
             }
 
-            FrmRepresentativeList list = new FrmRepresentativeList(1u);
+            FrmRepresentativeList list = new FrmRepresentativeList((uint)ReferenceState.SELECT_MODE);
             list.Owner = this;
             list.ChooseModel += new FrmRepresentativeList.ChooseModelEventHandler(OnChooseRepresentative);
             list.ShowDialog();
@@ -793,7 +792,7 @@ namespace JalvaTor.Carnet.Forms.editor {
         /// </summary>
         /// <remarks>Использовать только из всплывающего меню</remarks>
         private void btnChooseUsage_Click(object sender, EventArgs e) {
-            FrmUsageList list = new FrmUsageList(1u);
+            FrmUsageList list = new FrmUsageList((uint)ReferenceState.SELECT_MODE);
             list.Owner = this;
             list.ChooseModel += new FrmUsageList.ChooseModelEventHandler(OnChooseUsage);
             list.ShowDialog();
