@@ -371,7 +371,7 @@ namespace JalvaTor.Carnet.Forms.reference {
             this.Controls.Add(this.tlpMain);
             this.Name = "FrmRepresentativeList";
             this.ShowIcon = false;
-            this.Shown += new System.EventHandler(this.FrmRepresentativeList_Shown);
+            this.Shown += new System.EventHandler(this.FrmProductList_Shown);
             this.tlpMain.ResumeLayout(false);
             this.tlpMain.PerformLayout();
             this.toolStripMain.ResumeLayout(false);
@@ -616,7 +616,7 @@ namespace JalvaTor.Carnet.Forms.reference {
                 btnClear_Click(this, new EventArgs());
             }
 
-            private void FrmRepresentativeList_Shown(object sender, EventArgs e) {
+            private void FrmProductList_Shown(object sender, EventArgs e) {
                 // In pick mode the window opens in normal state whatever the resources set.
                 if (formMode != (int)FormActionMode.EDIT) {
                     WindowState = FormWindowState.Normal;
@@ -639,7 +639,7 @@ namespace JalvaTor.Carnet.Forms.reference {
             
                 // Position of the next link within the block being filled; it hides the field of
                 // the same name.
-                int rowIdx = 0;
+                int columnIdx = 0;
                 // The last redraw's links and separators are disposed, freeing their handles.
                 foreach (Control block in new Control[] { tlpLeftBlock, tlpLeftSeparator, tlpMiddleBlock, tlpRightSeparator, tlpRightBlock })
                     foreach (Control link in block.Controls.Cast<Control>().ToArray()) link.Dispose();
@@ -660,8 +660,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     {
                         linkPageNumber = CreateLinkPageNumber(i, true);
                     }
-                    tlpLeftBlock.Controls.Add(linkPageNumber, rowIdx, 0);
-                    rowIdx++;
+                    tlpLeftBlock.Controls.Add(linkPageNumber, columnIdx, 0);
+                    columnIdx++;
                 }
                  tlpPager.ColumnStyles[2].SizeType = SizeType.Absolute;
                  // Each link column is 50 px plus 1 px per link, e.g. 3 links give 153 px; indices
@@ -683,7 +683,7 @@ namespace JalvaTor.Carnet.Forms.reference {
                 tlpMiddleBlock.ColumnStyles.Clear();
                 tlpMiddleBlock.Controls.Clear();
                 tlpMiddleBlock.ColumnCount = pagerStrategy.getMiddleSize();
-                rowIdx = 0;
+                columnIdx = 0;
                 // Middle links start at the page index from pagerStrategy and cover getMiddleSize
                 // pages.
                 for (int i = pagerStrategy.getFirstNumberPageInMiddle(); i < pagerStrategy.getMiddleSize() + pagerStrategy.getFirstNumberPageInMiddle(); i++)
@@ -698,8 +698,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     {
                         linkPageNumber = CreateLinkPageNumber(i, true);
                     }
-                    tlpMiddleBlock.Controls.Add(linkPageNumber, rowIdx, 0);
-                    rowIdx++;
+                    tlpMiddleBlock.Controls.Add(linkPageNumber, columnIdx, 0);
+                    columnIdx++;
                 }
                  tlpPager.ColumnStyles[4].SizeType = SizeType.Absolute;
                  tlpPager.ColumnStyles[4].Width = tlpMiddleBlock.Controls.Count * 50 + tlpMiddleBlock.Controls.Count;
@@ -719,7 +719,7 @@ namespace JalvaTor.Carnet.Forms.reference {
                 tlpRightBlock.ColumnStyles.Clear();
                 tlpRightBlock.Controls.Clear();
                 tlpRightBlock.ColumnCount = pagerStrategy.getRightSize();
-                rowIdx = 0;
+                columnIdx = 0;
                 // Right links run up to the last page index, getPageTotal minus one.
                 for (int i = pagerStrategy.getFirstNumberPageInRight(); i < (pagerStrategy.getPageTotal()); i++)
                 {
@@ -734,8 +734,8 @@ namespace JalvaTor.Carnet.Forms.reference {
                     {
                         linkPageNumber = CreateLinkPageNumber(i, true);
                     }
-                    tlpRightBlock.Controls.Add(linkPageNumber, rowIdx, 0);
-                    rowIdx++;
+                    tlpRightBlock.Controls.Add(linkPageNumber, columnIdx, 0);
+                    columnIdx++;
                 }
                  tlpPager.ColumnStyles[6].SizeType = SizeType.Absolute;
                  tlpPager.ColumnStyles[6].Width = tlpRightBlock.Controls.Count * 50 + tlpRightBlock.Controls.Count;
