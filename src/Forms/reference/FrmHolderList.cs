@@ -239,16 +239,16 @@ namespace JalvaTor.Carnet.Forms.reference
         private void dgvList_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             DataGridViewColumn c = dgvList.Columns[e.ColumnIndex];
-            string ct = c.Tag as string;
-            if (String.IsNullOrEmpty(ct)) return;
+            string fieldName = c.Tag as string;
+            if (String.IsNullOrEmpty(fieldName)) return;
 
-            currentAction.sort(ct);
+            currentAction.sort(fieldName);
             bsList.DataSource = currentAction.List;
             bsList.ResetBindings(false);
 
             // With no sort field the header shows the ascending glyph.
-            c.HeaderCell.SortGlyphDirection = currentAction.getSortField(ct) == null ||
-                                              currentAction.getSortField(ct).isAsc()
+            c.HeaderCell.SortGlyphDirection = currentAction.getSortField(fieldName) == null ||
+                                              currentAction.getSortField(fieldName).isAsc()
                                                   ? SortOrder.Ascending
                                                   : SortOrder.Descending;
             dgvList.Refresh();
