@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using JalvaTor.Framework;
+using JalvaTor.Framework.models;
 using JalvaTor.Framework.util;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.action;
@@ -47,7 +48,7 @@ namespace JalvaTor.Carnet.Forms.reference
 		/// <summary>
 		/// Форма открыта в режиме выбора
 		/// </summary>
-		private uint formMode = 1;
+		private uint formMode = (uint)ReferenceState.SELECT_MODE;
 
 		/// <summary>
 		/// Хранит имя выбранного столбца
@@ -149,11 +150,11 @@ namespace JalvaTor.Carnet.Forms.reference
 		/// </summary>
 		private void InitForm()
 		{
-			this.btnChoose.Visible = formMode != 0;
+			this.btnChoose.Visible = formMode != QueryMode.List;
 			// режим добавления/изменения
-			this.btnNew.Enabled = formMode == 0;
-			this.btnEdit.Enabled = formMode == 0;
-			this.btnDelete.Enabled = formMode == 0;
+			this.btnNew.Enabled = formMode == QueryMode.List;
+			this.btnEdit.Enabled = formMode == QueryMode.List;
+			this.btnDelete.Enabled = formMode == QueryMode.List;
 			// The page size must be set before List is read, because List is bound right after.
 			currentAction.RowCount = 1000;
 			// Each DataSource assignment raises DataSourceChanged, which runs UpdateScrollerLayer
@@ -282,7 +283,7 @@ namespace JalvaTor.Carnet.Forms.reference
 			}
 
 			// это режим выбора?
-			if (this.formMode == 0)
+			if (this.formMode == QueryMode.List)
 			{
 				return;
 			}
@@ -377,7 +378,7 @@ namespace JalvaTor.Carnet.Forms.reference
 		/// </summary>
 		private void FrmCountryList_Shown(object sender, EventArgs e)
 		{
-			if (this.formMode != 0)
+			if (this.formMode != QueryMode.List)
 			{
 				this.WindowState = FormWindowState.Normal;
 			}			

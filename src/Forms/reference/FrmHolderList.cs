@@ -11,6 +11,7 @@ using JalvaTor.Carnet.Forms.common;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.models;
 using JalvaTor.Framework.action;
+using JalvaTor.Framework.models;
 using JalvaTor.Framework.util;
 
 namespace JalvaTor.Carnet.Forms.reference
@@ -93,10 +94,10 @@ namespace JalvaTor.Carnet.Forms.reference
         {
             // Mode 0 is browse and edit. Any other value is pick mode, with Choose shown and New,
             // Edit and Delete disabled.
-            this.btnChoose.Visible = (this.formMode == 0) ? false : true;
-            this.btnNew.Enabled = (this.formMode == 0);
-            this.btnEdit.Enabled = (this.formMode == 0);
-            this.btnDelete.Enabled = (this.formMode == 0);
+            this.btnChoose.Visible = (this.formMode == QueryMode.List) ? false : true;
+            this.btnNew.Enabled = (this.formMode == QueryMode.List);
+            this.btnEdit.Enabled = (this.formMode == QueryMode.List);
+            this.btnDelete.Enabled = (this.formMode == QueryMode.List);
 
             // RowCount is the divisor of the total row count in the page calculations below.
             currentAction.RowCount = 1000;
@@ -216,7 +217,7 @@ namespace JalvaTor.Carnet.Forms.reference
 
             // In mode 0 a double click opens the editor. Otherwise it reports the holder to
             // ChooseModel subscribers and closes the form.
-            if (this.formMode == 0)
+            if (this.formMode == QueryMode.List)
             {
                 btnEdit_Click(this, new EventArgs());
             }
@@ -291,7 +292,7 @@ namespace JalvaTor.Carnet.Forms.reference
         private void FrmHolderList_Shown(object sender, EventArgs e)
         {
             // In pick mode the window is forced to Normal state when first shown.
-            if (formMode != 0)
+            if (formMode != QueryMode.List)
             {
                 WindowState = FormWindowState.Normal;
             }

@@ -7,6 +7,7 @@ using JalvaTor.Carnet.action;
 using JalvaTor.Carnet.Forms.events;
 using JalvaTor.Carnet.Forms.messages;
 using JalvaTor.Carnet.models;
+using JalvaTor.Framework.models;
 using JalvaTor.Framework.util;
 using JalvaTor.Carnet.Properties;
 using System.Globalization;
@@ -24,7 +25,7 @@ namespace JalvaTor.Carnet.Forms.reference
         /// 0 opens the list for editing. Any other value opens it for selection: the Choose button
         /// is shown and New, Edit and Delete are disabled.
         /// </summary>
-        private uint formMode = 0;
+        private uint formMode = QueryMode.List;
         private int columnIdx;
         private string selectedColumn = string.Empty;
         private PagerStrategy pagerStrategy;
@@ -92,11 +93,11 @@ namespace JalvaTor.Carnet.Forms.reference
         /// </summary>
         private void InitForm()
         {
-            btnChoose.Visible = formMode != 0;
+            btnChoose.Visible = formMode != QueryMode.List;
 
-            btnNew.Enabled = formMode == 0;
-            btnEdit.Enabled = formMode == 0;
-            btnDelete.Enabled = formMode == 0;
+            btnNew.Enabled = formMode == QueryMode.List;
+            btnEdit.Enabled = formMode == QueryMode.List;
+            btnDelete.Enabled = formMode == QueryMode.List;
 
             // The page size must be set before the scroller is read, because the pager is built
             // from it.
@@ -255,7 +256,7 @@ namespace JalvaTor.Carnet.Forms.reference
                 return;
             }
 
-            if (formMode == 0)
+            if (formMode == QueryMode.List)
             {
                 btnEdit_Click(this, new EventArgs());
                 return;
@@ -339,7 +340,7 @@ namespace JalvaTor.Carnet.Forms.reference
 
         private void FrmUsageList_Shown(object sender, EventArgs e)
         {
-            if (formMode != 0)
+            if (formMode != QueryMode.List)
             {
                 // A window opened for selection is shown in its normal state.
                 WindowState = FormWindowState.Normal;
