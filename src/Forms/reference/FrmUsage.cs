@@ -47,7 +47,7 @@ namespace JalvaTor.Carnet.Forms.reference {
             if (currentModel == null)
                 return;
 
-            this.bsModel.DataSource = (Usage)currentModel;
+            this.bsModel.DataSource = currentModel;
             this.tbTitle.DataBindings.Add(new System.Windows.Forms.Binding("Rtf", this.bsModel, "TitleRtf"));
             // This keeps the selection visible while focus is on the toolbar, so bold and size
             // changes apply to text the user can still see.

@@ -513,7 +513,7 @@ namespace JalvaTor.Carnet.Forms.reference
             {
                 return;
             }
-            int page = (int)((LinkLabel)sender).Tag; ;
+            int page = (int)((LinkLabel)sender).Tag;
             currentAction.setPage(page);
             // A new BindingList gives the binding source a new reference, so DataSourceChanged
             // fires and the grid, the range label and the page links are rebuilt for the new page.
