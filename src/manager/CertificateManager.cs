@@ -60,7 +60,7 @@ namespace JalvaTor.Carnet.manager {
             // Status 12 is excluded. Only this Arm's records with Sync 0 are picked for sending.
             try {
                 ICollection<Expression> exps = new List<Expression>();
-                exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
+                exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.New));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0));
                 return getList(null, exps, null).RetList;
@@ -89,7 +89,7 @@ namespace JalvaTor.Carnet.manager {
         /// <returns></returns>
         public IList<Certificate> GetListForUploadInFile(Arm arm) {
             ICollection<Expression> exps = new List<Expression>();
-            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
+            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.New));
             exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
             return getList(null, exps, null).RetList;
         }
@@ -319,8 +319,8 @@ namespace JalvaTor.Carnet.manager {
                     "select cast(substring(referenceno from " + start +
                     ") as integer) from certificate " +
                     "where arm = :armId and cast(substring(referenceno from " + start + " )as integer) >= :refNrStart and cast(substring(referenceno from " + start + " )as integer) <= :refNrEnd " +
-                    "and status IN (" + 9 + ", " + 10 + ", " + 7 +
-                    ", " + 11 + ", " + 12 + ") and createdmodified >= :yearStart and createdmodified <= :yearEnd " +
+                    "and status IN (" + (int)CertificateStatus.Canceled + ", " + (int)CertificateStatus.ReplacedIssued + ", " + (int)CertificateStatus.Issued +
+                    ", " + (int)CertificateStatus.Lost + ", " + (int)CertificateStatus.New + ") and createdmodified >= :yearStart and createdmodified <= :yearEnd " +
                     "order by cast(substring(referenceno from " + start + " )as integer) asc")
                         .SetParameter("armId", arm.Id)
                         .SetParameter("refNrStart", refNrStart)
@@ -407,7 +407,7 @@ namespace JalvaTor.Carnet.manager {
         public Certificate DoIssue(Certificate certificate, string expert, Arm arm, CertificateStatus oldStatus, string comment) {
             ValidateBeforeIssue(certificate);
             DateTime oldCreated = certificate.Created;
-            certificate.Status = 7;
+            certificate.Status = (int)CertificateStatus.Issued;
             certificate.Created = DateTime.Now;
             certificate.IssueExpert = expert;
             certificate.Comment = comment;
@@ -456,7 +456,7 @@ namespace JalvaTor.Carnet.manager {
             DateTime? oldModified = certificate.Modified;            
             string oldModifierExpert = certificate.ModifierExpert;
             string oldModifiCation = certificate.ModificationComment;
-            certificate.Status = 8;
+            certificate.Status = (int)CertificateStatus.Corrupt;
             certificate.Modified = DateTime.Now;
             certificate.ModifierExpert = expert;
             certificate.ModificationComment = comment;
@@ -560,7 +560,7 @@ namespace JalvaTor.Carnet.manager {
         public bool CheckUniqueReferenceNo(string referenceNo, bool isNew, int id) {
             ICollection<Expression> exps = new List<Expression>();
             exps.Add(new Expression(ExpressionCondition.CaseInsensitiveEqually, "ReferenceNo", false, false, null, referenceNo));
-            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 8));
+            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.Corrupt));
             IList<Certificate> lst = getList(null, exps, null).RetList;
             if (lst != null && lst.Count > 0) {
                 if (isNew) {
@@ -671,7 +671,7 @@ namespace JalvaTor.Carnet.manager {
 
             //Statuses п е р е ч е н ь статусов в этом отчете
             query.Add(Restrictions.In("Status", new int[] {
-                                                      7, 10
+                                                      (int)CertificateStatus.Issued, (int)CertificateStatus.ReplacedIssued
                                                   }));
             //Grouping
             query.SetProjection( // Do grouping for all fields

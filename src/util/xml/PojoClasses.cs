@@ -11,6 +11,7 @@ using JalvaTor.Framework.manager;
 using JalvaTor.Carnet.manager;
 using JalvaTor.Carnet.util.enumerations;
 using JalvaTor.Framework.util.attribute;
+using JalvaTor.Framework.util.enumeration;
 using System.Collections;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
@@ -113,19 +114,19 @@ namespace JalvaTor.Carnet.util.xml
                     {
                         switch ((int)obj[0])
                         {
-                            case 7:
+                            case (int)CertificateStatus.Issued:
                                 stat7 = (long)obj[1];
                                 break;
-                            case 8:
+                            case (int)CertificateStatus.Corrupt:
                                 stat8 = (long)obj[1];
                                 break;
-                            case 9:
+                            case (int)CertificateStatus.Canceled:
                                 stat9 = (long)obj[1];
                                 break;
-                            case 10:
+                            case (int)CertificateStatus.ReplacedIssued:
                                 stat10 = (long)obj[1];
                                 break;
-                            case 11:
+                            case (int)CertificateStatus.Lost:
                                 stat11 = (long)obj[1];
                                 break;
                         }
