@@ -19,7 +19,7 @@ namespace JalvaTor.Carnet.action {
 
 
         public void InsertNew(string value) {
-            IProductManager productManager = (IProductManager) ProductManager.Instance;
+            IProductManager productManager = ProductManager.Instance;
             bool alreadyExists = productManager.IsElementByTitleExists(value);
             if (alreadyExists) {
                 throw new AppAddNewReferenceElement("reference_element_exists");
@@ -38,13 +38,12 @@ namespace JalvaTor.Carnet.action {
         }
 
         public void Clear() {
-            IProductManager productManager = (IProductManager)new ProductManager();
+            IProductManager productManager = new ProductManager();
             productManager.Clear();
         }
 
         public void InsertNew(String title, String titleRtf) {
-            Product usage = new Product() {Title=title, TitleRtf=titleRtf};
-            model = usage;
+            model = new Product() {Title=title, TitleRtf=titleRtf};
             try{
                 createModel();
             }

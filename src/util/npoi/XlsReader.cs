@@ -17,7 +17,7 @@ namespace JalvaTor.Carnet.util.npoi
 
             // HSSFWorkbook reads only the legacy binary .xls format, so an .xlsx file fails here
             // rather than being read.
-            this.book = new HSSFWorkbook(new FileStream(file.FullName, FileMode.Open)) as IWorkbook;
+            this.book = new HSSFWorkbook(new FileStream(file.FullName, FileMode.Open));
 
             // Only the first sheet is loaded, and sheetIndex must stay 0 to match it.
             this.sheet = this.book.GetSheetAt(0);
