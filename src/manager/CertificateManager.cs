@@ -246,18 +246,18 @@ namespace JalvaTor.Carnet.manager {
         }
 
 
-        private void AddQueryParams(IQuery queryCount, ICollection<Expression> expressions, IList goodsList, string goodsCriteria) {
+        private void AddQueryParams(IQuery query, ICollection<Expression> expressions, IList goodsList, string goodsCriteria) {
             foreach (Expression expression in expressions) {
                 if (expression.ExpValue != null && expression.FieldCondition != ExpressionCondition.SimpleText) {
                     // BeginDay and EndDay conditions use parameters named with the suffix "From"
                     // or "To". This must match what Expression.produceCriterionForNative writes
                     // for those conditions.
                     if (expression.FieldCondition == ExpressionCondition.BeginDay) {
-                        queryCount.SetParameter(expression.FieldName + "From", expression.ExpValue);
+                        query.SetParameter(expression.FieldName + "From", expression.ExpValue);
                     } else if (expression.FieldCondition == ExpressionCondition.EndDay) {
-                        queryCount.SetParameter(expression.FieldName + "To", expression.ExpValue);
+                        query.SetParameter(expression.FieldName + "To", expression.ExpValue);
                     } else {
-                        queryCount.SetParameter(expression.FieldName, expression.ExpValue);
+                        query.SetParameter(expression.FieldName, expression.ExpValue);
                     }
                 }
             }
@@ -267,11 +267,11 @@ namespace JalvaTor.Carnet.manager {
                         // Each goods entry is trimmed, lower-cased and wrapped in % for a
                         // substring match, to line up with lower(cs.GoodTitle). Entries must be
                         // strings, or the cast throws.
-                        queryCount.SetParameter<string>("Good" + i.ToString(), "%" + ((string)goodsList[i]).Trim().ToLower() + "%");
+                        query.SetParameter<string>("Good" + i.ToString(), "%" + ((string)goodsList[i]).Trim().ToLower() + "%");
                     }
             }
             if (!string.IsNullOrEmpty(goodsCriteria)) {
-                queryCount.SetParameter<string>("Criteria", "%" + goodsCriteria.Trim().ToLower() + "%");
+                query.SetParameter<string>("Criteria", "%" + goodsCriteria.Trim().ToLower() + "%");
             }
         }
         #endregion
@@ -646,12 +646,12 @@ namespace JalvaTor.Carnet.manager {
                 }
                 else
                 {
-                    Conjunction orCond = Restrictions.Conjunction();
+                    Conjunction andCond = Restrictions.Conjunction();
                     foreach (string exporter in exporters)
                     {
-                        orCond.Add(Restrictions.InsensitiveLike("Sender", "%" + exporter + "%"));
+                        andCond.Add(Restrictions.InsensitiveLike("Sender", "%" + exporter + "%"));
                     }
-                    query.Add(orCond);
+                    query.Add(andCond);
                 }
             }
 
@@ -706,8 +706,8 @@ namespace JalvaTor.Carnet.manager {
 
         public IList<object[]> GetCertificatesStatusCount(Arm arm) {
             ISession session = SessionManager.GetSession();
-            IQuery hql = session.CreateSQLQuery("select c.status, count(c.id) from certificate c where c.arm=:armId group by c.status");
-            return hql.SetParameter<int>("armId", arm.Id).List<object[]>();
+            IQuery query = session.CreateSQLQuery("select c.status, count(c.id) from certificate c where c.arm=:armId group by c.status");
+            return query.SetParameter<int>("armId", arm.Id).List<object[]>();
         }
 
         public bool IsExistsUnsync(Arm arm) {
