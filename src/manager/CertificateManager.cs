@@ -5,7 +5,6 @@ using NHibernate.Util;
 using NHibernate;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util;
-using JalvaTor.Carnet.util.enumeration;
 using JalvaTor.Carnet.util.xml;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;

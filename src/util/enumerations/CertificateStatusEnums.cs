@@ -29,9 +29,3 @@ namespace JalvaTor.Carnet.util.enumerations
         assigned = 9
     }
 }
-
-// Imported by CertificateManager.cs ("JalvaTor.Carnet.util.enumeration"); the status types
-// themselves live in JalvaTor.Framework.util.enumeration and JalvaTor.Carnet.util.enumerations.
-namespace JalvaTor.Carnet.util.enumeration
-{
-}
