@@ -5,7 +5,6 @@ using NHibernate.Util;
 using NHibernate;
 using JalvaTor.Carnet.models;
 using JalvaTor.Carnet.util;
-using JalvaTor.Carnet.util.enumeration;
 using JalvaTor.Carnet.util.xml;
 using JalvaTor.Framework.exception;
 using JalvaTor.Framework.manager;
@@ -60,7 +59,7 @@ namespace JalvaTor.Carnet.manager {
             // Status 12 is excluded. Only this Arm's records with Sync 0 are picked for sending.
             try {
                 ICollection<Expression> exps = new List<Expression>();
-                exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
+                exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.New));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
                 exps.Add(new Expression(ExpressionCondition.Equally, "Sync", false, false, null, 0));
                 return getList(null, exps, null).RetList;
@@ -89,7 +88,7 @@ namespace JalvaTor.Carnet.manager {
         /// <returns></returns>
         public IList<Certificate> GetListForUploadInFile(Arm arm) {
             ICollection<Expression> exps = new List<Expression>();
-            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 12));
+            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.New));
             exps.Add(new Expression(ExpressionCondition.Equally, "Arm", false, false, null, arm));
             return getList(null, exps, null).RetList;
         }
@@ -246,18 +245,18 @@ namespace JalvaTor.Carnet.manager {
         }
 
 
-        private void AddQueryParams(IQuery queryCount, ICollection<Expression> expressions, IList goodsList, string goodsCriteria) {
+        private void AddQueryParams(IQuery query, ICollection<Expression> expressions, IList goodsList, string goodsCriteria) {
             foreach (Expression expression in expressions) {
                 if (expression.ExpValue != null && expression.FieldCondition != ExpressionCondition.SimpleText) {
                     // BeginDay and EndDay conditions use parameters named with the suffix "From"
                     // or "To". This must match what Expression.produceCriterionForNative writes
                     // for those conditions.
                     if (expression.FieldCondition == ExpressionCondition.BeginDay) {
-                        queryCount.SetParameter(expression.FieldName + "From", expression.ExpValue);
+                        query.SetParameter(expression.FieldName + "From", expression.ExpValue);
                     } else if (expression.FieldCondition == ExpressionCondition.EndDay) {
-                        queryCount.SetParameter(expression.FieldName + "To", expression.ExpValue);
+                        query.SetParameter(expression.FieldName + "To", expression.ExpValue);
                     } else {
-                        queryCount.SetParameter(expression.FieldName, expression.ExpValue);
+                        query.SetParameter(expression.FieldName, expression.ExpValue);
                     }
                 }
             }
@@ -267,11 +266,11 @@ namespace JalvaTor.Carnet.manager {
                         // Each goods entry is trimmed, lower-cased and wrapped in % for a
                         // substring match, to line up with lower(cs.GoodTitle). Entries must be
                         // strings, or the cast throws.
-                        queryCount.SetParameter<string>("Good" + i.ToString(), "%" + ((string)goodsList[i]).Trim().ToLower() + "%");
+                        query.SetParameter<string>("Good" + i.ToString(), "%" + ((string)goodsList[i]).Trim().ToLower() + "%");
                     }
             }
             if (!string.IsNullOrEmpty(goodsCriteria)) {
-                queryCount.SetParameter<string>("Criteria", "%" + goodsCriteria.Trim().ToLower() + "%");
+                query.SetParameter<string>("Criteria", "%" + goodsCriteria.Trim().ToLower() + "%");
             }
         }
         #endregion
@@ -319,8 +318,8 @@ namespace JalvaTor.Carnet.manager {
                     "select cast(substring(referenceno from " + start +
                     ") as integer) from certificate " +
                     "where arm = :armId and cast(substring(referenceno from " + start + " )as integer) >= :refNrStart and cast(substring(referenceno from " + start + " )as integer) <= :refNrEnd " +
-                    "and status IN (" + 9 + ", " + 10 + ", " + 7 +
-                    ", " + 11 + ", " + 12 + ") and createdmodified >= :yearStart and createdmodified <= :yearEnd " +
+                    "and status IN (" + (int)CertificateStatus.Canceled + ", " + (int)CertificateStatus.ReplacedIssued + ", " + (int)CertificateStatus.Issued +
+                    ", " + (int)CertificateStatus.Lost + ", " + (int)CertificateStatus.New + ") and createdmodified >= :yearStart and createdmodified <= :yearEnd " +
                     "order by cast(substring(referenceno from " + start + " )as integer) asc")
                         .SetParameter("armId", arm.Id)
                         .SetParameter("refNrStart", refNrStart)
@@ -407,7 +406,7 @@ namespace JalvaTor.Carnet.manager {
         public Certificate DoIssue(Certificate certificate, string expert, Arm arm, CertificateStatus oldStatus, string comment) {
             ValidateBeforeIssue(certificate);
             DateTime oldCreated = certificate.Created;
-            certificate.Status = 7;
+            certificate.Status = (int)CertificateStatus.Issued;
             certificate.Created = DateTime.Now;
             certificate.IssueExpert = expert;
             certificate.Comment = comment;
@@ -456,7 +455,7 @@ namespace JalvaTor.Carnet.manager {
             DateTime? oldModified = certificate.Modified;            
             string oldModifierExpert = certificate.ModifierExpert;
             string oldModifiCation = certificate.ModificationComment;
-            certificate.Status = 8;
+            certificate.Status = (int)CertificateStatus.Corrupt;
             certificate.Modified = DateTime.Now;
             certificate.ModifierExpert = expert;
             certificate.ModificationComment = comment;
@@ -560,7 +559,7 @@ namespace JalvaTor.Carnet.manager {
         public bool CheckUniqueReferenceNo(string referenceNo, bool isNew, int id) {
             ICollection<Expression> exps = new List<Expression>();
             exps.Add(new Expression(ExpressionCondition.CaseInsensitiveEqually, "ReferenceNo", false, false, null, referenceNo));
-            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, 8));
+            exps.Add(new Expression(ExpressionCondition.NotEquals, "Status", false, false, null, (int)CertificateStatus.Corrupt));
             IList<Certificate> lst = getList(null, exps, null).RetList;
             if (lst != null && lst.Count > 0) {
                 if (isNew) {
@@ -646,12 +645,12 @@ namespace JalvaTor.Carnet.manager {
                 }
                 else
                 {
-                    Conjunction orCond = Restrictions.Conjunction();
+                    Conjunction andCond = Restrictions.Conjunction();
                     foreach (string exporter in exporters)
                     {
-                        orCond.Add(Restrictions.InsensitiveLike("Sender", "%" + exporter + "%"));
+                        andCond.Add(Restrictions.InsensitiveLike("Sender", "%" + exporter + "%"));
                     }
-                    query.Add(orCond);
+                    query.Add(andCond);
                 }
             }
 
@@ -671,7 +670,7 @@ namespace JalvaTor.Carnet.manager {
 
             //Statuses п е р е ч е н ь статусов в этом отчете
             query.Add(Restrictions.In("Status", new int[] {
-                                                      7, 10
+                                                      (int)CertificateStatus.Issued, (int)CertificateStatus.ReplacedIssued
                                                   }));
             //Grouping
             query.SetProjection( // Do grouping for all fields
@@ -706,8 +705,8 @@ namespace JalvaTor.Carnet.manager {
 
         public IList<object[]> GetCertificatesStatusCount(Arm arm) {
             ISession session = SessionManager.GetSession();
-            IQuery hql = session.CreateSQLQuery("select c.status, count(c.id) from certificate c where c.arm=:armId group by c.status");
-            return hql.SetParameter<int>("armId", arm.Id).List<object[]>();
+            IQuery query = session.CreateSQLQuery("select c.status, count(c.id) from certificate c where c.arm=:armId group by c.status");
+            return query.SetParameter<int>("armId", arm.Id).List<object[]>();
         }
 
         public bool IsExistsUnsync(Arm arm) {
