@@ -367,7 +367,10 @@ namespace Carnet.Tests
             }));
             Assert.False(Grid(list).Columns["ColumnCurrency"].Visible);
             int created = Grid(list).Columns["ColumnCreated"].DisplayIndex;
+            // Mono's Application.Exit closes the list, then raises its FormClosing again once it is
+            // disposed.
             list.Close();
+            Call(list, "FrmCertificates_FormClosing", new FormClosingEventArgs(CloseReason.ApplicationExitCall, false));
             Assert.False(OpenListColumn("ColumnCurrency").Visible);
             Assert.Equal(created, OpenListColumn("ColumnCreated").DisplayIndex);
         }

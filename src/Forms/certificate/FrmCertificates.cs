@@ -898,6 +898,11 @@ namespace JalvaTor.Carnet.Forms.certificate
 		
 		void FrmCertificates_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// Under Mono, Application.Exit raises FormClosing once more after the form is disposed,
+			// when the grids have no columns left: the layout saved the first time is kept.
+			if (IsDisposed) {
+				return;
+			}
 			try {
 				// Any failure while saving settings is swallowed so it can never block closing the
 				// form.
