@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using CentralServer;
@@ -108,6 +109,52 @@ namespace Carnet.Tests
         private static void Call(object form, string handler, EventArgs e = null)
         {
             TestDatabase.Invoke(form, handler, form, e ?? EventArgs.Empty);
+        }
+
+        [DllImport("libX11")] private static extern IntPtr XOpenDisplay(IntPtr name);
+        [DllImport("libX11")] private static extern IntPtr XDefaultRootWindow(IntPtr display);
+        [DllImport("libX11")] private static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+        [DllImport("libX11")] private static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, IntPtr[] data, int count);
+        [DllImport("libX11")] private static extern int XDeleteProperty(IntPtr display, IntPtr window, IntPtr property);
+        [DllImport("libX11")] private static extern int XCloseDisplay(IntPtr display);
+
+        /// <summary>
+        /// Runs the action in a message loop of the thread (Application.Run, as the program runs the
+        /// main window), with the main window active as a window manager leaves it: the root
+        /// window's _NET_ACTIVE_WINDOW (of type WINDOW, atom 33), which Mono reads, names it.
+        /// </summary>
+        private static void WithMainActive(FrmCertificates list, Action action)
+        {
+            IntPtr display = XOpenDisplay(IntPtr.Zero);
+            IntPtr root = XDefaultRootWindow(display), active = XInternAtom(display, "_NET_ACTIVE_WINDOW", false);
+            XChangeProperty(display, root, active, (IntPtr)33, 32, 0, new[] { list.MdiParent.Handle }, 1);
+            XCloseDisplay(display);
+            ApplicationContext loop = new ApplicationContext();
+            Exception failure = null;
+            list.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception x)
+                {
+                    failure = x;
+                }
+                loop.ExitThread();
+            }));
+            try
+            {
+                Application.Run(loop);
+            }
+            finally
+            {
+                display = XOpenDisplay(IntPtr.Zero);
+                XDeleteProperty(display, root, active);
+                XCloseDisplay(display);
+            }
+            if (failure != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
         private static List<string> NewFiles(string pattern, Action action)
@@ -314,11 +361,12 @@ namespace Carnet.Tests
             manager.updateModelWithoutValidate(returned);
             FrmCertificates list = OpenList();
 
-            Modal(() => TestDatabase.Invoke(list, "ShowSearchForm"), (Action<Form>)(search =>
+            // The main window's Поиск, with the main window active.
+            WithMainActive(list, () => Modal(() => Call(list.MdiParent, "btnSearch_Click"), (Action<Form>)(search =>
             {
                 Get<TextBox>(search, "tbHolder").Text = "владелец 2";
                 Press(Get<Button>(search, "btnOk"));
-            }));
+            })));
             Assert.Equal(new[] { Ref(2) }, Column(Grid(list), "ColumnReferenceNo"));
 
             foreach (var status in new[] { Tuple.Create(-1, 3), Tuple.Create(-2, 2) })
@@ -495,6 +543,11 @@ namespace Carnet.Tests
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, carnet.ReferenceNo.Replace("/", "_"));
             Assert.Contains(carnet.ReferenceNo, File.ReadAllText(file + ".pdf"));
             Assert.Contains(carnet.ReferenceNo, File.ReadAllText(file + "_annex.pdf"));
+
+            // The main window's Печать, with the main window active, prints the selected carnet.
+            List<string> printed = NewFiles("Carnet_Template_Copy_*.pdf",
+                () => WithMainActive(list, () => Modal(() => Call(list.MdiParent, "btnPrint_Click"), Click("btnPrint"))));
+            Assert.Contains(carnet.ReferenceNo, File.ReadAllText(printed.Single()));
         }
 
         [Fact]

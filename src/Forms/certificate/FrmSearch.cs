@@ -15,6 +15,18 @@ namespace JalvaTor.Carnet.Forms.certificate
 
         private ResourceManager localRm;
 
+        private Form owner;
+
+        /// <summary>
+        /// The list that opened the dialog. Mono's ShowDialog replaces the base Owner with the
+        /// main window when the main window is active, so the form set here is kept.
+        /// </summary>
+        public new Form Owner
+        {
+            get { return owner ?? base.Owner; }
+            set { owner = value; base.Owner = value; }
+        }
+
         public delegate void FindCertificatesEventHandler(object sender, System.EventArgs e);
 
         public event FindCertificatesEventHandler FindCertificates

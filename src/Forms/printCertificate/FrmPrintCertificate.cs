@@ -19,6 +19,7 @@ namespace JalvaTor.Carnet.Forms.printCertificate
         protected static readonly ILog log = LogManager.GetLogger(typeof(FrmPrintCertificate));
         private readonly Certificate certificate;
         private readonly UserProfile user;
+        private Form owner;
 
         private TableLayoutPanel tlpMain;
         private RadioButton rbCertificate;
@@ -33,6 +34,16 @@ namespace JalvaTor.Carnet.Forms.printCertificate
             this.user = user;
             InitializeComponent();
             Text += " " + certificate.ReferenceNo;
+        }
+
+        /// <summary>
+        /// The list that opened the dialog. Mono's ShowDialog replaces the base Owner with the
+        /// main window when the main window is active, so the form set here is kept.
+        /// </summary>
+        public new Form Owner
+        {
+            get { return owner ?? base.Owner; }
+            set { owner = value; base.Owner = value; }
         }
 
         private FastReport.Report PrepareReport()
